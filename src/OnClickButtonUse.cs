@@ -1,0 +1,34 @@
+using UnityEngine;
+using System.Collections;
+
+public class OnClickButtonUse : MonoBehaviour
+{
+	public ButtonAnimation scriptButtonAnimation;
+	public bool canUse;
+	public Runemals_object.enum_type_object type;
+	public int subtype;
+	public NextStepInventoryAndShopManager scriptNextStepInventoryAndShopManager;
+	public SetEnabledButton scriptSetEnabledButton;
+
+	/// <summary>
+	/// The enable script is taken from this object, replacing any assigned in the inspector.
+	/// </summary>
+	private void Awake()
+	{
+		scriptSetEnabledButton = GetComponent<SetEnabledButton>();
+	}
+	
+	private IEnumerator OnClick()
+	{
+		if(scriptSetEnabledButton.disabled)
+		{
+			Singleton<AudioManager>.Instance.playSFX ("error");
+		}
+		else
+		{
+			yield return StartCoroutine (scriptButtonAnimation.play ());
+			
+			scriptNextStepInventoryAndShopManager.onClickButtonUse(canUse, type, subtype);
+		}
+	}
+}

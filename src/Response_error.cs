@@ -1,0 +1,60 @@
+public class Response_error {
+	public Response_error() {
+	}
+
+	/// <summary>
+	/// Holds which error the server reported. Zero is not a named member, so an unset value matches
+	/// none of them.
+	/// </summary>
+	public response_error_type error {
+		get;
+		set;
+	}
+
+	/// <summary>
+	/// Error codes start at 1 and each later member counts up by one, so inserting or reordering
+	/// members shifts every numeric code that follows it.
+	/// </summary>
+	public enum response_error_type {
+		DATABASE_ERROR = 1,
+		USER_BAD_PARAMETERS,
+		USER_UUID_ERROR,
+		USER_NOT_EXIST,
+		QUEST_BAD_PARAMETERS,
+		QUEST_NOT_EXISTS,
+		QUEST_EMPTY,
+		NOT_ENOUGH_ENERGY,
+		TEAM_WITH_DEAD_RUNEMAL,
+		QUEST_NOT_ENDED,
+		TEAM_WITHOUT_RUNEMALS,
+		SHOP_PARAMETERS,
+		SHOP_PRODUCTID,
+		SHOP_NOTENOUGHT_COINS,
+		SHOP_NOTENOUGHT_CRISTALS,
+		INVENTORY_PARAMETERS,
+		INVENTORY_PRODUCTID,
+		INVENTORY_NOTENOUGHELIXIR1,
+		INVENTORY_NOTENOUGHELIXIR2,
+		INVENTORY_RUNEMALNOTFOUND,
+		INVENTORY_RUNEMALDEATH,
+		INVENTORY_NOTENOUGHHPP1,
+		INVENTORY_NOTENOUGHHPP2,
+		INVENTORY_RUNEMALALIVE,
+		INVENTORY_NOTENOUGHRESURRECT,
+		SELL_PARAMETERS,
+		SELL_RUNEMALNOTFOUND,
+		EVOLVE_PARAMETERS,
+		EVOLVE_RUNEMALNOTFOUND,
+		EVOLVE_RUNEMALNOTMAXLEVEL,
+		EVOLVE_RUNEMALDEATH,
+		EVOLVE_NOTENOUGHCOINS,
+		OFFER_PARAMETERS,
+		OFFER_NOTENOUGHCRISTALS,
+		CAPTURE_PARAMETERS,
+		CAPTURE_NOTENOUGHRUNES1,
+		CAPTURE_NOTENOUGHRUNES2,
+		CAPTURE_ALREADYCAPTURED,
+		CLIENT_PARAMETERS,
+		SHOP_TRANSACTION
+	};
+}

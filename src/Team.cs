@@ -1,0 +1,8 @@
+/// <summary>
+/// Holds no state; the constructor does nothing.
+/// </summary>
+public class Team
+{
+    public Team()
+    {}
+}
