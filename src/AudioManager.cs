@@ -314,7 +314,7 @@ public class AudioManager : Singleton<AudioManager>
     }
 
     public void switchSound(OnClickButtonSwitchSound.type type){
-        if(type == OnClickButtonSwitchSound.type.Music){
+        if(type == OnClickButtonSwitchSound.type.MUSIC){
             // Music is muted rather than stopped, so it resumes at the same point.
             backgroundMusic.mute = !backgroundMusic.mute; 
         }

@@ -97,7 +97,7 @@ public class Map : MonoBehaviour
 			{
 				// The copy sits one depth above the original with alpha 0 and fades in over the
 				// grey or hidden original.
-				GameObject gameObjectZone = NGUITools.AddChild(transformZone.gameObject, texturesZones[0][i]);
+				GameObject gameObjectZone = NGUITools.AddChild(transformZone.gameObject);
 				gameObjectZone.name = "TextureZoneAnimation";
 				textureZoneAnimation = gameObjectZone.AddComponent<UITexture>();
 				Singleton<ResourceManager>.Instance.setImage(textureZoneAnimation, root + texturesNamesZones[0][i]);

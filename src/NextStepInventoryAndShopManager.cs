@@ -681,7 +681,7 @@ public class NextStepInventoryAndShopManager : MonoBehaviour
         setScreenData (false);
 
         //If the current response is 0, there were no errors.
-        if(Singleton<Server_api>.Instance.lastResponse == Server_errors.enum_id_error.NO_ERROR)
+        if(Singleton<Server_api>.Instance.lastResponse == Response_status.response_status_type.OK)
         {
             getActivatedGroupOfShopItem().SetActive(false);
             gameObjectPopUpToConfirmBuy.SetActive(false);
@@ -757,9 +757,9 @@ public class NextStepInventoryAndShopManager : MonoBehaviour
         {
             previousShopItems.Add (shopItem);
 
-            // NOT_KNOWN means no shop group exists for this currency; the item is still pushed to
+            // NULL means no shop group exists for this currency; the item is still pushed to
             // the history in that case.
-            if (shopItem.translateFromTypeCurrencyToType () != Runemals_object.enum_type_object.NOT_KNOWN) 
+            if (shopItem.translateFromTypeCurrencyToType () != Runemals_object.enum_type_object.NULL) 
             {
                 StartCoroutine (showGroupOfShopItem (shopItem.translateFromTypeCurrencyToType (), gameObjectPopUpToConfirmShop));
             }

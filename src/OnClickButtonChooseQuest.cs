@@ -42,7 +42,7 @@ public class OnClickButtonChooseQuest : MonoBehaviour
 			yield return StartCoroutine (Singleton<Server_api>.Instance.start_quest (quest.Id, quest.Zone, true));
 			
 			// On any other server response the scene stays put.
-			if(Singleton<Server_api>.Instance.lastResponse == Server_api.Server_api_response.OK)
+			if(Singleton<Server_api>.Instance.lastResponse == Response_status.response_status_type.OK)
 			{
 				scriptUserInformation.setUserInformation(true);
 				// Leaves half a second for the updated user panel to show before the scene

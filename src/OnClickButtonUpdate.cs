@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// STORE opens the store link; FILES closes the pop-up and lets the downloader go ahead.
+/// CLIENT opens the store link; FILES closes the pop-up and lets the downloader go ahead.
 /// </summary>
 public class OnClickButtonUpdate : MonoBehaviour
 {
@@ -15,7 +15,7 @@ public class OnClickButtonUpdate : MonoBehaviour
 	{
 		yield return StartCoroutine (scriptButtonAnimation.play ());
 
-		if(type == PopUpHasToUpdateManager.UpdateType.STORE)
+		if(type == PopUpHasToUpdateManager.UpdateType.CLIENT)
 		{
 			Application.OpenURL (Singleton<Server_api>.Instance.storeLink);
 		}

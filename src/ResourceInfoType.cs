@@ -17,7 +17,8 @@ public class ResourceInfoType {
 		AUDIO_WAV,
 		AUDIO_OGG,
 		AUDIO_AAC,
-		LANG_STRINGS
+		LANG_STRINGS,
+		NORMAL
 	};
 	
 	string file;
@@ -34,6 +35,15 @@ public class ResourceInfoType {
 		file = string.Empty;
 		type = TipoFichero.OTRO;
 		md5 = "-1-1-1-1-1";
+	}
+	
+	/// <summary>
+	/// An entry "FICHERO|BUNDLE <file> ..." of the file list bundled with the app.
+	/// </summary>
+	public ResourceInfoType (string[] partes, TipoFichero t) : this () {
+		file = partes[1];
+		type = t;
+		appfile = true;
 	}
 	
 	public void setFile (string f) {

@@ -191,7 +191,7 @@ public class Server_api : Singleton<Server_api> {
   public bool mustUpdateClient = false;
   public bool mustUpdateAssets = false;
 
-  public void cargaScena(string scena, bool pushInStack)
+  public void cargaScena(string scena, bool pushInStack = false)
   {
     StartCoroutine(coroutineCargaScena(scena, pushInStack));
   }

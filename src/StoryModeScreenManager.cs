@@ -222,8 +222,8 @@ public class StoryModeScreenManager : MonoBehaviour {
         }
 
         bool madePreviousOffer = true;
-        // Chapter 3 is locked until the tutorial has passed its Cage_first_offer_end stage.
-        if (storyIndex == 3 && Singleton<User>.Instance.Tutorial_step < TutorialPlayerPrefs.Tutorial_type.Cage_first_offer_end) {
+        // Chapter 3 is locked until the tutorial has passed the first offer.
+        if (storyIndex == 3 && Singleton<User>.Instance.Tutorial_step < User.Tutorial_step_enum.FIRST_OFFER_DONE) {
             madePreviousOffer = false;
         }
 

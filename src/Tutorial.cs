@@ -571,7 +571,7 @@ public class Tutorial : TutorialBase {
 		scriptParticleManager.showDaeva();
 		scriptVisualTeamRunemal.setAlphaDaeva(1);
 		scriptCombatNoPhysics.setEnabledAllRunesColliders(false);
-		scriptCombatNoPhysics.generatePuzzleTutorialDaeva();
+		scriptCombatNoPhysics.generatePuzzleTutorialGaltazo();
 	}
 	public void hasToClickTutorialTextShowDaeva() {
 		setDefaultDepthWidgets(daevaWidgets);

@@ -348,7 +348,7 @@ public class VisualTeamRunemal : MonoBehaviour
             this.spriteInsideAbility[abilityIndex].spriteName = "buttonSkillPressed";
             this.showChoosedAbilityInformation(Singleton<User>.Instance.Team[indexOriginRunemal].Abilities[abilityIndex]);
         }
-        else if (!clicableAbility || ((Singleton<User>.Instance.Team[indexOriginRunemal].States.Contains(Runemal.enum_type_state.MUTE)) && (ability.Element != Element_enum.element.NONE)) || (this.stateChooseAbilities.getNumberOfTargets(ability) == 0)) {
+        else if (!clicableAbility || ((Singleton<User>.Instance.Team[indexOriginRunemal].States.Contains(Runemal.enum_type_state.MUTE)) && (ability.Element != Element_enum.element.NO_ELEMENT)) || (this.stateChooseAbilities.getNumberOfTargets(ability) == 0)) {
             this.stateChooseAbilities.clickableAbility[abilityIndex] = false;
             this.abilitiesSprites[abilityIndex].spriteName = "buttonSkillDisabled";
         }

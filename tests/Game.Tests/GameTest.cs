@@ -1,0 +1,119 @@
+// Shared test base: a fresh engine and persistent folder per test, the server stand-in on a loopback port, frame helpers.
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.RegularExpressions;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class GameTest : IDisposable
+{
+	public static readonly string RepoRoot = FindRepoRoot();
+	static readonly int port = FreePort();
+	protected static readonly GameServer Server = GameServerHost.Start(port, Path.Combine(RepoRoot, "data"));
+	protected static readonly string ServerUrl = "http://127.0.0.1:" + port + "/";
+
+	protected readonly string Persistent = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+	string config = File.ReadAllText(Path.Combine(EngineHost.ResourcesPath, "config.txt"));
+
+	protected GameTest()
+	{
+		Directory.CreateDirectory(Persistent);
+		EngineHost.PersistentDataPath = Persistent;
+		EngineHost.Reset();
+		EngineHost.EchoLog = false;
+		EngineHost.SceneBuilder = Scenes.Build;
+		Config("serverurl", ServerUrl);
+	}
+
+	public void Dispose()
+	{
+		EngineHost.Reset();
+		Directory.Delete(Persistent, true);
+	}
+
+	/// <summary>Sets one key of Resources/config for this test (read when ConfigManager is first used).</summary>
+	protected void Config(string key, string value)
+	{
+		config = Regex.Replace(config, "^" + key + "=.*$", key + "=" + value, RegexOptions.Multiline);
+		EngineHost.RegisterResource("config", new TextAsset(config));
+	}
+
+	/// <summary>Loads a scene as the game does and runs its first frame.</summary>
+	protected static void Load(string scene)
+	{
+		Application.LoadLevel(scene);
+		EngineHost.Step();
+	}
+
+	/// <summary>Runs frames until the condition holds; fails with the end of the log otherwise.</summary>
+	protected static void Until(Func<bool> condition, int maxFrames = 3000)
+	{
+		if (!EngineHost.RunUntil(condition, maxFrames))
+			Assert.Fail("Condition not met in " + maxFrames + " frames; scene " + Application.loadedLevelName + "; log:\n"
+				+ string.Join("\n", EngineHost.LogLines.GetRange(Math.Max(0, EngineHost.LogLines.Count - 20), Math.Min(20, EngineHost.LogLines.Count))));
+	}
+
+	/// <summary>The object at "Root/Child/..." (the root active, children active or not).</summary>
+	protected static GameObject Find(string path)
+	{
+		string[] names = path.Split('/', 2);
+		GameObject root = GameObject.Find(names[0]);
+		Assert.True(root != null, "No object " + names[0]);
+		if (names.Length == 1)
+			return root;
+		Transform child = root.transform.Find(names[1]);
+		Assert.True(child != null, "No object " + path);
+		return child.gameObject;
+	}
+
+	protected static bool Shown(string path) => Find(path).activeInHierarchy;
+
+	protected static string Text(string path) => Find(path).GetComponent<UILabel>().text;
+
+	/// <summary>A press, as NGUI sends it.</summary>
+	protected static void Click(string path) => Find(path).SendMessage("OnClick");
+
+	/// <summary>The assets as an earlier start left them downloaded (a copy of the served data/ tree).</summary>
+	protected void InstallAssets()
+	{
+		string served = Path.Combine(RepoRoot, "data");
+		foreach (string file in Directory.GetFiles(served, "*", SearchOption.AllDirectories))
+		{
+			string copy = Path.Combine(Persistent, "data", Path.GetRelativePath(served, file));
+			Directory.CreateDirectory(Path.GetDirectoryName(copy));
+			File.Copy(file, copy);
+		}
+	}
+
+	/// <summary>A player created on the server by an earlier start, its credentials saved as the game saves them.</summary>
+	protected static void SavePlayer(string nick = "Tester")
+	{
+		JObject auth = (JObject)JObject.Parse(Server.Game.Handle("createuser", new JObject { ["Nick"] = nick }).Item2)["Auth_data"];
+		SecurePlayerPrefs.SetString("AuthDataUuid", (string)auth["uuid"], "password");
+		SecurePlayerPrefs.SetString("AuthDataPass", (string)auth["pass"], "password");
+	}
+
+	protected static string Locale(string key) => Singleton<LocaleManager>.Instance.getString(key);
+
+	static int FreePort()
+	{
+		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		int free = ((IPEndPoint)listener.LocalEndpoint).Port;
+		listener.Stop();
+		return free;
+	}
+
+	static string FindRepoRoot()
+	{
+		string dir = AppContext.BaseDirectory;
+		while (!File.Exists(Path.Combine(dir, "Game.sln")))
+			dir = Path.GetDirectoryName(dir);
+		return dir;
+	}
+}

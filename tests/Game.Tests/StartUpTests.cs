@@ -1,0 +1,78 @@
+// Start-up jobs: download the assets, the update prompt, load the game, the start screen.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class StartUpTests : GameTest
+{
+	[Fact]
+	public void FirstStartDownloadsTheAssetsAfterThePromptAndTheNextDownloadsNothing()
+	{
+		Load("Downloader");
+		Until(() => Shown("Downloader/PopUpHasToUpdate"));
+		Assert.Equal(Locale("has_to_update_files"), Text("Downloader/PopUpHasToUpdate/Tittle"));
+		UILabel files = Find("Downloader/Files").GetComponent<UILabel>();
+
+		Click("Downloader/PopUpHasToUpdate/ButtonUpdate");
+		Until(() => Application.loadedLevelName == "Loader");
+
+		string data = Path.Combine(Persistent, "data");
+		string[] listed = File.ReadAllLines(Path.Combine(data, DownloaderScript.getFileList())).Select(line => line.Split(' ')[1]).ToArray();
+		Assert.Equal(listed.Length + "/" + listed.Length, files.text);
+		Assert.All(listed, file => Assert.Equal(File.ReadAllBytes(Path.Combine(RepoRoot, "data", file)), File.ReadAllBytes(Path.Combine(data, file))));
+		Assert.Equal(listed.Length, File.ReadAllLines(Path.Combine(data, "md5check")).Length);
+
+		DateTime written = File.GetLastWriteTimeUtc(Path.Combine(data, listed[0]));
+		EngineHost.Reset();
+		Load("Downloader");
+		files = Find("Downloader/Files").GetComponent<UILabel>();
+		Until(() => Application.loadedLevelName == "Loader");
+		Assert.Equal("", files.text);
+		Assert.Equal(written, File.GetLastWriteTimeUtc(Path.Combine(data, listed[0])));
+	}
+
+	[Fact]
+	public void ANewerClientOnTheServerAsksToUpdateAndOpensTheStore()
+	{
+		Config("clientversion", "0");
+		Load("Downloader");
+		Until(() => Shown("Downloader/PopUpHasToUpdate"));
+		Assert.Equal(Locale("has_to_update_client"), Text("Downloader/PopUpHasToUpdate/Tittle"));
+
+		Click("Downloader/PopUpHasToUpdate/ButtonUpdate");
+		Until(() => EngineHost.OpenedUrls.Count > 0);
+		Assert.Equal(new[] { Singleton<Server_api>.Instance.storeLink }, EngineHost.OpenedUrls);
+		Assert.Equal("Downloader", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void LoaderLoadsTheGameAndOpensTheStartScreen()
+	{
+		InstallAssets();
+		PlayerPrefs.SetInt("charged_energy", new ELANNotification { title = "RUNEMALS", message = "energy", delay = 60 }.send());
+		Load("Loader");
+		Assert.Equal(Locale("loading"), Text("LoadingScreen/Loading"));
+
+		Until(() => Application.loadedLevelName == "StartScreen");
+		Assert.False(PlayerPrefs.HasKey("charged_energy"));
+		Assert.Empty(ELANManager.Notifications);
+		Assert.NotEmpty(StoreInfo.Goods);
+		Assert.NotEqual("", Singleton<DynamicConfigManager>.Instance.getConfig("initHelp"));
+	}
+
+	[Fact]
+	public void StartScreenAsksANewPlayerForANameAndLogsInASavedOne()
+	{
+		Load("StartScreen");
+		Assert.True(Shown("StartScreen/Username"));
+		Assert.False(Shown("StartScreen/Start"));
+
+		SavePlayer();
+		Load("StartScreen");
+		Until(() => Shown("StartScreen/PopUpWelcome"));
+		Assert.True(Singleton<Server_api>.Instance.logedIn);
+		Assert.False(Shown("StartScreen/Username"));
+	}
+}
