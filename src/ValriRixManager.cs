@@ -43,9 +43,6 @@ public class ValriRixManager : Singleton<ValriRixManager> {
 			// Fetches the next video as soon as one closes, so another is ready.
 			HZIncentivizedAd.fetch("default");
 			Singleton<AudioManager>.Instance.pause(false);
-			// adfinished is set on hide, on an incomplete result and after the reward call, so
-			// callers polling it see the ad's end whichever way it went.
-			Singleton<ValriRixManager>.Instance.adfinished = true;
 		}
 		if( adState.Equals("click") )
 			{ }

@@ -8,6 +8,8 @@ namespace UnityEngine
 {
 	public class TextAsset : Object
 	{
+		public TextAsset() { }
+		public TextAsset(string text) { bytes = Encoding.UTF8.GetBytes(text); }
 		public byte[] bytes { get; internal set; }
 		public string text { get { return Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF'); } }
 		public override string ToString() { return text; }

@@ -24,6 +24,7 @@ public abstract class GameTest : IDisposable
 	{
 		Directory.CreateDirectory(Persistent);
 		EngineHost.PersistentDataPath = Persistent;
+		EngineHost.Platform = RuntimePlatform.LinuxPlayer;
 		EngineHost.Reset();
 		EngineHost.EchoLog = false;
 		EngineHost.SceneBuilder = Scenes.Build;
@@ -96,6 +97,21 @@ public abstract class GameTest : IDisposable
 		JObject auth = (JObject)JObject.Parse(Server.Game.Handle("createuser", new JObject { ["Nick"] = nick }).Item2)["Auth_data"];
 		SecurePlayerPrefs.SetString("AuthDataUuid", (string)auth["uuid"], "password");
 		SecurePlayerPrefs.SetString("AuthDataPass", (string)auth["pass"], "password");
+	}
+
+	/// <summary>A saved player past the tutorial with its first runemal (setUp changes it on the server first), started as
+	/// the game starts (Loader, the start screen logs in, Map).</summary>
+	protected StandInServer.Player LogIn(Action<StandInServer.Player> setUp = null)
+	{
+		InstallAssets();
+		SavePlayer();
+		StandInServer.Player player = Server.Game.Players[SecurePlayerPrefs.GetString("AuthDataUuid", "password")];
+		Server.Game.Handle("firstrunemal", new JObject { ["Auth"] = new JObject { ["Auth_data"] = new JObject { ["uuid"] = player.Uuid, ["pass"] = player.Pass } }, ["Selected"] = 0 });
+		player.TutorialStep = 4;
+		setUp?.Invoke(player);
+		Load("Loader");
+		Until(() => Application.loadedLevelName == "Map");
+		return player;
 	}
 
 	protected static string Locale(string key) => Singleton<LocaleManager>.Instance.getString(key);

@@ -2,6 +2,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using Newtonsoft.Json.Linq;
+using Soomla.Store;
 using UnityEngine;
 using Xunit;
 
@@ -43,7 +45,7 @@ public class StartUpTests : GameTest
 
 		Click("Downloader/PopUpHasToUpdate/ButtonUpdate");
 		Until(() => EngineHost.OpenedUrls.Count > 0);
-		Assert.Equal(new[] { Singleton<Server_api>.Instance.storeLink }, EngineHost.OpenedUrls);
+		Assert.Equal(new[] { (string)JObject.Parse(Server.Game.Handle("checkversion", new JObject()).Item2)["Store_link"] }, EngineHost.OpenedUrls);
 		Assert.Equal("Downloader", Application.loadedLevelName);
 	}
 
@@ -51,13 +53,17 @@ public class StartUpTests : GameTest
 	public void LoaderLoadsTheGameAndOpensTheStartScreen()
 	{
 		InstallAssets();
-		PlayerPrefs.SetInt("charged_energy", new ELANNotification { title = "RUNEMALS", message = "energy", delay = 60 }.send());
+		StoreInfo.Goods.Clear();
+		ELANNotification energyFull = new ELANNotification { title = "RUNEMALS", delay = 60 };
+		energyFull.send();
+		PlayerPrefs.SetInt("charged_energy", energyFull.ID);
 		Load("Loader");
 		Assert.Equal(Locale("loading"), Text("LoadingScreen/Loading"));
 
 		Until(() => Application.loadedLevelName == "StartScreen");
+		Assert.Contains("Failed to authenticate", EngineHost.LogLines);
 		Assert.False(PlayerPrefs.HasKey("charged_energy"));
-		Assert.Empty(ELANManager.Notifications);
+		Assert.Empty(ELANManager.Scheduled);
 		Assert.NotEmpty(StoreInfo.Goods);
 		Assert.NotEqual("", Singleton<DynamicConfigManager>.Instance.getConfig("initHelp"));
 	}

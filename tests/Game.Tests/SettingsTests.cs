@@ -1,0 +1,321 @@
+// Settings and services: sound, language, share, achievements and scores, notifications, resume, analytics, music; locale and config rules.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Soomla.Profile;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+using Xunit;
+
+public class SettingsTests : GameTest
+{
+	static AudioManager Audio => Singleton<AudioManager>.Instance;
+
+	static void OpenMenu()
+	{
+		Click("0/ButtonMenu");
+		Until(() => Shown("0/Menu"));
+	}
+
+	/// <summary>Runs with the Resources asset at path replaced (registered assets outlive a test, so the file's is put back).</summary>
+	static void WithResource(string path, UnityEngine.Object asset, Action run)
+	{
+		UnityEngine.Object file = Resources.Load(path);
+		EngineHost.RegisterResource(path, asset);
+		try { run(); } finally { EngineHost.RegisterResource(path, file); }
+	}
+
+	/// <summary>A silent WAV effect of the given seconds where the game looks for downloaded sounds.</summary>
+	void WriteSound(string name, int seconds)
+	{
+		using BinaryWriter writer = new BinaryWriter(File.Create(Path.Combine(Persistent, "data", "s", name + ".bytes")));
+		writer.Write("RIFF"u8);
+		writer.Write(36 + 8000 * seconds);
+		writer.Write("WAVEfmt "u8);
+		writer.Write(new byte[] { 16, 0, 0, 0, 1, 0, 1, 0, 0x40, 0x1F, 0, 0, 0x40, 0x1F, 0, 0, 1, 0, 8, 0 });
+		writer.Write("data"u8);
+		writer.Write(8000 * seconds);
+		writer.Write(new byte[8000 * seconds]);
+	}
+
+	[Fact]
+	public void MusicAndEffectsSwitchOffAndOnWithTheirStrikeThrough()
+	{
+		LogIn();
+		WriteSound("long", 5);
+		OpenMenu();
+		Assert.False(Shown("0/Menu/ButtonMUSIC/Strikethrough"));
+		Assert.False(Shown("0/Menu/ButtonSFX/Strikethrough"));
+
+		Click("0/Menu/ButtonMUSIC");
+		Until(() => Shown("0/Menu/ButtonMUSIC/Strikethrough"));
+		Assert.True(Audio.backgroundMusic.mute);
+
+		Audio.playSFX("long");
+		Until(() => GameObject.Find("long") != null);
+		Click("0/Menu/ButtonSFX");
+		Until(() => Shown("0/Menu/ButtonSFX/Strikethrough"));
+		Assert.True(GameObject.Find("long").GetComponent<AudioSource>().mute);
+		Audio.playSFX("long");
+		EngineHost.RunFrames(10);
+		Assert.Single(GameObject.FindGameObjectsWithTag("Sfx"));
+
+		Click("0/Menu/ButtonSFX");
+		Click("0/Menu/ButtonMUSIC");
+		Until(() => !Shown("0/Menu/ButtonSFX/Strikethrough") && !Shown("0/Menu/ButtonMUSIC/Strikethrough"));
+		Assert.False(GameObject.Find("long").GetComponent<AudioSource>().mute);
+		Assert.False(Audio.backgroundMusic.mute);
+	}
+
+	[Fact]
+	public void SoundAndMusicOffInTheConfigPlayNothing()
+	{
+		Config("musicenabled", "false");
+		Config("soundenabled", "false");
+		LogIn();
+		OpenMenu();
+		EngineHost.RunFrames(30);
+		Assert.Null(Audio.backgroundMusic.clip);
+		Assert.True(Shown("0/Menu/ButtonSFX/Strikethrough"));
+		Assert.Empty(GameObject.FindGameObjectsWithTag("Sfx"));
+	}
+
+	[Fact]
+	public void TheFlagCyclesTheLanguagesAndClosingTheMenuKeepsTheChosenOneForTheNextStart()
+	{
+		LogIn();
+		OpenMenu();
+		Assert.Equal(Locale("menu_about"), Text("0/Menu/Title/Label"));
+		UISprite flag = Find("0/Menu/ButtonLanguage").GetComponent<UISprite>();
+		Assert.Equal("lenguage_button_en", flag.spriteName);
+		List<string> flags = new List<string>();
+		for (int i = 0; i < 9; i++)
+		{
+			Click("0/Menu/ButtonLanguage");
+			string previous = flag.spriteName;
+			Until(() => flag.spriteName != previous);
+			flags.Add(flag.spriteName);
+		}
+		Assert.Equal(new[] { "lenguage_button_es", "language_button_it", "lenguage_button_fr", "lenguage_button_pt", "lenguage_button_cn",
+			"lenguage_button_jp", "lenguage_button_de", "lenguage_button_en", "lenguage_button_es" }, flags);
+
+		GameObject menu = Find("0/Menu");
+		Click("0/Menu/ButtonClose");
+		Until(() => menu == null && Application.loadedLevelName == "Map");
+		Assert.Equal(((int)SystemLanguage.Spanish).ToString(), SecurePlayerPrefs.GetString("language", "password"));
+		OpenMenu();
+		Assert.Equal(Locale("menu_about"), Text("0/Menu/Title/Label"));
+		Assert.Equal("lenguage_button_es", Find("0/Menu/ButtonLanguage").GetComponent<UISprite>().spriteName);
+
+		EngineHost.Reset();
+		WithResource("strings/es", new TextAsset("loading=Cargando"), () =>
+		{
+			Load("Loader");
+			Assert.Equal("Cargando", Text("LoadingScreen/Loading"));
+		});
+	}
+
+	[Fact]
+	public void ShareHandsTheTextFromTheTemplateAndTheScreenshotToTheProfileUnlessDisabled()
+	{
+		InstallAssets();
+		OnClickButtonShare share = null;
+		EngineHost.BuildScene(() => share = Scenes.ShareButton(null, ShareManager.enum_share.END_QUEST));
+		Singleton<ShareManager>.Instance.QuestName = "Beach";
+		Singleton<ShareManager>.Instance.QuestXP = 60;
+		SoomlaProfile.Shares.Clear();
+		Click("ButtonShare");
+		Until(() => SoomlaProfile.Shares.Count == 1);
+		Assert.Equal(new KeyValuePair<string, string>("I won Beach and 60 XP! link", Constants.SCREENSHOT_QUEST_FILE), SoomlaProfile.Shares[0]);
+
+		share.scriptSetEnabledButton.disable();
+		Click("ButtonShare");
+		Until(() => GameObject.Find("error") != null);
+		EngineHost.RunFrames(10);
+		Assert.Single(SoomlaProfile.Shares);
+	}
+
+	/// <summary>A social platform on which the player is signed in; it records what the game asks.</summary>
+	class SignedIn : ISocialPlatform, ILocalUser
+	{
+		public readonly List<string> Calls = new List<string>();
+		public ILocalUser localUser => this;
+		public string userName => "Tester";
+		public string id => "1";
+		public bool underage => false;
+		public void Authenticate(Action<bool> callback) { Calls.Add("authenticate"); callback(true); }
+		public IAchievement CreateAchievement() => new Achievement { Calls = Calls };
+		public void LoadAchievements(Action<IAchievement[]> callback) => callback(new IAchievement[0]);
+		public void ReportScore(long score, string board, Action<bool> callback) { Calls.Add("score " + board + " " + score); callback(true); }
+		public void ShowAchievementsUI() => Calls.Add("achievements");
+		public void ShowLeaderboardUI() => Calls.Add("leaderboards");
+	}
+
+	class Achievement : IAchievement
+	{
+		public List<string> Calls;
+		public string id { get; set; }
+		public double percentCompleted { get; set; }
+		public bool completed => false;
+		public DateTime lastReportedDate => DateTime.MinValue;
+		public void ReportProgress(Action<bool> callback) { Calls.Add("achievement " + id + " " + percentCompleted); callback(true); }
+	}
+
+	[Fact]
+	public void SignedInTheGameReportsAchievementsOnceSendsScoresAndOpensTheSocialScreens()
+	{
+		ISocialPlatform local = Social.Active;
+		SignedIn platform = new SignedIn();
+		Social.Active = platform;
+		try
+		{
+			LogIn();
+			Assert.Equal(new[] { "authenticate" }, platform.Calls);
+
+			Server_api api = Singleton<Server_api>.Instance;
+			api.StartCoroutine(api.offer_fountain());
+			Until(() => platform.Calls.Count == 2);
+			Assert.Equal("score LEADERBOARD_ID_BEST_HUNTER 2", platform.Calls[1]);
+
+			new Response_buy_product { objects = new Runemals_object[0], achievements_won = new[] { SocialAchievements.RunemalAchievement.Trader } }.ActualizaDatos();
+			new Response_buy_product { objects = new Runemals_object[0], achievements_won = new[] { SocialAchievements.RunemalAchievement.Trader } }.ActualizaDatos();
+			Assert.Equal("achievement ACHIEVEMENT_ID_TRADER 100", platform.Calls.Last());
+			Assert.Equal(3, platform.Calls.Count);
+			Assert.Equal("true", SecurePlayerPrefs.GetString("achievement_ACHIEVEMENT_ID_TRADER", "password"));
+
+			OpenMenu();
+			Click("0/Menu/ButtonAchievements");
+			Click("0/Menu/ButtonLeaderboards");
+			Until(() => platform.Calls.Count == 5);
+			Assert.Equal(new[] { "achievements", "leaderboards" }, platform.Calls.Skip(3));
+		}
+		finally
+		{
+			Social.Active = local;
+		}
+	}
+
+	[Fact]
+	public void LeavingTheGameSchedulesEnergyAndRevivalNoticesAndComingBackCancelsThem()
+	{
+		LogIn(p => { p.Energy = 100; p.Runemals[0].Hp = 0; p.Runemals[0].TimeHp = DateTime.UtcNow; });
+		EngineHost.ApplicationPause(true);
+		ELANNotification revived = ELANManager.Scheduled.Single(n => n.message == Locale("revived_runemals"));
+		ELANNotification energy = ELANManager.Scheduled.Single(n => n.message == Locale("charged_energy"));
+		Assert.InRange(revived.delay, 600 + 11 - 5, 600 + 11);
+		Assert.InRange(energy.delay, 14400 - 200, 14400);
+		Assert.Equal(revived.ID, PlayerPrefs.GetInt("revived_runemals"));
+		Assert.Equal(energy.ID, PlayerPrefs.GetInt("charged_energy"));
+
+		EngineHost.ApplicationPause(false);
+		Assert.Empty(ELANManager.Scheduled);
+		Assert.False(PlayerPrefs.HasKey("charged_energy"));
+		EngineHost.RunFrames(60);
+		Assert.Equal("Map", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void ComingBackToAnOlderClientSendsThePlayerToTheDownloaderButNotFromTheEndOfAQuest()
+	{
+		Config("clientversion", "0");
+		LogIn();
+		EngineHost.SceneBuilder = null;
+		Load("ExpScreen");
+		EngineHost.ApplicationPause(false);
+		EngineHost.RunFrames(60);
+		Assert.True(Singleton<Server_api>.Instance.mustUpdateClient);
+		Assert.Equal("ExpScreen", Application.loadedLevelName);
+
+		EngineHost.SceneBuilder = Scenes.Build;
+		Load("Map");
+		EngineHost.ApplicationPause(false);
+		Until(() => Application.loadedLevelName == "Downloader");
+	}
+
+	[Fact]
+	public void TheDownloadAndTheServerCallsReachTheAnalytics()
+	{
+		GA.Events.Clear();
+		SavePlayer();
+		Server.Game.Players[SecurePlayerPrefs.GetString("AuthDataUuid", "password")].TutorialStep = 4;
+		Load("Downloader");
+		Until(() => Shown("Downloader/PopUpHasToUpdate"));
+		Click("Downloader/PopUpHasToUpdate/ButtonUpdate");
+		Until(() => Application.loadedLevelName == "Map");
+		Assert.Equal("Design beginDownload", GA.Events[0]);
+		Assert.StartsWith("Design endDownload ", GA.Events[1]);
+
+		Click("0/Zones/Zone/Button");
+		Until(() => GA.Events.Contains("Design listQuests:1"));
+	}
+
+	[Fact]
+	public void TheMusicFollowsTheSceneAndTheBossOfTheQuestFadingBetweenTracks()
+	{
+		string[] tracks = { "rm_menu", "rm_final_boss", "rm_normalboss", "rm_historia", "rm_fuente" };
+		Dictionary<string, AudioClip> clips = tracks.ToDictionary(track => track, track => new AudioClip { name = track });
+		foreach (string track in tracks)
+			EngineHost.RegisterResource("m/" + track, clips[track]);
+		try { PlayTracks(clips); }
+		finally
+		{
+			foreach (string track in tracks)
+				EngineHost.RegisterResource("m/" + track, null);
+		}
+	}
+
+	void PlayTracks(Dictionary<string, AudioClip> clips)
+	{
+		LogIn();
+		Until(() => Audio.backgroundMusic.clip == clips["rm_menu"] && Audio.backgroundMusic.volume == 1);
+
+		EngineHost.SceneBuilder = null;
+		Singleton<Current_quest>.Instance.Quest = new Quest { Combat = new Combat(true, new List<Enemy>()), Type_quest = Quest.SPECIAL_QUEST };
+		foreach (string[] step in new[] { new[] { "Combat", "rm_final_boss" }, new[] { "StoryMode", "rm_historia" }, new[] { "Fountain", "rm_fuente" }, new[] { "Inventory", "rm_menu" } })
+		{
+			Load(step[0]);
+			Until(() => Audio.backgroundMusic.volume < 1);
+			Until(() => Audio.backgroundMusic.clip == clips[step[1]] && Audio.backgroundMusic.volume == 1);
+		}
+		Singleton<Current_quest>.Instance.Quest.Type_quest = 0;
+		Load("Combat");
+		Until(() => Audio.backgroundMusic.clip == clips["rm_normalboss"]);
+	}
+
+	[Fact]
+	public void ConfigLinesAreKeyEqualsValueWithCommentsAndBlankLinesSkipped()
+	{
+		EngineHost.RegisterResource("config", new TextAsset("# serverurl=x\n\n lang = de \nurl=http://a/?b=c\nnoequals\nlang=fr\n"));
+		ConfigManager config = Singleton<ConfigManager>.Instance;
+		Assert.Equal("fr", config.getConfig("lang"));
+		Assert.Equal("http://a/?b=c", config.getConfig("url"));
+		Assert.Equal("", config.getConfig("serverurl"));
+		Assert.Equal("", config.getConfig("noequals"));
+	}
+
+	[Fact]
+	public void StringsAreReadWithNormalisedKeysAndTheLanguageComesFromTheSavedChoiceTheConfigOrTheSystem()
+	{
+		Config("lang", "de");
+		WithResource("strings/de", new TextAsset("# title=no\nMenu About = Über [x]=y\nlines=one newLine two\n"), () =>
+		{
+			Assert.Equal("Über [x]=y", Locale("menu_about"));
+			Assert.Equal("one\ntwo", Locale("Lines"));
+			Assert.Equal("UNDEF_STRING: title", Locale("title"));
+			Assert.Equal("lenguage_button_de", Singleton<LocaleManager>.Instance.getLang());
+		});
+
+		foreach ((SystemLanguage system, string lang, string flag) in new[] { (SystemLanguage.Catalan, "", "lenguage_button_es"), (SystemLanguage.Russian, "", "lenguage_button_en"), (SystemLanguage.Russian, "zh", "lenguage_button_cn") })
+		{
+			File.Delete(Path.Combine(Persistent, "playerprefs.json"));
+			EngineHost.Reset();
+			EngineHost.SystemLanguage = system;
+			Config("lang", lang);
+			Assert.Equal(flag, Singleton<LocaleManager>.Instance.getLang());
+		}
+		EngineHost.SystemLanguage = SystemLanguage.English;
+		EngineHost.Reset();
+		Assert.Equal("lenguage_button_cn", Singleton<LocaleManager>.Instance.getLang());
+	}
+}
