@@ -43,8 +43,8 @@ public static class NewRunemalsPlayerPrefs {
 			string newRunemalsText = PlayerPrefs.GetString(key);
 			string[] arrayText = newRunemalsText.Split(',');
 			System.Collections.Generic.List<string> listNewRunemals = new System.Collections.Generic.List<string>(arrayText);
-			// Removes every copy of the id and the empty entries, then saves without a trailing
-			// comma, e.g. "12,40,7," minus 40 gives "12,7".
+			// Removes every copy of the id and the empty entries, then saves with the trailing
+			// comma that add appends after, e.g. "12,40,7," minus 40 gives "12,7,".
 			listNewRunemals.RemoveAll(x => x == User_runemal_id.ToString());
 			listNewRunemals.RemoveAll(x => x == string.Empty);
 			string newRunemalsTextToSave = string.Empty;
@@ -53,6 +53,7 @@ public static class NewRunemalsPlayerPrefs {
 				for(int i=1; i<listNewRunemals.Count;i++){
 					newRunemalsTextToSave += "," + listNewRunemals[i];
 				}
+				newRunemalsTextToSave += ",";
 			}
 			// An empty list saves an empty string, so the key still exists.
 			PlayerPrefs.SetString(key, newRunemalsTextToSave);

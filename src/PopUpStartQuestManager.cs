@@ -53,9 +53,9 @@ public class PopUpStartQuestManager : MonoBehaviour {
 			}
 		}
 
-		configureGameObjectInside ();
-
 		gameObject.SetActive (true);
+
+		configureGameObjectInside ();
 	}
 
 	public void configureGameObjectInside () {

@@ -1,9 +1,14 @@
-// Stand-in for the Unity engine's AndroidJavaObject and AndroidJavaClass: there is no Java side, calls do nothing.
+// Stand-in for the Unity engine's AndroidJavaObject and AndroidJavaClass: there is no Java side, calls are only recorded.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
 	public class AndroidJavaObject
 	{
-		public ReturnType Call<ReturnType>(string methodName, params object[] args) { return default(ReturnType); }
+		/// <summary>The names of the Java methods called, in order.</summary>
+		public static readonly List<string> Calls = new List<string>();
+
+		public ReturnType Call<ReturnType>(string methodName, params object[] args) { Calls.Add(methodName); return default(ReturnType); }
 
 		public FieldType GetStatic<FieldType>(string fieldName)
 		{

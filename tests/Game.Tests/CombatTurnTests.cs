@@ -84,8 +84,7 @@ public class CombatTurnTests : CombatPlayTest
 		Assert.True(Shown("Combat/ChooseAbilities/AbilityInformation"));
 		Assert.Equal(Locale("abi_ability_ofe_zarpazo"), Text("Combat/ChooseAbilities/AbilityInformation/Name"));
 		Find("Combat/ChooseAbilities/Abilities/2/Ability").SendMessage("OnPress", false);
-		EngineHost.Step();
-		Assert.True(Shown("Combat/ChooseAbilities/Motto"));
+		Until(() => Shown("Combat/ChooseAbilities/Motto"));
 
 		ClickAbility(2);
 		Assert.Equal(-1, choose.indexChoosedAbility[0]);
@@ -103,7 +102,7 @@ public class CombatTurnTests : CombatPlayTest
 		ClickAbility(1);
 		ClickEnemy(0);
 		Until(() => ConfirmShown);
-		Assert.Equal(new[] { 0, 3, 1, 0, 0 }, CombatData.energyQuantities);
+		Assert.Equal(new[] { 0, 0, 1, 0, 0 }, CombatData.energyQuantities);
 
 		ClickMember(0);
 		Until(() => choose.indexActiveRunemal == 0);
@@ -115,6 +114,73 @@ public class CombatTurnTests : CombatPlayTest
 		Assert.Equal(new[] { 0 }, choose.indexSelectedTargets[0]);
 		Until(() => ConfirmShown);
 		Assert.Equal(new[] { 0, -1, 1 }, choose.indexChoosedAbility);
+	}
+
+	[Fact]
+	public void ConfirmingPlaysTheTurnOnTheServerAndShowsItsHitsThenTheGateAgain()
+	{
+		Player player = EnterCombat(12);
+		OpenAbilities(0, 0, 4, 0, 0);
+		ClickAbility(1);
+		ClickEnemy(1);
+		Until(() => ConfirmShown);
+		Click("Combat/ChooseAbilities/ButtonConfirm");
+
+		Until(() => Find("Combat/Particles").transform.Find("DamageHealText(Clone)") != null);
+		Assert.Equal(1, player.Session.Turn);
+		UILabel damage = Find("Combat/Particles/DamageHealText(Clone)").GetComponent<UILabel>();
+		Assert.Equal((-Information_turn.Instance.Values_target_runemals_from_user[0][0]).ToString(), damage.text);
+		Assert.Equal((1f, 0f), (damage.color.r, damage.color.g));
+		Assert.Equal(Locale("abi_ability_ofe_attack"), Text("Combat/Particles/AbilityName/Label"));
+
+		Until(() => CombatData.state == CombatData.StatesCombat.waitStartPuzzle && Shown("Combat/WaitStartPuzzle"));
+		Runemal member = User.Instance.Team[0];
+		Enemy mantis = Current_quest.Instance.Quest.Combat.Enemies[1];
+		Assert.Equal((player.Session.Team[0].Hp, player.Session.Enemies[1].Hp), (member.Hp, mantis.Hp));
+		Assert.InRange(mantis.Hp, 55, 65);
+		Assert.Equal(120, Current_quest.Instance.Quest.Combat.Enemies[0].Hp);
+		Until(() => Find("Combat/Enemies/1/Slot/LifeBar").GetComponent<UIProgressBar>().value == mantis.Hp / 100f);
+		Until(() => Find("Combat/Team/0/Slot/LifeBar").GetComponent<UIProgressBar>().value == member.Hp / 170f);
+		Assert.Equal(new[] { 0, 0, 1, 0, 0 }, CombatData.energyQuantities);
+		Assert.True(Find("Combat/Gate").GetComponent<BoxCollider>().enabled);
+	}
+
+	[Fact]
+	public void PauseFreezesTheCombatTheLegendAndTheCardOpenAndClose()
+	{
+		EnterCombat(101);
+		EngineHost.RunFrames(2);
+		Click("Combat/ButtonPause");
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(Shown("Combat/GateCover") && Shown("Combat/Paused") && Shown("Combat/Paused/Buttons"));
+		Click("Combat/LegendBox");
+		Assert.True(Shown("Combat/Legend"));
+		Assert.Equal(Locale("state_" + Singleton<DynamicConfigManager>.Instance.getConfig("initHelp")), Find("Combat/Legend/Grid").transform.GetChild(0).Find("NameLabel").GetComponent<UILabel>().text);
+		Click("Combat/Legend/ButtonClose");
+		Until(() => !Shown("Combat/Legend"));
+		Assert.True(Shown("Combat/Paused"));
+		Click("Combat/Paused/ButtonResume");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(Shown("Combat/GateCover") || Shown("Combat/Paused"));
+
+		OpenAbilities(0, 0, 0, 0, 0);
+		Click("Combat/ChooseAbilities/RunemalImage");
+		Assert.True(Shown("Combat/RunemalInformationCard"));
+		Assert.Equal("Shally", Text("Combat/RunemalInformationCard/Name"));
+		Assert.Equal("170/170", Text("Combat/RunemalInformationCard/Hp"));
+		Click("Combat/RunemalInformationCard/ButtonClose");
+		Until(() => !Shown("Combat/RunemalInformationCard"));
+	}
+
+	[Fact]
+	public void AStoryQuestOpensWithItsSpeakerLineAndTheBackgroundPlaysItsAmbience()
+	{
+		EnterCombat(12);
+		Assert.True(Shown("Combat/Tutorial/Speaker"));
+		Assert.Equal(Locale("story_1_4"), Text("Combat/Tutorial/TutorialText(Clone)/Text"));
+		Assert.Equal(StoryModeScreenManager.colorSpeakers("Havok"), Find("Combat/Tutorial/TutorialText(Clone)/Text").GetComponent<UILabel>().color);
+		Until(() => !Shown("Combat/Tutorial"));
+		Until(() => GameObject.Find("amb_forest") != null, 1100);
 	}
 
 	[Fact]

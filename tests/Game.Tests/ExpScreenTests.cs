@@ -32,22 +32,20 @@ public class ExpScreenTests : PlayerTest
 		Assert.Equal(new[] { "coinsLarge:40", "shopCrisals1:5", "hpp_1:1" }, Enumerable.Range(0, grid.childCount).Select(grid.GetChild)
 			.Select(reward => reward.Find("Sprite").GetComponent<UISprite>().spriteName + ":" + reward.Find("Label").GetComponent<UILabel>().text));
 
-		Until(() => Text(Team + "0/Portrait/Level") == "2");
-		Assert.True(Shown(Team + "0/LevelUp"));
+		Until(() => Text(Team + "0/Portrait/Level") == "2" && Visible(Team + "0/LevelUp"));
 		Until(() => Math.Abs(Find(Team + "0/ExpBar").GetComponent<UIProgressBar>().value - 0.7f) < 0.01f);
 		Assert.Equal(Locale("combat") + " 2", Text(Team + "Combat"));
 
 		Click("ExpScreen/UserRewards/ButtonSeeRewards");
-		Until(() => Shown("ExpScreen/UserRewards/Rewards"));
+		Until(() => Visible("ExpScreen/UserRewards/Rewards"));
 		Assert.False(Shown(Team.TrimEnd('/')));
 		Assert.Equal("Tester", Text("ExpScreen/UserRewards/Rewards/UserExp/Nick"));
-		Until(() => Text("ExpScreen/UserInformation/Level") == Locale("button_20") + " 8");
-		Assert.True(Shown("ExpScreen/UserRewards/Rewards/UserExp/LevelUp"));
+		Until(() => Text("ExpScreen/UserInformation/Level") == Locale("button_20") + " 8" && Visible("ExpScreen/UserRewards/Rewards/UserExp/LevelUp"));
 
 		Click("ExpScreen/UserRewards/ButtonSeeRewards");
-		Until(() => Application.loadedLevelName == "StoryMode");
+		Until(() => StoryModeScreenManager.step == 4);
 		Assert.Equal(new[] { coins + 40, potions + 1, 8, 10 }, new[] { Singleton<User>.Instance.Coins, Objects(1, 1).Quantity, Singleton<User>.Instance.Level, Singleton<User>.Instance.Experience });
-		Assert.Equal(4, StoryModeScreenManager.step);
+		Until(() => Application.loadedLevelName == "StoryMode");
 		StoryModeScreenManager.step = -1;
 	}
 
@@ -78,13 +76,13 @@ public class ExpScreenTests : PlayerTest
 		Assert.Equal(0.9f, Find(Team + "0/ExpBar").GetComponent<UIProgressBar>().value);
 
 		Click("ExpScreen/TutorialText0");
-		Until(() => Shown("ExpScreen/TutorialText1"));
+		Until(() => Visible("ExpScreen/TutorialText1"));
 		Assert.Equal("2", Text(Team + "0/Portrait/Level"));
 		Click("ExpScreen/UserRewards/ButtonSeeRewards");
-		Until(() => Shown("ExpScreen/UserRewards/Rewards"));
+		Until(() => Visible("ExpScreen/UserRewards/Rewards"));
 		Click("ExpScreen/UserRewards/ButtonSeeRewards");
+		Until(() => StoryModeScreenManager.step == 11);
 		Until(() => Application.loadedLevelName == "StoryMode");
-		Assert.Equal(11, StoryModeScreenManager.step);
 		StoryModeScreenManager.step = -1;
 	}
 
@@ -96,7 +94,7 @@ public class ExpScreenTests : PlayerTest
 		EndQuest(101);
 		Load("ExpScreen");
 		Click("ExpScreen/UserRewards/ButtonSeeRewards");
-		Until(() => Shown("ExpScreen/TutorialText2"));
+		Until(() => Visible("ExpScreen/TutorialText2"));
 		Assert.False(Shown("ExpScreen/UserRewards/Rewards"));
 		Click("ExpScreen/TutorialText2");
 		Assert.True(Shown("ExpScreen/UserRewards/Rewards"));
@@ -104,21 +102,20 @@ public class ExpScreenTests : PlayerTest
 		Click("ExpScreen/TutorialText3");
 
 		Click("ExpScreen/UserRewards/ButtonSeeRewards");
-		Until(() => Shown(Capture + "TutorialText"));
+		Until(() => Visible(Capture + "TutorialText"));
 		Assert.Equal(Locale("to_capture").Replace("[name]", "Fenndarell"), Text(Capture + "Label"));
 		Assert.Equal(Locale("runes_left").Replace("[probability]", "3000").Replace("[left]", "2"), Text(Capture + "Runes/1/ButtonCapture/Label"));
 		Assert.Equal(Locale("runes_left").Replace("[probability]", "8000").Replace("[left]", "0"), Text(Capture + "Runes/2/ButtonCapture/Label"));
 		Click(Capture + "TutorialText");
 		Assert.True(Shown(Capture + "TutorialHand"));
-		Click(Capture + "Runes/1/ButtonCapture/Background");
-		Until(() => Shown("ExpScreen/PopUps/ConfirmedEvolution"));
+		Screenshot(Constants.SCREENSHOT_CAPTURE_FILE, () => Click(Capture + "Runes/1/ButtonCapture/Background"));
 		Assert.False(Shown(Capture + "TutorialHand"));
 		Assert.Equal(Locale("captured").Replace("[name]", "Fenndarell"), Text("ExpScreen/PopUps/ConfirmedEvolution/Label"));
 		Assert.Equal(1, Objects(4, 1).Quantity);
 		Assert.Equal(User.Tutorial_step_enum.FIRST_OFFER, Singleton<User>.Instance.Tutorial_step);
 
 		ClickWhenShown("ExpScreen/PopUps/ConfirmedEvolution/ButtonContinue");
-		Until(() => Shown("ExpScreen/RunemalInformationCard"));
+		Until(() => Visible("ExpScreen/RunemalInformationCard"));
 		Assert.Equal("Fenndarell", Text("ExpScreen/RunemalInformationCard/Name"));
 		Click("ExpScreen/RunemalInformationCard/ButtonLoadLevel");
 		Until(() => Application.loadedLevelName == "Map");
@@ -134,19 +131,19 @@ public class ExpScreenTests : PlayerTest
 		Load("ExpScreen");
 		Click("ExpScreen/UserRewards/ButtonSeeRewards");
 		ClickWhenShown("ExpScreen/UserRewards/ButtonSeeRewards");
-		Until(() => Shown(Capture.TrimEnd('/')));
+		Until(() => Visible(Capture.TrimEnd('/')));
 		Click(Capture + "Runes/2/ButtonCapture/Background");
-		Until(() => Shown("ExpScreen/PopUps/PopUpToConfirmShop"));
+		Until(() => Visible("ExpScreen/PopUps/PopUpToConfirmShop"));
 		Assert.Equal(Locale("no_runes").Replace("[item]", Locale("rune_2").ToLower()), Text("ExpScreen/PopUps/PopUpToConfirmShop/Label"));
 		Click("ExpScreen/PopUps/PopUpToConfirmShop/ButtonConfirm/Background");
-		Until(() => Shown("ExpScreen/PopUps/GroupOfShopItem"));
+		Until(() => Visible("ExpScreen/PopUps/GroupOfShopItem"));
 		Assert.Equal(Locale("rune"), Find("ExpScreen/PopUps/GroupOfShopItem/ScrollViewGroupOfShopItem/Grid").transform.GetChild(0).Find("NameLabel").GetComponent<UILabel>().text);
 		Click("ExpScreen/PopUps/GroupOfShopItem/ButtonBack");
-		Until(() => !Shown("ExpScreen/PopUps/GroupOfShopItem"));
+		Until(() => !Visible("ExpScreen/PopUps/GroupOfShopItem"));
 
 		Player.Rng = new Miss();
 		ClickWhenShown(Capture + "Runes/1/ButtonCapture/Background");
-		Until(() => Shown("ExpScreen/PopUps/PopUpConfirmed"));
+		Until(() => Visible("ExpScreen/PopUps/PopUpConfirmed"));
 		Assert.Equal(Locale("miss_capture").Replace("[name]", "Fenndarell"), Text("ExpScreen/PopUps/PopUpConfirmed/Label"));
 		Assert.Equal(1, Objects(4, 1).Quantity);
 		Click("ExpScreen/PopUps/PopUpConfirmed/ButtonConfirm/Background");

@@ -111,12 +111,14 @@ public abstract class GameTest : IDisposable
 		setUp?.Invoke(player);
 		Load("Loader");
 		Until(() => Application.loadedLevelName == "Map");
+		// The asset version the Downloader reads from the served build at every start (checked again on resume).
+		Singleton<Server_api>.Instance.assetVersion = File.ReadAllText(Path.Combine(RepoRoot, "data", "build")).Replace("\n", "");
 		return player;
 	}
 
 	protected static string Locale(string key) => Singleton<LocaleManager>.Instance.getString(key);
 
-	static int FreePort()
+	protected static int FreePort()
 	{
 		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
 		listener.Start();

@@ -49,6 +49,19 @@ public class ItemsTests : GameTest
 	}
 
 	[Fact]
+	public void ARebirthPotionFromTheInformationPanelRevivesTheRunemal()
+	{
+		StandInServer.Player player = LogIn(p => { p.Runemals[0].Hp = 0; p.Runemals[0].TimeHp = System.DateTime.UtcNow; });
+		Open("ListOfRunemalsScreen");
+		Click("ListOfRunemalsScreen/TeamUI/0/1/Portrait");
+		Until(() => Shown("ListOfRunemalsScreen/RunemalInformation/TimeToResurrect"));
+		Click("ListOfRunemalsScreen/RunemalInformation/ButtonResurrect");
+		Until(() => !Shown("ListOfRunemalsScreen/RunemalInformation/TimeToResurrect"));
+		Assert.Equal(170, Singleton<Runemals>.Instance.Dictionary_runemals["1"].Hp);
+		Assert.Equal(0, player.Objects[(2, 1)]);
+	}
+
+	[Fact]
 	public void TooFewCoinsOpenTheCoinsGroupAndAfterBuyingCoinsTheItemIsBought()
 	{
 		StandInServer.Player player = LogIn(p => p.Coins = 20);

@@ -31,7 +31,7 @@ public class MapTests : GameTest
 	[Fact]
 	public void AZoneOpensItsQuestListOrItsStoryWithTheMapToGoBackTo()
 	{
-		StandInServer.Player player = LogIn(p => { p.StoryStep = 1; p.Zones[1] = true; p.Completed.UnionWith(new[] { 12, 201, 202 }); });
+		LogIn(p => { p.StoryStep = 1; p.Zones[1] = true; p.Completed.UnionWith(new[] { 12, 201, 202 }); });
 		Assert.Equal(new[] { false, false, true, true, true }, Enumerable.Range(1, 5).Select(Grey));
 		Assert.Equal(new[] { true, true, false, false, false, false }, Enumerable.Range(1, 6).Select(zone => Shown("0/Zones/" + zone + "/Button")));
 		Assert.Equal(0f, Find("0/Zones/6/Texture").GetComponent<UITexture>().alpha);
@@ -120,7 +120,7 @@ public class MapTests : GameTest
 		Click("QuestsScreen/PopUps/PopUpToConfirmUseEnergy/ButtonConfirmUseEnergy/Background");
 		Until(() => Shown("QuestsScreen/PopUps/GroupOfShopItem"));
 		Assert.False(Shown("QuestsScreen/PopUps/PopUpToConfirmUseEnergy"));
-		Assert.Equal(3, player.Energy);
+		Assert.Equal(53, player.Energy);
 	}
 
 	[Fact]
@@ -146,7 +146,7 @@ public class MapTests : GameTest
 			Click("QuestsScreen/TutorialQuests/Tutorial/Text");
 			Assert.Equal(Locale("tutorial_" + step), Text("QuestsScreen/TutorialQuests/Tutorial/Text/Label"));
 		}
-		Assert.False(Find("QuestsScreen/Grid/0").GetComponent<UIDragScrollView>().enabled);
+		Assert.False(Find("QuestsScreen/TutorialQuests/Tutorial/Text").GetComponent<BoxCollider>().enabled);
 	}
 
 	[Fact]

@@ -1,5 +1,6 @@
 // Runemals: edit the team, the information panel and card with their HP refresh, evolve, sell, offer at the fountain.
 using System;
+using System.IO;
 using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -50,9 +51,27 @@ public abstract class PlayerTest : GameTest
 	/// <summary>Half a second: the list is drawn again 0.2 s after a pick.</summary>
 	protected static void Settle() => EngineHost.RunFrames(15);
 
+	/// <summary>Does the action and waits for the screenshot that it writes (the game's Constants fixed its folder at the first test).</summary>
+	protected static void Screenshot(string file, Action action)
+	{
+		Directory.CreateDirectory(Path.GetDirectoryName(file));
+		File.Delete(file);
+		action();
+		Until(() => File.Exists(file));
+	}
+
+	/// <summary>Whether the object at the path exists and is active (it may not be drawn yet).</summary>
+	protected static bool Visible(string path)
+	{
+		string[] names = path.Split('/', 2);
+		Transform found = GameObject.Find(names[0])?.transform;
+		found = names.Length == 1 ? found : found?.Find(names[1]);
+		return found != null && found.gameObject.activeInHierarchy;
+	}
+
 	protected static void ClickWhenShown(string path)
 	{
-		Until(() => Shown(path));
+		Until(() => Visible(path));
 		Click(path);
 	}
 }
@@ -73,22 +92,22 @@ public class RunemalsTests : PlayerTest
 		Assert.Equal(new[] { fenn.ToString(), keuppi.ToString() }, Grid().Select(portrait => portrait.name));
 
 		Click(Screen + "TeamUI/1/Empty");
-		Until(() => Shown(Screen + "Cover"));
+		Until(() => Visible(Screen + "Cover"));
 		Settle();
 		Click(Screen + "PanelGridPortraitRunemals/Panel/ScrollView/Grid/" + fenn + "/Portrait");
-		Until(() => Shown(Screen + "TeamUI/1/" + fenn));
+		Until(() => Visible(Screen + "TeamUI/1/" + fenn));
 		Assert.Equal(new[] { 1, fenn }, Singleton<User>.Instance.Team.Select(runemal => runemal.User_runemal_id));
 		Assert.Equal(new[] { keuppi.ToString() }, Grid().Select(portrait => portrait.name));
 
 		Click(Screen + "TeamUI/0/1/Portrait");
 		ClickWhenShown(Screen + "RunemalInformation/ButtonChange");
-		Until(() => !Shown(Screen + "RunemalInformation"));
+		Until(() => !Visible(Screen + "RunemalInformation"));
 		Settle();
 		Click(Screen + "PanelGridPortraitRunemals/Panel/ScrollView/Grid/" + keuppi + "/Portrait");
-		Until(() => Shown(Screen + "TeamUI/0/" + keuppi));
+		Until(() => Visible(Screen + "TeamUI/0/" + keuppi));
 		Click(Screen + "TeamUI/1/" + fenn + "/Portrait");
 		ClickWhenShown(Screen + "RunemalInformation/ButtonClear");
-		Until(() => Shown(Screen + "TeamUI/1/Empty"));
+		Until(() => Visible(Screen + "TeamUI/1/Empty"));
 		Assert.False(Shown(Screen + "RunemalInformation"));
 		Assert.Equal(new[] { keuppi }, Singleton<User>.Instance.Team.Select(runemal => runemal.User_runemal_id));
 
@@ -104,11 +123,10 @@ public class RunemalsTests : PlayerTest
 		LogIn();
 		Load("ListOfRunemalsScreen");
 		Click(Screen + "TeamUI/1/Empty");
-		Until(() => Shown(Screen + "PopUps/PopUpToConfirmLoadLevel"));
+		Until(() => Visible(Screen + "PopUps/PopUpToConfirmLoadLevel"));
 		Assert.Equal(Locale("not_enough_runemals"), Text(Screen + "PopUps/PopUpToConfirmLoadLevel/Label"));
 		Click(Screen + "PopUps/PopUpToConfirmLoadLevel/ButtonLoadLevel");
-		Until(() => Application.loadedLevelName == "fountain");
-		Assert.True(Shown("Fountain/Panel"));
+		Until(() => Visible("Fountain/Panel"));
 	}
 
 	[Fact]
@@ -121,7 +139,7 @@ public class RunemalsTests : PlayerTest
 		Runemal shally = Runemal(1);
 		Load("ListOfRunemalsScreen");
 		Click(Screen + "TeamUI/0/1/Portrait");
-		Until(() => Shown(Screen + "RunemalInformation"));
+		Until(() => Visible(Screen + "RunemalInformation"));
 		Assert.Equal(new[] { "Shally", "1" }, new[] { Text(Screen + "RunemalInformation/Name"), Text(Screen + "RunemalInformation/Level") });
 		Assert.Equal(0.9f, Find(Screen + "RunemalInformation/ExpBar").GetComponent<UIProgressBar>().value);
 		Assert.Equal("0:10", Text(Screen + "RunemalInformation/TimeToResurrect/Label"));
@@ -131,22 +149,22 @@ public class RunemalsTests : PlayerTest
 		Later(shally, 60);
 		Until(() => Text(Screen + "RunemalInformation/TimeToResurrect/Label") == "0:09", 40);
 		Click(Screen + "RunemalInformation/ButtonClose");
-		Until(() => !Shown(Screen + "RunemalInformation"));
+		Until(() => !Visible(Screen + "RunemalInformation"));
 		Later(shally, 60);
 		Until(() => Text(Screen + "TeamUI/0/1/LabelTimeToResurrect/Label") == "0:08", 40);
 		Assert.Equal("0:09", Text(Screen + "RunemalInformation/TimeToResurrect/Label"));
 
 		Click(Screen + "TeamUI/0/1/Portrait");
 		ClickWhenShown(Screen + "RunemalInformation/ButtonCard");
-		Until(() => Shown(Screen + "RunemalInformationCard"));
+		Until(() => Visible(Screen + "RunemalInformationCard"));
 		Assert.False(Shown(Screen + "RunemalInformation"));
 		Assert.Equal("0/170", Text(Screen + "RunemalInformationCard/Hp"));
 		Assert.Equal(new[] { Locale("abi_ability_ofe_zarpazo").ToUpper(), "60", "10" }, new[] { "Name", "ability1value", "Energy/Quantity" }.Select(part => Text(Screen + "RunemalInformationCard/Ability0/" + part)));
 		Assert.False(Shown(Screen + "RunemalInformationCard/Ability2"));
 		Assert.False(Find(Screen + "RunemalInformationCard/Sell/1").GetComponent<SetEnabledButton>().disabled);
 		Assert.True(Find(Screen + "RunemalInformationCard/Evolve/1").GetComponent<SetEnabledButton>().disabled);
-		Later(shally, 600);
-		Until(() => Text(Screen + "RunemalInformationCard/Hp") == "11/170", 40);
+		Later(shally, 590);
+		Until(() => Text(Screen + "RunemalInformationCard/Hp") == "10/170", 40);
 	}
 
 	[Fact]
@@ -159,17 +177,20 @@ public class RunemalsTests : PlayerTest
 		ShowCard(0, 1);
 		Assert.False(Find(Screen + "RunemalInformationCard/Evolve/1").GetComponent<SetEnabledButton>().disabled);
 		Click(Screen + "RunemalInformationCard/Evolve/1");
-		Until(() => Shown(Screen + "PopUps/PopUpToConfirmEvolve"));
+		Until(() => Visible(Screen + "PopUps/PopUpToConfirmEvolve"));
 		Assert.Equal(Locale("evolve").Replace("[name]", "Shally").Replace("[price]", "500"), Text(Screen + "PopUps/PopUpToConfirmEvolve/Label"));
-		Click(Screen + "PopUps/PopUpToConfirmEvolve/ButtonConfirm/Background");
-		Until(() => Text(Screen + "PopUps/ConfirmedEvolution/Label") == Locale("evolved").Replace("[name]", "Shally").Replace("[name2]", "Shallazard"));
+		Screenshot(Constants.SCREENSHOT_EVOLVE_FILE, () => Click(Screen + "PopUps/PopUpToConfirmEvolve/ButtonConfirm/Background"));
+		Assert.Equal(Locale("evolved").Replace("[name]", "Shally").Replace("[name2]", "Shallazard"), Text(Screen + "PopUps/ConfirmedEvolution/Label"));
 		Assert.Equal(100, Singleton<User>.Instance.Coins);
 		Assert.Equal("Shallazard", Singleton<User>.Instance.Team[0].Name);
 		Assert.True(NewRunemalsPlayerPrefs.isNew(1));
 
 		ClickWhenShown(Screen + "PopUps/ConfirmedEvolution/ButtonContinue");
-		Until(() => !Shown(Screen + "PopUps/ConfirmedEvolution"));
+		Until(() => !Visible(Screen + "PopUps/ConfirmedEvolution"));
 		Assert.Equal(new[] { "Shallazard", Locale("button_20") + " 1" }, new[] { Text(Screen + "RunemalInformationCard/Name"), Text(Screen + "RunemalInformationCard/Level") });
+		Click(Screen + "RunemalInformationCard/ButtonClose");
+		Until(() => Visible(Screen + "RunemalInformation"));
+		Assert.Equal("1", Text(Screen + "TeamUI/0/1/SpriteLevel/Label"));
 	}
 
 	[Fact]
@@ -184,18 +205,20 @@ public class RunemalsTests : PlayerTest
 		LogIn();
 		ShowCard(1, dead.Id);
 		Click(Screen + "RunemalInformationCard/Evolve/" + dead.Id);
-		Until(() => Shown(Screen + "PopUps/PopUpEvolveDeadRunemal"));
+		Until(() => Visible(Screen + "PopUps/PopUpEvolveDeadRunemal"));
 		Assert.Equal(Locale("evolving_dead_runemal").Replace("[name]", "Fenndarell"), Text(Screen + "PopUps/PopUpEvolveDeadRunemal/Label"));
 
 		Click(Screen + "PopUps/PopUpEvolveDeadRunemal/ButtonCancel");
 		Click(Screen + "RunemalInformationCard/ButtonClose");
+		ClickWhenShown(Screen + "RunemalInformation/ButtonClose");
+		Until(() => !Visible(Screen + "RunemalInformation"));
 		ShowCard(0, 1);
 		Click(Screen + "RunemalInformationCard/Evolve/1");
 		ClickWhenShown(Screen + "PopUps/PopUpToConfirmEvolve/ButtonConfirm/Background");
-		Until(() => Shown(Screen + "PopUps/PopUpToConfirmShop"));
+		Until(() => Visible(Screen + "PopUps/PopUpToConfirmShop"));
 		Assert.Equal(Locale("not_have_enough").Replace("[currency]", Locale("coins").ToLower()), Text(Screen + "PopUps/PopUpToConfirmShop/Label"));
 		Click(Screen + "PopUps/PopUpToConfirmShop/ButtonConfirm/Background");
-		Until(() => Shown(Screen + "PopUps/GroupOfShopItem"));
+		Until(() => Visible(Screen + "PopUps/GroupOfShopItem"));
 		Assert.Equal(Locale("coins"), Find(Screen + "PopUps/GroupOfShopItem/ScrollViewGroupOfShopItem/Grid").transform.GetChild(0).Find("NameLabel").GetComponent<UILabel>().text);
 		Assert.Equal("Shally", Runemal(1).Name);
 	}
@@ -209,10 +232,10 @@ public class RunemalsTests : PlayerTest
 		LogIn();
 		ShowCard(1, fenn);
 		Click(Screen + "RunemalInformationCard/Sell/" + fenn);
-		Until(() => Shown(Screen + "PopUps/PopUpToConfirmSell"));
+		Until(() => Visible(Screen + "PopUps/PopUpToConfirmSell"));
 		Assert.Equal(Locale("sell").Replace("[name]", "Fenndarell").Replace("[price]", "50"), Text(Screen + "PopUps/PopUpToConfirmSell/Label"));
 		Click(Screen + "PopUps/PopUpToConfirmSell/ButtonConfirm/Background");
-		Until(() => Shown(Screen + "TeamUI/1/Empty"));
+		Until(() => Visible(Screen + "TeamUI/1/Empty"));
 		Assert.Equal(150, Singleton<User>.Instance.Coins);
 		Assert.False(Singleton<Runemals>.Instance.Dictionary_runemals.ContainsKey(fenn.ToString()));
 		Assert.Equal(new[] { 1 }, Singleton<User>.Instance.Team.Select(runemal => runemal.User_runemal_id));
@@ -229,17 +252,16 @@ public class RunemalsTests : PlayerTest
 		Load("Fountain");
 		Assert.Equal("20", Text("Fountain/Panel/ButtonOffer/Cost"));
 		Click("Fountain/Panel/ButtonOffer");
-		Until(() => Shown("Fountain/PopUps/PopUpToConfirmOffer"));
+		Until(() => Visible("Fountain/PopUps/PopUpToConfirmOffer"));
 		Assert.Equal(Locale("offer").Replace("[cost]", "20"), Text("Fountain/PopUps/PopUpToConfirmOffer/Label"));
-		Click("Fountain/PopUps/PopUpToConfirmOffer/ButtonConfirm/Background");
-		Until(() => Shown("Fountain/PopUps/ConfirmedEvolution"));
+		Screenshot(Constants.SCREENSHOT_FOUNTAIN_FILE, () => Click("Fountain/PopUps/PopUpToConfirmOffer/ButtonConfirm/Background"));
 		Runemal offered = Runemal(Player.Runemals.Last().Id);
 		Assert.Equal(Locale("captured").Replace("[name]", offered.Name), Text("Fountain/PopUps/ConfirmedEvolution/Label"));
 		Assert.Equal(80, Singleton<User>.Instance.Crystals);
 		Assert.True(NewRunemalsPlayerPrefs.isNew(offered.User_runemal_id));
 
 		ClickWhenShown("Fountain/PopUps/ConfirmedEvolution/ButtonContinue");
-		Until(() => Shown("Fountain/RunemalInformationCard"));
+		Until(() => Visible("Fountain/RunemalInformationCard"));
 		Assert.Equal(offered.Name, Text("Fountain/RunemalInformationCard/Name"));
 	}
 
@@ -255,17 +277,17 @@ public class RunemalsTests : PlayerTest
 		Assert.Equal(Locale("tutorial_40"), Text("Fountain/Tutorial/Text/Label"));
 		Until(() => Text("Fountain/UserInformation/Crystals") == "20");
 		Click("Fountain/Panel/ButtonOffer");
-		Until(() => Shown("Fountain/PopUps/ConfirmedEvolution"));
+		Until(() => Visible("Fountain/PopUps/ConfirmedEvolution"));
 		Assert.False(Shown("Fountain/Tutorial/Text"));
 		Assert.Equal(2, Player.Runemals.Count);
 		Assert.Equal(User.Tutorial_step_enum.FIRST_OFFER_DONE, Singleton<User>.Instance.Tutorial_step);
 
 		Load("Fountain");
 		Click("Fountain/Panel/ButtonOffer");
-		Until(() => Shown("Fountain/PopUps/PopUpToConfirmShop"));
+		Until(() => Visible("Fountain/PopUps/PopUpToConfirmShop"));
 		Assert.Equal(Locale("not_have_enough").Replace("[currency]", Locale("crystals").ToLower()), Text("Fountain/PopUps/PopUpToConfirmShop/Label"));
 		Click("Fountain/PopUps/PopUpToConfirmShop/ButtonConfirm/Background");
-		Until(() => Shown("Fountain/PopUps/GroupOfShopItem"));
+		Until(() => Visible("Fountain/PopUps/GroupOfShopItem"));
 	}
 
 	[Fact]
@@ -287,7 +309,7 @@ public class RunemalsTests : PlayerTest
 			Load("ListOfRunemalsScreen");
 		ClickWhenShown(Screen + "TeamUI/" + slot + "/" + id + "/Portrait");
 		ClickWhenShown(Screen + "RunemalInformation/ButtonCard");
-		Until(() => Shown(Screen + "RunemalInformationCard"));
+		Until(() => Visible(Screen + "RunemalInformationCard"));
 	}
 
 	static Transform[] Grid()

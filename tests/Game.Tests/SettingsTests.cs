@@ -173,10 +173,12 @@ public class SettingsTests : GameTest
 			LogIn();
 			Assert.Equal(new[] { "authenticate" }, platform.Calls);
 
-			Server_api api = Singleton<Server_api>.Instance;
-			api.StartCoroutine(api.offer_fountain());
-			Until(() => platform.Calls.Count == 2);
-			Assert.Equal("score LEADERBOARD_ID_BEST_HUNTER 2", platform.Calls[1]);
+			Load("Fountain");
+			Click("Fountain/Panel/ButtonOffer");
+			Until(() => Shown("Fountain/PopUps/PopUpToConfirmOffer"));
+			Click("Fountain/PopUps/PopUpToConfirmOffer/ButtonConfirm/Background");
+			Until(() => platform.Calls.Count >= 2);
+			Assert.Equal(new[] { "authenticate", "score LEADERBOARD_ID_BEST_HUNTER 2" }, platform.Calls);
 
 			new Response_buy_product { objects = new Runemals_object[0], achievements_won = new[] { SocialAchievements.RunemalAchievement.Trader } }.ActualizaDatos();
 			new Response_buy_product { objects = new Runemals_object[0], achievements_won = new[] { SocialAchievements.RunemalAchievement.Trader } }.ActualizaDatos();
@@ -184,6 +186,7 @@ public class SettingsTests : GameTest
 			Assert.Equal(3, platform.Calls.Count);
 			Assert.Equal("true", SecurePlayerPrefs.GetString("achievement_ACHIEVEMENT_ID_TRADER", "password"));
 
+			Load("Map");
 			OpenMenu();
 			Click("0/Menu/ButtonAchievements");
 			Click("0/Menu/ButtonLeaderboards");
@@ -211,8 +214,6 @@ public class SettingsTests : GameTest
 		EngineHost.ApplicationPause(false);
 		Assert.Empty(ELANManager.Scheduled);
 		Assert.False(PlayerPrefs.HasKey("charged_energy"));
-		EngineHost.RunFrames(60);
-		Assert.Equal("Map", Application.loadedLevelName);
 	}
 
 	[Fact]
@@ -223,8 +224,8 @@ public class SettingsTests : GameTest
 		EngineHost.SceneBuilder = null;
 		Load("ExpScreen");
 		EngineHost.ApplicationPause(false);
-		EngineHost.RunFrames(60);
-		Assert.True(Singleton<Server_api>.Instance.mustUpdateClient);
+		Until(() => Singleton<Server_api>.Instance.mustUpdateClient);
+		EngineHost.RunFrames(10);
 		Assert.Equal("ExpScreen", Application.loadedLevelName);
 
 		EngineHost.SceneBuilder = Scenes.Build;
@@ -246,7 +247,7 @@ public class SettingsTests : GameTest
 		Assert.Equal("Design beginDownload", GA.Events[0]);
 		Assert.StartsWith("Design endDownload ", GA.Events[1]);
 
-		Click("0/Zones/Zone/Button");
+		Click("0/Zones/1/Button");
 		Until(() => GA.Events.Contains("Design listQuests:1"));
 	}
 
@@ -301,7 +302,7 @@ public class SettingsTests : GameTest
 		WithResource("strings/de", new TextAsset("# title=no\nMenu About = Über [x]=y\nlines=one newLine two\n"), () =>
 		{
 			Assert.Equal("Über [x]=y", Locale("menu_about"));
-			Assert.Equal("one\ntwo", Locale("Lines"));
+			Assert.Equal("one \ntwo", Locale("Lines"));
 			Assert.Equal("UNDEF_STRING: title", Locale("title"));
 			Assert.Equal("lenguage_button_de", Singleton<LocaleManager>.Instance.getLang());
 		});

@@ -20,6 +20,7 @@ public class StoryTests : GameTest
 	{
 		Until(() => StoryModeScreenManager.step == step && Line.text.Length > 0);
 		string text = Locale("story_" + chapter + "_" + step);
+		Assert.DoesNotContain("UNDEF", text);
 		Assert.StartsWith(Line.text, text);
 		Assert.NotEqual(text, Line.text);
 		Click("StoryMode/AllDisplay");
@@ -43,7 +44,7 @@ public class StoryTests : GameTest
 		Assert.False(Shown("StoryMode/ButtonStart"));
 		for (int step = 0; step < 6; step++)
 			Step(0, step);
-		Assert.True(Shown("StoryMode/Choice/Red"), Scenes.Shown());
+		Assert.True(Shown("StoryMode/Choice/Red"));
 
 		Step(0, 6, false);
 		Click("StoryMode/AllDisplay");
@@ -54,11 +55,12 @@ public class StoryTests : GameTest
 		Assert.True(Shown("StoryMode/Choice/ChoosedRunemal"));
 		Click("StoryMode/Choice/ButtonContinue");
 
-		Step(0, 7);
+		Step(0, 7, false);
 		Assert.Equal(new[] { "Fenndarell" }, User.Instance.Team.Select(runemal => runemal.Name));
 		Assert.Equal(new[] { 4 }, player.Runemals.Select(runemal => runemal.S.Id));
 		Assert.False(Shown("StoryMode/Choice"));
 		Assert.True(Shown("StoryMode/Step5"));
+		Click("StoryMode/AllDisplay");
 		for (int step = 8; step <= 10; step++)
 			Step(0, step);
 		Until(() => Application.loadedLevelName == "Combat");

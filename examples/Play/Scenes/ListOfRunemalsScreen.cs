@@ -19,7 +19,8 @@ public static partial class Scenes
 		next.gameObjectPanelGridPortraitRunemals = list.gameObject;
 		team.parentPanelGridPortraitRunemals = list.gameObjectParentPanelGridPortraitRunemals;
 		RunemalInformationManager information = RunemalInformation(root, next, team, card, list.gameObjectGrid.transform);
-		team.gameObjectRunemalInformation = information.gameObject;
+		team.gameObjectRunemalInformation = card.scriptOnClickButtonChangeRunemalInformationCard.nextGameObject = information.gameObject;
+		next.scriptTeamInformationListOfRunemals = team;
 		team.scriptsSetEnabledButtonTeamTutorial = new SetEnabledButtonTeamTutorial[0];
 		team.scriptsSetPortraitRunemal = new SetPortraitRunemal[3];
 		team.gameObjectsEmptyRunemal = new GameObject[3];
