@@ -30,7 +30,7 @@ public class OnClickEnemyRunemal : MonoBehaviour {
 			else if(stateChooseAbilities.indexAttractedTarget[stateChooseAbilities.indexActiveRunemal] != -1)
 				Debug.Log(" SE CLICKO EN UN ENEMIGO cuando el del team estaba attrack ");
 			else if(stateChooseAbilities.state == StateChooseAbilities.State.choosedAbilityWithoutSelectEnemiesTargets ||
-				stateChooseAbilities.state == StateChooseAbilities.State.choosedAbilityAndSelectedTargets){
+				(stateChooseAbilities.state == StateChooseAbilities.State.choosedAbilityAndSelectedTargets && Singleton<User>.Instance.Team[stateChooseAbilities.indexActiveRunemal].Abilities[stateChooseAbilities.indexChoosedAbility[stateChooseAbilities.indexActiveRunemal]].abilityAgainstEnemies())){
 				// indexSelectedTargets holds a fixed number of slots for each member, with -1 for
 				// a free slot.
 				int indexRepeated = Array.FindIndex(stateChooseAbilities.indexSelectedTargets[stateChooseAbilities.indexActiveRunemal],x => x == index);

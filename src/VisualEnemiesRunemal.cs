@@ -445,7 +445,7 @@ public class VisualEnemiesRunemal : MonoBehaviour
         if (position > -1)
         {
             // Shifts the later active icons one slot left and then hides the last one, so active
-            // icons stay packed at the front. If every slot was active, none is hidden.
+            // icons stay packed at the front.
             for (int j = position; j < spritesStates[indexRunemal].Length - 1; j++)
             {
                 if (spritesStates[indexRunemal][j + 1].gameObject.activeSelf)
@@ -458,6 +458,7 @@ public class VisualEnemiesRunemal : MonoBehaviour
                     j = spritesStates[indexRunemal].Length - 1;
                 }
             }
+            spritesStates[indexRunemal][spritesStates[indexRunemal].Length - 1].gameObject.SetActive(false);
 
             if (state == Runemal.enum_type_state.STEALTH)
             {

@@ -625,8 +625,7 @@ public class VisualTeamRunemal : MonoBehaviour
         if (indextargetState > -1) {
             int j = indextargetState;
             bool broken = false;
-            // Stops at the second-to-last slot. If every slot was active, the last one keeps its
-            // sprite and stays on, showing the shifted sprite twice.
+            // Stops at the second-to-last slot; the last slot is hidden after the shift.
             while (j < this.spritesStates[index].Length - 1 && !broken) {
                 if (this.spritesStates[index][j + 1].gameObject.activeSelf) { //si la state de la siguente esta activada, passale la seva state a l'anterior
                     this.spritesStates[index][j].spriteName = this.spritesStates[index][j + 1].spriteName;
@@ -636,6 +635,7 @@ public class VisualTeamRunemal : MonoBehaviour
                 }
                 j++;
             }
+            this.spritesStates[index][this.spritesStates[index].Length - 1].gameObject.SetActive(false);
             if (state == Runemal.enum_type_state.STEALTH)
                 this.runemalPImage[index].alpha = 1f;
         }

@@ -12,6 +12,7 @@ EngineHost.PersistentDataPath = persistent;
 EngineHost.Platform = RuntimePlatform.LinuxPlayer;
 EngineHost.Reset();
 EngineHost.SceneBuilder = Scenes.Build;
+EngineHost.SceneNames = Scenes.Names;
 Application.LoadLevel("Downloader");
 
 // The game waits for the player once nothing has been logged for 600 frames (20 s of game time). The first start asks

@@ -17,6 +17,8 @@ namespace UnityEngine
 		public static RuntimePlatform Platform = RuntimePlatform.Android;
 		public static SystemLanguage SystemLanguage = SystemLanguage.English;
 		public static Action<string> SceneBuilder;
+		// The scenes in the build, as named: a level loaded by another case of a listed name takes the listed one.
+		public static List<string> SceneNames = new List<string>();
 		public static float FrameStep = 1f / 30;
 		public static HashSet<KeyCode> KeysDown = new HashSet<KeyCode>();
 		public static List<string> OpenedUrls = new List<string>();
@@ -319,7 +321,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in objects.ToArray())
 				if (!go.destroyed && go.transform.parent == null && !go.keepOnLoad) DestroyNow(go);
-			loadedLevelName = name;
+			loadedLevelName = EngineHost.SceneNames.Find(n => string.Equals(n, name, StringComparison.OrdinalIgnoreCase)) ?? name;
 			EngineHost.BuildScene(() => { if (EngineHost.SceneBuilder != null) EngineHost.SceneBuilder(name); });
 			if (operation != null) operation.isDone = true;
 		}

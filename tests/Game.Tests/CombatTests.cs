@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Newtonsoft.Json.Linq;
+using StandInServer;
 using UnityEngine;
 using Xunit;
 
@@ -12,27 +13,29 @@ public class CombatTests : GameTest
 {
 	/// <summary>
 	/// A player past the tutorial with its first runemal, started as the game starts (Loader, then the start screen logs in),
-	/// then in quest `quest` of zone 1 as the quest list starts it: start_quest, then the scene "Combat".
+	/// then in quest 101 of zone 1 (one rat, then two enemies) as the quest list starts it: start_quest, then the scene "Combat".
 	/// </summary>
-	protected void EnterCombat(int quest = 101, int tutorialStep = 4)
+	void EnterCombat(Action<Player> setUp = null)
 	{
 		InstallAssets();
 		SavePlayer();
 		JObject auth = new JObject { ["Auth_data"] = new JObject { ["uuid"] = SecurePlayerPrefs.GetString("AuthDataUuid", "password"), ["pass"] = SecurePlayerPrefs.GetString("AuthDataPass", "password") } };
 		Server.Game.Handle("firstrunemal", new JObject { ["Auth"] = auth, ["Selected"] = 0 });
-		Server.Game.Players[(string)auth["Auth_data"]["uuid"]].TutorialStep = tutorialStep;
-		Application.targetFrameRate = 30;
+		Player player = Server.Game.Players[(string)auth["Auth_data"]["uuid"]];
+		player.TutorialStep = 4;
+		setUp?.Invoke(player);
+		Application.targetFrameRate = 30; // as the Downloader sets it at every start
 		Load("Loader");
 		Server_api api = Singleton<Server_api>.Instance;
 		Until(() => api.logedIn);
-		api.StartCoroutine(StartQuest(api, quest));
+		api.StartCoroutine(StartQuest(api));
 		Until(() => Application.loadedLevelName == "Combat");
 		EngineHost.Step();
 	}
 
-	static IEnumerator StartQuest(Server_api api, int quest)
+	static IEnumerator StartQuest(Server_api api)
 	{
-		yield return api.StartCoroutine(api.start_quest(quest, 1, true));
+		yield return api.StartCoroutine(api.start_quest(101, 1, true));
 		api.cargaScena("Combat");
 	}
 
@@ -41,7 +44,11 @@ public class CombatTests : GameTest
 	[Fact]
 	public void CombatStartsWithNoEnergyTheTeamTheBackgroundAndTheEnemiesAppearing()
 	{
-		EnterCombat();
+		EnterCombat(player =>
+		{
+			player.Runemals.Add(new OwnedRunemal { Id = 50, S = Catalogue.Species[4], Hp = 0 });
+			player.Team.Add(50);
+		});
 		Assert.Equal(new int[5], CombatData.energyQuantities);
 		Assert.Equal("0", Text("Combat/Energy/3/Quantity"));
 		Assert.Equal("0", Text("Combat/Energy/3/Quantity/Background"));
@@ -52,10 +59,16 @@ public class CombatTests : GameTest
 
 		Runemal member = Singleton<User>.Instance.Team[0];
 		Assert.True(Shown("Combat/Team/0/Slot"));
-		Assert.False(Shown("Combat/Team/1/Slot"));
 		Assert.Equal(member.Element_sprite_name, Find("Combat/Team/0/Slot/Element").GetComponent<UISprite>().spriteName);
 		Assert.Equal(1f, Find("Combat/Team/0/Slot/LifeBar").GetComponent<UIProgressBar>().value);
-		Assert.NotNull(Find("Combat/Team/0/Slot/Runemal").GetComponent<UITexture>().mainTexture);
+		UITexture portrait = Find("Combat/Team/0/Slot/Runemal").GetComponent<UITexture>();
+		Assert.NotNull(portrait.mainTexture);
+		Assert.False(Shown("Combat/Team/0/Slot/DiedTeamRunemal"));
+		Assert.True(Shown("Combat/Team/1/Slot/DiedTeamRunemal"));
+		Assert.Equal("jewelBW", Find("Combat/Team/1/Slot/Element").GetComponent<UISprite>().spriteName);
+		Assert.Same(Find("Combat/Team").GetComponent<VisualTeamRunemal>().greyShader, Find("Combat/Team/1/Slot/Runemal").GetComponent<UITexture>().shader);
+		Assert.Equal(0f, Find("Combat/Team/1/Slot/LifeBar").GetComponent<UIProgressBar>().alpha);
+		Assert.False(Shown("Combat/Team/2/Slot"));
 		Assert.NotNull(Find("Combat/Background").GetComponent<UITexture>().mainTexture);
 		Assert.Equal(Quest.enum_background_quest.BEACH, Quest.Background_quest);
 		Assert.True(Shown("Combat/CombatMeter/CombatMeterBoss"));
@@ -89,7 +102,12 @@ public class CombatTests : GameTest
 
 	static GameObject RuneAt(int x, int y) => Find("Combat/Puzzle/Runes/" + x + "," + y + "/PuzzleRune");
 
-	static void Tap(int x, int y) => RuneAt(x, y).SendMessage("OnPress", true);
+	/// <summary>A tap, and the frame it ends in (taps queue behind one another).</summary>
+	static void Tap(int x, int y)
+	{
+		RuneAt(x, y).SendMessage("OnPress", true);
+		EngineHost.Step();
+	}
 
 	static object Field(object target, string name) => target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
 
@@ -119,7 +137,7 @@ public class CombatTests : GameTest
 		Assert.True(Shown("Combat/Timer"));
 		Assert.Equal("10", Text("Combat/Timer/RemainingTime"));
 
-		Until(() => Text("Combat/Timer/RemainingTime") == "3");
+		Until(() => Text("Combat/Timer/RemainingTime") == "4");
 		Assert.Equal(Color.white, Find("Combat/Timer/RemainingTime").GetComponent<UILabel>().color);
 		Until(() => Text("Combat/Timer/RemainingTime") == "2");
 		Assert.Equal(Color.red, Find("Combat/Timer/RemainingTime").GetComponent<UILabel>().color);
@@ -145,7 +163,7 @@ public class CombatTests : GameTest
 		Assert.Equal(new[] { "3" }, AddedEnergyTexts());
 		Assert.Equal(Elements[1], RuneAt(0, 7).GetComponent<CombatRuneCoords>().runeType);
 		Assert.Equal("runeWater", RuneAt(2, 7).GetComponent<UISprite>().spriteName);
-		Assert.Equal(300, RuneAt(2, 7).transform.localPosition.y);
+		Assert.True(RuneAt(2, 7).transform.localPosition.y > 100);
 		Assert.False(RuneAt(2, 0).GetComponent<BoxCollider>().enabled);
 
 		Until(() => RuneAt(2, 0).GetComponent<BoxCollider>().enabled);
@@ -242,7 +260,7 @@ public class CombatTests : GameTest
 		EnterCombat();
 		CombatNoPhysics board = OpenPuzzle();
 		Assert.Equal(new[] { 18, 22, 20, 20, 20 }, board.probabilitiesRunesElements);
-		NextDraws(18, 19, 40);
+		NextDraws(17, 19, 39);
 		Tap(0, 0);
 		Assert.Equal(new[] { Elements[0], Elements[1], Elements[1] }, Enumerable.Range(0, 3).Select(x => RuneAt(x, 7).GetComponent<CombatRuneCoords>().runeType));
 

@@ -16,10 +16,13 @@ public abstract class CombatPlayTest : GameTest
 	protected static StateChooseAbilities Choose => Find("Combat/ChooseAbilities").GetComponent<StateChooseAbilities>();
 	protected static Tutorial Hints => Find("Combat/Tutorial").GetComponent<Tutorial>();
 
-	/// <summary>Logs in (setUp changes the player on the server first), starts quest `quest` and loads the scene Combat.</summary>
-	protected Player EnterCombat(int quest, Action<Player> setUp = null)
+	/// <summary>Logs in (setUp changes the player on the server first), reaches the tutorial step (as earlier quests left it),
+	/// starts quest `quest` and loads the scene Combat.</summary>
+	protected Player EnterCombat(int quest, Action<Player> setUp = null, User.Tutorial_step_enum step = User.Tutorial_step_enum.FIRST_OFFER_DONE)
 	{
 		Player player = LogIn(setUp);
+		player.TutorialStep = (int)step;
+		User.Instance.Tutorial_step = step;
 		Application.targetFrameRate = 30;
 		Server_api api = Singleton<Server_api>.Instance;
 		api.StartCoroutine(StartQuest(api, quest));
@@ -33,9 +36,13 @@ public abstract class CombatPlayTest : GameTest
 		api.cargaScena("Combat");
 	}
 
-	/// <summary>Adds runemals of these species to the team; a 0 among them marks the next one dead.</summary>
+	/// <summary>The server's dice always in the middle: no miss, no spread of damage.</summary>
+	class MiddleDice : System.Random { public override double NextDouble() => 0.5; }
+
+	/// <summary>Adds runemals of these species to the team (a 0 among them marks the next one dead) and fixes the server's dice.</summary>
 	protected static Action<Player> With(params int[] species) => player =>
 	{
+		player.Rng = new MiddleDice();
 		bool dead = false;
 		foreach (int id in species)
 		{
@@ -119,10 +126,13 @@ public class CombatTurnTests : CombatPlayTest
 	[Fact]
 	public void ConfirmingPlaysTheTurnOnTheServerAndShowsItsHitsThenTheGateAgain()
 	{
-		Player player = EnterCombat(12);
-		OpenAbilities(0, 0, 4, 0, 0);
+		Player player = EnterCombat(12, With(7));
+		OpenAbilities(0, 15, 4, 0, 0);
 		ClickAbility(1);
 		ClickEnemy(1);
+		Until(() => Choose.indexActiveRunemal == 1);
+		ClickAbility(2);
+		ClickEnemy(0);
 		Until(() => ConfirmShown);
 		Click("Combat/ChooseAbilities/ButtonConfirm");
 
@@ -132,13 +142,18 @@ public class CombatTurnTests : CombatPlayTest
 		Assert.Equal((-Information_turn.Instance.Values_target_runemals_from_user[0][0]).ToString(), damage.text);
 		Assert.Equal((1f, 0f), (damage.color.r, damage.color.g));
 		Assert.Equal(Locale("abi_ability_ofe_attack"), Text("Combat/Particles/AbilityName/Label"));
+		UISprite petrified = Find("Combat/Enemies/0/Slot/States/State0").GetComponent<UISprite>();
+		Until(() => petrified.gameObject.activeSelf);
+		Assert.Equal("state_petrified", petrified.spriteName);
+		Assert.Equal(Locale("abi_ability_ofe_tentaculo"), Text("Combat/Particles/AbilityName/Label"));
 
 		Until(() => CombatData.state == CombatData.StatesCombat.waitStartPuzzle && Shown("Combat/WaitStartPuzzle"));
 		Runemal member = User.Instance.Team[0];
 		Enemy mantis = Current_quest.Instance.Quest.Combat.Enemies[1];
 		Assert.Equal((player.Session.Team[0].Hp, player.Session.Enemies[1].Hp), (member.Hp, mantis.Hp));
-		Assert.InRange(mantis.Hp, 55, 65);
-		Assert.Equal(120, Current_quest.Instance.Quest.Combat.Enemies[0].Hp);
+		Assert.Equal((60, 60), (mantis.Hp, Current_quest.Instance.Quest.Combat.Enemies[0].Hp));
+		Assert.False(petrified.gameObject.activeSelf);
+		Assert.Empty(Current_quest.Instance.Quest.Combat.Enemies[0].States);
 		Until(() => Find("Combat/Enemies/1/Slot/LifeBar").GetComponent<UIProgressBar>().value == mantis.Hp / 100f);
 		Until(() => Find("Combat/Team/0/Slot/LifeBar").GetComponent<UIProgressBar>().value == member.Hp / 170f);
 		Assert.Equal(new[] { 0, 0, 1, 0, 0 }, CombatData.energyQuantities);
@@ -181,6 +196,59 @@ public class CombatTurnTests : CombatPlayTest
 		Assert.Equal(StoryModeScreenManager.colorSpeakers("Havok"), Find("Combat/Tutorial/TutorialText(Clone)/Text").GetComponent<UILabel>().color);
 		Until(() => !Shown("Combat/Tutorial"));
 		Until(() => GameObject.Find("amb_forest") != null, 1100);
+	}
+
+	[Fact]
+	public void AttractionForcesTheTargetStealthHidesAnEnemyAndAReviveTakesTheDead()
+	{
+		EnterCombat(12, With(0, 4));
+		OpenAbilities(0, 0, 9, 0, 0);
+		StateChooseAbilities choose = Choose;
+		List<Enemy> enemies = Current_quest.Instance.Quest.Combat.Enemies;
+		choose.indexAttractedTarget[0] = 0;
+		ClickAbility(1);
+		Assert.Equal(new[] { 0 }, choose.indexSelectedTargets[0]);
+
+		ClickAbility(1);
+		choose.indexAttractedTarget[0] = -1;
+		enemies[0].States.Add(State.STEALTH);
+		ClickAbility(1);
+		Assert.Equal(new[] { 1 }, choose.indexSelectedTargets[0]);
+		ClickEnemy(0);
+		Assert.Equal(new[] { 1 }, choose.indexSelectedTargets[0]);
+		Assert.False(Shown("Combat/Enemies/0/Slot/ParentEnemy/Enemy/SelectedTargetEnemy"));
+
+		ClickAbility(1);
+		User.Instance.Team[0].Abilities[3].Type_ability = Type.REVIVE;
+		ClickAbility(3);
+		Assert.Equal(new[] { 1 }, choose.indexSelectedTargets[0]);
+		Assert.True(Shown("Combat/Team/1/Slot/SelectedTargetTeam"));
+		Until(() => ConfirmShown);
+		ClickEnemy(1);
+		EngineHost.RunFrames(10);
+		Assert.Equal(new[] { 1 }, choose.indexSelectedTargets[0]);
+		Assert.True(ConfirmShown);
+		Assert.Equal(new[] { 0, 0, 1, 0, 0 }, CombatData.energyQuantities);
+	}
+
+	[Fact]
+	public void AHiddenStateLeavesTheOtherIconsPackedWithoutAStaleLastOne()
+	{
+		EnterCombat(101);
+		VisualTeamRunemal team = Find("Combat/Team").GetComponent<VisualTeamRunemal>();
+		VisualEnemiesRunemal enemies = Find("Combat/Enemies").GetComponent<VisualEnemiesRunemal>();
+		foreach (State state in new[] { State.FEAR, State.BLIND, State.MUTE, State.DISEASE })
+		{
+			team.showTargetState(0, state);
+			enemies.showTargetState(0, state);
+		}
+		foreach (State state in new[] { State.DISEASE, State.FEAR })
+		{
+			team.hideState(0, state);
+			enemies.hideState(0, state);
+		}
+		foreach (string slot in new[] { "Combat/Team/0/Slot/States", "Combat/Enemies/0/Slot/States" })
+			Assert.Equal(new[] { "state_blind", "state_mute" }, Find(slot).GetComponentsInChildren<UISprite>().Select(icon => icon.spriteName));
 	}
 
 	[Fact]

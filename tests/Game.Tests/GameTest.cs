@@ -28,6 +28,7 @@ public abstract class GameTest : IDisposable
 		EngineHost.Reset();
 		EngineHost.EchoLog = false;
 		EngineHost.SceneBuilder = Scenes.Build;
+		EngineHost.SceneNames = Scenes.Names;
 		Config("serverurl", ServerUrl);
 	}
 

@@ -64,6 +64,8 @@ public class MapTests : GameTest
 		Assert.True(Shown("QuestsScreen/PopUpStartQuest/Card/ButtonStart/Inside"));
 
 		player.Team.Clear();
+		// Constants keeps the data folder of the first test of the run: the game's folder is made by its download.
+		Directory.CreateDirectory(Path.GetDirectoryName(Constants.SCREENSHOT_QUEST_FILE));
 		Click("QuestsScreen/PopUpStartQuest/Card/ButtonStart");
 		Until(() => Application.loadedLevelName == "Combat");
 		Assert.Equal(102, player.Session.Quest.Id);

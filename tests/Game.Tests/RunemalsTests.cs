@@ -8,7 +8,8 @@ using StandInServer;
 using UnityEngine;
 using Xunit;
 
-/// <summary>A saved player arranged on the server stand-in (past the tutorials unless said), logged in from its login reply.</summary>
+/// <summary>A saved player arranged on the server stand-in (past the tutorials unless said) with Shally (id 1, 90 of 100
+/// experience) in its team, logged in from its login reply.</summary>
 public abstract class PlayerTest : GameTest
 {
 	protected Player Player;
@@ -117,11 +118,17 @@ public class RunemalsTests : PlayerTest
 	}
 
 	[Fact]
-	public void WithNoSpareRunemalAnEmptySlotOffersTheFountain()
+	public void TheOnlyRunemalCannotBeSoldAndAnEmptySlotOffersTheFountain()
 	{
 		NewPlayer();
 		LogIn();
-		Load("ListOfRunemalsScreen");
+		ShowCard(0, 1);
+		Assert.True(Find(Screen + "RunemalInformationCard/Sell/1").GetComponent<SetEnabledButton>().disabled);
+		Click(Screen + "RunemalInformationCard/Sell/1");
+		Click(Screen + "RunemalInformationCard/ButtonClose");
+		ClickWhenShown(Screen + "RunemalInformation/ButtonClose");
+		Until(() => !Visible(Screen + "RunemalInformation"));
+		Assert.False(Shown(Screen + "PopUps/PopUpToConfirmSell"));
 		Click(Screen + "TeamUI/1/Empty");
 		Until(() => Visible(Screen + "PopUps/PopUpToConfirmLoadLevel"));
 		Assert.Equal(Locale("not_enough_runemals"), Text(Screen + "PopUps/PopUpToConfirmLoadLevel/Label"));
@@ -134,7 +141,7 @@ public class RunemalsTests : PlayerTest
 	{
 		NewPlayer();
 		Player.Runemals[0].Hp = 0;
-		int keuppi = Own(7).Id;
+		Own(7);
 		LogIn();
 		Runemal shally = Runemal(1);
 		Load("ListOfRunemalsScreen");

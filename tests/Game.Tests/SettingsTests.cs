@@ -74,7 +74,9 @@ public class SettingsTests : GameTest
 		Config("musicenabled", "false");
 		Config("soundenabled", "false");
 		LogIn();
+		WriteSound("long", 5);
 		OpenMenu();
+		Audio.playSFX("long");
 		EngineHost.RunFrames(30);
 		Assert.Null(Audio.backgroundMusic.clip);
 		Assert.True(Shown("0/Menu/ButtonSFX/Strikethrough"));
@@ -214,6 +216,13 @@ public class SettingsTests : GameTest
 		EngineHost.ApplicationPause(false);
 		Assert.Empty(ELANManager.Scheduled);
 		Assert.False(PlayerPrefs.HasKey("charged_energy"));
+
+		// In a combat the runemals' revival is not announced.
+		EngineHost.SceneBuilder = null;
+		Singleton<Current_quest>.Instance.Quest = new Quest { Combat = new Combat(false, new List<Enemy>()) };
+		Load("Combat");
+		EngineHost.ApplicationPause(true);
+		Assert.Equal(new[] { Locale("charged_energy") }, ELANManager.Scheduled.Select(n => n.message));
 	}
 
 	[Fact]
@@ -254,7 +263,7 @@ public class SettingsTests : GameTest
 	[Fact]
 	public void TheMusicFollowsTheSceneAndTheBossOfTheQuestFadingBetweenTracks()
 	{
-		string[] tracks = { "rm_menu", "rm_final_boss", "rm_normalboss", "rm_historia", "rm_fuente" };
+		string[] tracks = { "rm_menu", "rm_final_boss", "rm_normalboss", "rm_combat", "rm_historia", "rm_fuente" };
 		Dictionary<string, AudioClip> clips = tracks.ToDictionary(track => track, track => new AudioClip { name = track });
 		foreach (string track in tracks)
 			EngineHost.RegisterResource("m/" + track, clips[track]);
@@ -282,6 +291,8 @@ public class SettingsTests : GameTest
 		Singleton<Current_quest>.Instance.Quest.Type_quest = 0;
 		Load("Combat");
 		Until(() => Audio.backgroundMusic.clip == clips["rm_normalboss"]);
+		Singleton<Current_quest>.Instance.Quest.Combat.Is_boss = false;
+		Until(() => Audio.backgroundMusic.clip == clips["rm_combat"]);
 	}
 
 	[Fact]

@@ -1,4 +1,5 @@
 // Story jobs: play a story chapter, choose the first runemal; the rules of the chapter summary.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -15,8 +16,9 @@ public class StoryTests : GameTest
 
 	static UILabel Line => Find("StoryMode/Text/Label").GetComponent<UILabel>();
 
-	/// <summary>Waits for the step's line to start typing, checks it, completes it with a tap and, unless last, taps on.</summary>
-	static void Step(int chapter, int step, bool next = true)
+	/// <summary>Waits for the step's line to start typing, checks it, completes it with a tap and, unless last, taps on;
+	/// returns the step's background.</summary>
+	static Texture Step(int chapter, int step, bool next = true)
 	{
 		Until(() => StoryModeScreenManager.step == step && Line.text.Length > 0);
 		string text = Locale("story_" + chapter + "_" + step);
@@ -25,8 +27,10 @@ public class StoryTests : GameTest
 		Assert.NotEqual(text, Line.text);
 		Click("StoryMode/AllDisplay");
 		Assert.Equal(text, Line.text);
+		Texture background = Find("StoryMode/Background").GetComponent<UITexture>().mainTexture;
 		if (next)
 			Click("StoryMode/AllDisplay");
+		return background;
 	}
 
 	[Fact]
@@ -42,8 +46,8 @@ public class StoryTests : GameTest
 
 		Assert.Equal(Locale("button_35") + " 1", Text("StoryMode/Title/Tittle"));
 		Assert.False(Shown("StoryMode/ButtonStart"));
-		for (int step = 0; step < 6; step++)
-			Step(0, step);
+		Texture[] backgrounds = Enumerable.Range(0, 6).Select(step => Step(0, step)).ToArray();
+		Assert.Equal(new[] { 0, 1, 1, 1, 1, 2 }, backgrounds.Select(background => Array.IndexOf(backgrounds.Distinct().ToArray(), background)));
 		Assert.True(Shown("StoryMode/Choice/Red"));
 
 		Step(0, 6, false);

@@ -417,6 +417,7 @@ public static partial class Scenes
 		visualCombat.widgetButtonConfirmChoosedAbilities = confirmSprite;
 		visualCombat.scriptTutorial = tutorial;
 		choose.visualCombat = visualCombat;
+		board.visualCombat = visualCombat;
 		CombatData combatData = root.AddComponent<CombatData>();
 		combatData.scriptTutorial = tutorial;
 		combatData.scriptOnClickButtonPauseGamePause = pause;

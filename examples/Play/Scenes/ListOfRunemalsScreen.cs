@@ -21,7 +21,7 @@ public static partial class Scenes
 		RunemalInformationManager information = RunemalInformation(root, next, team, card, list.gameObjectGrid.transform);
 		team.gameObjectRunemalInformation = card.scriptOnClickButtonChangeRunemalInformationCard.nextGameObject = information.gameObject;
 		next.scriptTeamInformationListOfRunemals = team;
-		team.scriptsSetEnabledButtonTeamTutorial = new SetEnabledButtonTeamTutorial[0];
+		team.scriptsSetEnabledButtonTeamTutorial = new SetEnabledButtonTeamTutorial[3];
 		team.scriptsSetPortraitRunemal = new SetPortraitRunemal[3];
 		team.gameObjectsEmptyRunemal = new GameObject[3];
 		for (int i = 0; i < 3; i++)
@@ -34,6 +34,8 @@ public static partial class Scenes
 			OnClickEmptyRunemal empty = Add<OnClickEmptyRunemal>(Button("Empty", slot));
 			empty.scriptTeamInformationListOfRunemals = team;
 			team.gameObjectsEmptyRunemal[i] = empty.gameObject;
+			// The first combat's tutorial turns the slots off.
+			team.scriptsSetEnabledButtonTeamTutorial[i] = portrait.scriptSetEnabledButtonTeamTutorial = empty.scriptSetEnabledButtonTeamTutorial = slot.AddComponent<SetEnabledButtonTeamTutorial>();
 		}
 		team.gameObjectCoverSceneListOfRunemalsScreen = Obj("Cover", root, false);
 

@@ -13,6 +13,9 @@ public static partial class Scenes
 {
 	static readonly List<GameObject> roots = new List<GameObject>();
 
+	/// <summary>The scenes the game loads, as named in the build.</summary>
+	public static readonly List<string> Names = new List<string> { "Downloader", "Loader", "StartScreen", "StoryMode", "Map", "Quests", "Combat", "ExpScreen", "ListOfRunemalsScreen", "Fountain", "Inventory", "Shop" };
+
 	public static void Build(string sceneName)
 	{
 		roots.Clear();
