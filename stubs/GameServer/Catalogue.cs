@@ -36,6 +36,16 @@ public static class Catalogue
 		new(24, "Scorpion Boss", R, 1500, 0, -1, 0, 0, 2, new[] { Defend, A("ofe_attack", 2, 1, 200, 0, "ATTACK", "claw2"), A("ofe_aliento_fuego", 2, 1, 250, R, "ATTACK", "PART_Fire_Basic") }),
 	}.ToDictionary(s => s.Id);
 
+	// The first quest (story chapter 0) follows the client's scripted tutorial: a starter's attack fells a rat at one hit (the
+	// scripted board's 6 runes pay two), the boss's one hit before the loaned Daeva shows leaves the starter alive, and Daeva's
+	// top ability costs no more than the 9 black runes of the scripted board of the second combat.
+	static readonly Dictionary<int, Species> Tutorial = new[] {
+		Species[28] with { Hp = 30 },
+		Species[15] with { Abilities = new[] { Defend, A("ofe_attack", 1, 1, 100, 0, "ATTACK", "claw2"), A("ofe_abisal_strike", 1, 1, 120, K, "ATTACK", "PART_Dark_Basic") } },
+		Species[75] with { Abilities = Species[75].Abilities.SkipLast(1).Append(Species[75].Abilities[^1] with { Cost = 9 }).ToArray() },
+	}.ToDictionary(s => s.Id);
+	public static Species Of(int quest, int id) => quest == 0 && Tutorial.TryGetValue(id, out Species tutorial) ? tutorial : Species[id];
+
 	public static readonly int[] Starters = { 1, 4, 7 };
 	public static readonly int[] FountainSpecies = { 1, 4, 7, 3, 6, 9, 72, 75 };
 	public const int Loaner = 75, LoanerId = 999;

@@ -149,7 +149,7 @@ public class Game
 			pr = new[] { new { Type_object = 4, Subtype = 1 }, new { Type_object = 1, Subtype = 1 } } }) };
 	}
 
-	static List<Fighter> Enemies(QuestDef q, int combat) => q.Combats[combat].Select(id => new Fighter { S = Catalogue.Species[id], Hp = Catalogue.Species[id].Hp }).ToList();
+	static List<Fighter> Enemies(QuestDef q, int combat) => q.Combats[combat].Select(id => Catalogue.Of(q.Id, id)).Select(s => new Fighter { S = s, Hp = s.Hp }).ToList();
 
 	object StartQuest(Player p, int id, int[] team)
 	{
@@ -159,7 +159,7 @@ public class Game
 		EndSession(p);
 		if (team != null) p.Team = team.Where(t => p.Runemals.Any(r => r.Id == t)).Distinct().ToList();
 		var members = TeamOf(p).ToList();
-		if (q.Id == 0) members.Add(new OwnedRunemal { Id = Catalogue.LoanerId, S = Catalogue.Species[Catalogue.Loaner], Hp = Catalogue.Species[Catalogue.Loaner].Hp, States = { "PETRIFIED" } });
+		if (q.Id == 0) members.Add(new OwnedRunemal { Id = Catalogue.LoanerId, S = Catalogue.Of(0, Catalogue.Loaner), Hp = Catalogue.Of(0, Catalogue.Loaner).Hp, States = { "PETRIFIED" } });
 		if (members.Count == 0) return Error(11);
 		foreach (var r in members) SetHp(r, LiveHp(p, r));
 		SetEnergy(p, energy - q.Energy);

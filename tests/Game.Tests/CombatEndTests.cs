@@ -90,11 +90,15 @@ public class CombatEndTests : CombatPlayTest
 		Assert.Equal(0, End_quest.Instance.Coins);
 	}
 
-	[Fact]
-	public void TheFirstQuestsTutorialLeadsEveryStepOfTheTurnAndRevealsTheLoanedRunemal()
+	[Theory]
+	[InlineData(0)]
+	[InlineData(1)]
+	[InlineData(2)]
+	public void TheFirstQuestsTutorialLeadsEveryStepOfTheTurnAndRevealsTheLoanedRunemal(int firstRunemal)
 	{
-		StoryModeScreenManager.indexChoosedRunemal = 0;
-		Player player = EnterCombat(0, Alone(3, 1700), User.Tutorial_step_enum.ACCESS_KINGDOM);
+		StoryModeScreenManager.indexChoosedRunemal = firstRunemal;
+		Player player = EnterCombat(0, null, User.Tutorial_step_enum.ACCESS_KINGDOM, firstRunemal);
+		int colour = new[] { 3, 1, 2 }[firstRunemal];
 		Assert.Equal(Locale("story_0_11"), Hint());
 		Assert.Equal(0f, Find("Combat/Team/1").GetComponent<UIWidget>().alpha);
 		Assert.Contains(Runemal.enum_type_state.PETRIFIED, User.Instance.Team[1].States);
@@ -108,10 +112,10 @@ public class CombatEndTests : CombatPlayTest
 		PressRune(4, 4);
 		ClickHint();
 		Assert.Equal(Locale("tutorial_05"), Hint());
-		Assert.Equal(0, CombatData.getEnergy(3));
+		Assert.Equal(0, CombatData.getEnergy(colour));
 		PressRune(4, 4);
 		Until(HintClickable);
-		Assert.Equal((6, Locale("tutorial_06")), (CombatData.getEnergy(3), Hint()));
+		Assert.Equal((6, Locale("tutorial_06")), (CombatData.getEnergy(colour), Hint()));
 		ClickHint();
 		Until(() => CombatData.state == CombatData.StatesCombat.chooseAbilities && Shown("Combat/Tutorial"));
 		Assert.Equal(Locale("tutorial_07"), Hint());
@@ -126,7 +130,7 @@ public class CombatEndTests : CombatPlayTest
 		Until(() => CombatData.state == CombatData.StatesCombat.waitStartPuzzle && Shown("Combat/Tutorial"));
 		Assert.Equal(Locale("tutorial_10"), Hint());
 
-		OpenAbilities(0, 0, 3, 0, 0);
+		OpenAbilities();
 		ClickAbility(0);
 		EngineHost.Step();
 		Assert.Equal((-1, Locale("tutorial_11")), (Choose.indexChoosedAbility[0], Hint()));
@@ -140,7 +144,7 @@ public class CombatEndTests : CombatPlayTest
 		Assert.Equal(Locale("tutorial_13"), Hint());
 		ClickHint();
 
-		PlayTurn(1, 0, 0, 3, 0, 0);
+		PlayTurn(0);
 		Until(() => Shown("Combat/Tutorial/Speaker"));
 		Assert.Equal(Locale("tutorial_14"), Hint());
 		Until(() => Hints.stateTutorial == Tutorial.StatesTutorial.hasToClickCombinationOfPuzzleRunesSecondCombat);
@@ -150,10 +154,9 @@ public class CombatEndTests : CombatPlayTest
 		Until(() => Shown("Combat/Tutorial"));
 		Assert.Equal(Locale("tutorial_15"), Hint());
 		PressRune(4, 0);
-		Until(() => CombatData.getEnergy(5) == 9);
-		CombatData.energyQuantities = new[] { 0, 0, 3, 0, 30 };
 		Until(() => CombatData.state == CombatData.StatesCombat.chooseAbilities && Shown("Combat/ChooseAbilities"));
-		ClickAbility(1);
+		Assert.Equal(new[] { 0, 0, 0, 0, 9 }, CombatData.energyQuantities);
+		ClickAbility(0);
 		Until(() => Choose.indexActiveRunemal == 1 && Shown("Combat/Tutorial"));
 		Assert.Equal(Locale("tutorial_16"), Hint());
 		ClickAbility(5);
@@ -164,7 +167,8 @@ public class CombatEndTests : CombatPlayTest
 		Click("Combat/ChooseAbilities/ButtonConfirm");
 		Until(() => Application.loadedLevelName == "ExpScreen");
 		Assert.Equal((User.Tutorial_step_enum.FIRST_COMBAT, 1), (User.Instance.Tutorial_step, player.TutorialStep));
-		Assert.DoesNotContain(User.Instance.Team, member => member.User_runemal_id == 999);
+		Assert.Equal(new[] { Catalogue.Starters[firstRunemal] }, User.Instance.Team.Select(member => member.Runemal_id));
+		Assert.True(User.Instance.Team[0].Hp > 0);
 		StoryModeScreenManager.indexChoosedRunemal = -1;
 	}
 

@@ -1,50 +1,19 @@
 // Combat jobs, part 1: the scene set-up, the gate and the timer, the rune puzzle and its rules.
-using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using Newtonsoft.Json.Linq;
 using StandInServer;
 using UnityEngine;
 using Xunit;
 
-public class CombatTests : GameTest
+public class CombatTests : CombatPlayTest
 {
-	/// <summary>
-	/// A player past the tutorial with its first runemal, started as the game starts (Loader, then the start screen logs in),
-	/// then in quest 101 of zone 1 (one rat, then two enemies) as the quest list starts it: start_quest, then the scene "Combat".
-	/// </summary>
-	void EnterCombat(Action<Player> setUp = null)
-	{
-		InstallAssets();
-		SavePlayer();
-		JObject auth = new JObject { ["Auth_data"] = new JObject { ["uuid"] = SecurePlayerPrefs.GetString("AuthDataUuid", "password"), ["pass"] = SecurePlayerPrefs.GetString("AuthDataPass", "password") } };
-		Server.Game.Handle("firstrunemal", new JObject { ["Auth"] = auth, ["Selected"] = 0 });
-		Player player = Server.Game.Players[(string)auth["Auth_data"]["uuid"]];
-		player.TutorialStep = 4;
-		setUp?.Invoke(player);
-		Application.targetFrameRate = 30; // as the Downloader sets it at every start
-		Load("Loader");
-		Server_api api = Singleton<Server_api>.Instance;
-		Until(() => api.logedIn);
-		api.StartCoroutine(StartQuest(api));
-		Until(() => Application.loadedLevelName == "Combat");
-		EngineHost.Step();
-	}
-
-	static IEnumerator StartQuest(Server_api api)
-	{
-		yield return api.StartCoroutine(api.start_quest(101, 1, true));
-		api.cargaScena("Combat");
-	}
-
 	static Quest Quest => Singleton<Current_quest>.Instance.Quest;
 
 	[Fact]
 	public void CombatStartsWithNoEnergyTheTeamTheBackgroundAndTheEnemiesAppearing()
 	{
-		EnterCombat(player =>
+		EnterCombat(101, player =>
 		{
 			player.Runemals.Add(new OwnedRunemal { Id = 50, S = Catalogue.Species[4], Hp = 0 });
 			player.Team.Add(50);
@@ -127,7 +96,7 @@ public class CombatTests : GameTest
 	[Fact]
 	public void GateOpensThePuzzleAndWhenTheTimerRunsOutItClosesIntoTheAbilityChoice()
 	{
-		EnterCombat();
+		EnterCombat(101);
 		Click("Combat/Gate");
 		Assert.Equal(CombatData.StatesCombat.puzzle, CombatData.state);
 		Assert.True(Shown("Combat/Puzzle"));
@@ -154,7 +123,7 @@ public class CombatTests : GameTest
 	[Fact]
 	public void TappingAGroupGainsItsEnergyAndNewRunesFallIntoItsPlace()
 	{
-		EnterCombat();
+		EnterCombat(101);
 		OpenPuzzle();
 		NextDraws(30, 30, 30);
 		Tap(1, 0);
@@ -175,7 +144,7 @@ public class CombatTests : GameTest
 	[Fact]
 	public void AGroupIsEveryTouchingRuneOfItsElementAndASmallerOneIsAMiss()
 	{
-		EnterCombat();
+		EnterCombat(101);
 		OpenPuzzle();
 		Element_enum.element[,] types = (Element_enum.element[,])Field(Find("Combat/Puzzle").GetComponent<CombatNoPhysics>(), "generatedRunesTypes");
 		foreach ((int x, int y) in new[] { (5, 2), (6, 2), (6, 3), (6, 4), (6, 5), (4, 3) })
@@ -193,7 +162,7 @@ public class CombatTests : GameTest
 	[Fact]
 	public void MissesWithinTheWindowCoverTheBoardForThePenaltyAndTheWindowClearsThem()
 	{
-		EnterCombat();
+		EnterCombat(101);
 		CombatNoPhysics board = OpenPuzzle();
 		Tap(4, 4);
 		Tap(4, 5);
@@ -217,7 +186,7 @@ public class CombatTests : GameTest
 	[Fact]
 	public void ABoardWithNoMoveLeftGivesTenOfEveryEnergyAndANewBoard()
 	{
-		EnterCombat();
+		EnterCombat(101);
 		CombatNoPhysics board = OpenPuzzle();
 		NextDraws(30, 50, 70);
 		Tap(0, 0);
@@ -237,7 +206,7 @@ public class CombatTests : GameTest
 	[Fact]
 	public void TheHintFlickersAValidGroupAfterTheWait()
 	{
-		EnterCombat();
+		EnterCombat(101);
 		Click("Combat/Gate");
 		CombatNoPhysics board = Find("Combat/Puzzle").GetComponent<CombatNoPhysics>();
 		UISprite[] runes = Find("Combat/Puzzle/Runes").GetComponentsInChildren<UISprite>();
@@ -257,7 +226,7 @@ public class CombatTests : GameTest
 	[Fact]
 	public void TheQuestBackgroundWeighsTheRunesOfItsElements()
 	{
-		EnterCombat();
+		EnterCombat(101);
 		CombatNoPhysics board = OpenPuzzle();
 		Assert.Equal(new[] { 18, 22, 20, 20, 20 }, board.probabilitiesRunesElements);
 		NextDraws(17, 19, 39);

@@ -17,16 +17,17 @@ public abstract class CombatPlayTest : GameTest
 	protected static Tutorial Hints => Find("Combat/Tutorial").GetComponent<Tutorial>();
 
 	/// <summary>Logs in (setUp changes the player on the server first), reaches the tutorial step (as earlier quests left it),
-	/// starts quest `quest` and loads the scene Combat.</summary>
-	protected Player EnterCombat(int quest, Action<Player> setUp = null, User.Tutorial_step_enum step = User.Tutorial_step_enum.FIRST_OFFER_DONE)
+	/// starts quest `quest` as the quest list starts it (start_quest, then the scene Combat) and runs the scene's first frame.</summary>
+	protected Player EnterCombat(int quest, Action<Player> setUp = null, User.Tutorial_step_enum step = User.Tutorial_step_enum.FIRST_OFFER_DONE, int firstRunemal = 0)
 	{
-		Player player = LogIn(setUp);
+		Player player = LogIn(setUp, firstRunemal);
 		player.TutorialStep = (int)step;
 		User.Instance.Tutorial_step = step;
-		Application.targetFrameRate = 30;
+		Application.targetFrameRate = 30; // as the Downloader sets it at every start
 		Server_api api = Singleton<Server_api>.Instance;
 		api.StartCoroutine(StartQuest(api, quest));
 		Until(() => Application.loadedLevelName == "Combat" && GameObject.Find("Combat") != null);
+		EngineHost.Step();
 		return player;
 	}
 

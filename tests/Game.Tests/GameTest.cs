@@ -100,14 +100,14 @@ public abstract class GameTest : IDisposable
 		SecurePlayerPrefs.SetString("AuthDataPass", (string)auth["pass"], "password");
 	}
 
-	/// <summary>A saved player past the tutorial with its first runemal (setUp changes it on the server first), started as
-	/// the game starts (Loader, the start screen logs in, Map).</summary>
-	protected StandInServer.Player LogIn(Action<StandInServer.Player> setUp = null)
+	/// <summary>A saved player past the tutorial with the first runemal chosen (0 red, 1 green, 2 blue; setUp changes the player
+	/// on the server first), started as the game starts (Loader, the start screen logs in, Map).</summary>
+	protected StandInServer.Player LogIn(Action<StandInServer.Player> setUp = null, int firstRunemal = 0)
 	{
 		InstallAssets();
 		SavePlayer();
 		StandInServer.Player player = Server.Game.Players[SecurePlayerPrefs.GetString("AuthDataUuid", "password")];
-		Server.Game.Handle("firstrunemal", new JObject { ["Auth"] = new JObject { ["Auth_data"] = new JObject { ["uuid"] = player.Uuid, ["pass"] = player.Pass } }, ["Selected"] = 0 });
+		Server.Game.Handle("firstrunemal", new JObject { ["Auth"] = new JObject { ["Auth_data"] = new JObject { ["uuid"] = player.Uuid, ["pass"] = player.Pass } }, ["Selected"] = firstRunemal });
 		player.TutorialStep = 4;
 		setUp?.Invoke(player);
 		Load("Loader");
