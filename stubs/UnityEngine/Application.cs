@@ -4,17 +4,11 @@ using System.IO;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, OSXWebPlayer, WindowsWebPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
+	public enum RuntimePlatform { OSXPlayer, WindowsPlayer, OSXWebPlayer, WindowsWebPlayer, IPhonePlayer, Android, LinuxPlayer }
 
-	public enum SystemLanguage
-	{
-		Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese,
-		Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian,
-		Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish,
-		Ukrainian, Vietnamese, Unknown
-	}
+	public enum SystemLanguage { Catalan, Chinese, English, French, German, Italian, Japanese, Portuguese, Russian, Spanish }
 
-	public enum KeyCode { None, Escape, Return, Space }
+	public enum KeyCode { Escape }
 
 	public static class Application
 	{
@@ -51,7 +45,6 @@ namespace UnityEngine
 		}
 
 		public static void OpenURL(string url) { EngineHost.OpenedUrls.Add(url); }
-		public static void Quit() { EngineHost.QuitRequested = true; }
 	}
 
 	public static class Time
@@ -59,7 +52,6 @@ namespace UnityEngine
 		public static float time { get { return (float)Engine.time; } }
 		public static float deltaTime { get { return EngineHost.FrameStep * Engine.timeScale; } }
 		public static float timeScale { get { return Engine.timeScale; } set { Engine.timeScale = value; } }
-		public static float realtimeSinceStartup { get { return (float)Engine.realtime; } }
 	}
 
 	public static class Debug
@@ -96,8 +88,7 @@ namespace UnityEngine
 
 	public static class SleepTimeout
 	{
-		public const int NeverSleep = -1;
-		public const int NEVER_SLEEP = NeverSleep;
+		public const int NEVER_SLEEP = -1;
 	}
 
 	public static class SystemInfo

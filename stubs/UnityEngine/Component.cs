@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine's Component, Behaviour, Transform, Collider and Camera.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -19,8 +18,6 @@ namespace UnityEngine
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
 		public T GetComponent<T>() where T : Component { return gameObjectField.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return gameObjectField.GetComponent(type); }
-		public T GetComponentInChildren<T>() where T : Component { return gameObjectField.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return gameObjectField.GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return gameObjectField.GetComponentsInChildren<T>(includeInactive); }
 	}
@@ -49,7 +46,6 @@ namespace UnityEngine
 		internal readonly List<Transform> children = new List<Transform>();
 		public Vector3 localPosition { get; set; }
 		public Vector3 localScale { get; set; } = Vector3.one;
-		public Quaternion localRotation { get; set; } = Quaternion.identity;
 
 		internal Transform() { }
 
@@ -60,7 +56,6 @@ namespace UnityEngine
 			get { return parentField == null ? localPosition : parentField.position + Vector3.Scale(parentField.lossyScale, localPosition); }
 			set { localPosition = parentField == null ? value : Vector3.Divide(value - parentField.position, parentField.lossyScale); }
 		}
-		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
 
 		public Transform root { get { return parentField == null ? this : parentField.root; } }
 		public int childCount { get { return children.Count; } }

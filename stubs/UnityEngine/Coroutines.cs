@@ -17,7 +17,6 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1 : 0; } }
 	}
 
 	// A running routine: a stack of IEnumerators (nested ones on top) and what it waits for.

@@ -22,7 +22,6 @@ namespace UnityEngine
 		public static float FrameStep = 1f / 30;
 		public static HashSet<KeyCode> KeysDown = new HashSet<KeyCode>();
 		public static List<string> OpenedUrls = new List<string>();
-		public static bool QuitRequested;
 		public static List<string> LogLines = new List<string>();
 		public static bool EchoLog = true;
 		// Stand-ins doing background IO may count it here (Interlocked) so RunUntil gives the sockets time.
@@ -94,7 +93,6 @@ namespace UnityEngine
 			finally { Engine.inStep = false; }
 			Engine.frameCount++;
 			Engine.time += FrameStep * Engine.timeScale;
-			Engine.realtime += FrameStep;
 		}
 
 		// The app goes to (true) or comes back from (false) the background: OnApplicationPause on every active script.
@@ -138,7 +136,7 @@ namespace UnityEngine
 			Engine.pendingLoad = null;
 			Engine.inStep = false;
 			Engine.frameCount = 0;
-			Engine.time = Engine.realtime = 0;
+			Engine.time = 0;
 			Engine.timeScale = 1;
 			Engine.loadedLevelName = "";
 			Engine.targetFrameRate = -1;
@@ -148,7 +146,6 @@ namespace UnityEngine
 			KeysDown.Clear();
 			OpenedUrls.Clear();
 			LogLines.Clear();
-			QuitRequested = false;
 			PlayerPrefs.Load();
 		}
 	}
@@ -163,7 +160,7 @@ namespace UnityEngine
 		internal static readonly List<Component> deferred = new List<Component>();
 		internal static int deferDepth, assetDepth, frameCount, targetFrameRate = -1;
 		internal static bool inStep;
-		internal static double time, realtime;
+		internal static double time;
 		internal static float timeScale = 1;
 		internal static string loadedLevelName = "", pendingLevel;
 		internal static AsyncOperation pendingLoad;

@@ -8,7 +8,6 @@ namespace UnityEngine
 		public float x, y;
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-		public override string ToString() { return "(" + x + ", " + y + ")"; }
 	}
 
 	public struct Vector3
@@ -43,9 +42,7 @@ namespace UnityEngine
 
 	public struct Quaternion
 	{
-		public float x, y, z, w;
-		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-		public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
+		public static Quaternion identity { get { return new Quaternion(); } }
 	}
 
 	public struct Color
@@ -75,8 +72,7 @@ namespace UnityEngine
 
 	public struct Rect
 	{
-		public float x, y, width, height;
-		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+		public Rect(float x, float y, float width, float height) { }
 	}
 
 	public static class Mathf

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's textures, shaders, audio, animation and particles: nothing renders or plays, calls are recorded.
+// Stand-in for the Unity engine's textures, shaders, audio, animation and particles: nothing renders or plays; animation and particle plays are recorded.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -6,10 +6,10 @@ using System.IO.Compression;
 
 namespace UnityEngine
 {
-	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-	public enum TextureWrapMode { Repeat, Clamp }
-	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }
-	public enum AudioType { UNKNOWN = 0, MPEG = 13, OGGVORBIS = 14, WAV = 20 }
+	public enum TextureFormat { ARGB32 = 5 }
+	public enum TextureWrapMode { Clamp }
+	public enum WrapMode { Loop = 2, PingPong = 4 }
+	public enum AudioType { MPEG = 13, WAV = 20 }
 
 	public class Shader : Object { }
 
@@ -22,23 +22,17 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		public TextureFormat format { get; private set; }
-		public byte[] data { get; private set; }
-		public List<Rect> pixelReads = new List<Rect>();
-
 		public Texture2D(int width, int height) : this(width, height, TextureFormat.ARGB32, true) { }
 
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
 		{
 			this.width = width;
 			this.height = height;
-			this.format = format;
 		}
 
-		// Keeps the bytes; the size comes from a PNG header.
+		// The size comes from a PNG header.
 		public bool LoadImage(byte[] bytes)
 		{
-			data = bytes;
 			if (bytes == null || bytes.Length < 24 || bytes[1] != 'P' || bytes[2] != 'N' || bytes[3] != 'G') return false;
 			width = BigEndian(bytes, 16);
 			height = BigEndian(bytes, 20);
@@ -47,7 +41,7 @@ namespace UnityEngine
 
 		static int BigEndian(byte[] b, int i) { return b[i] << 24 | b[i + 1] << 16 | b[i + 2] << 8 | b[i + 3]; }
 
-		public void ReadPixels(Rect source, int destX, int destY) { pixelReads.Add(source); }
+		public void ReadPixels(Rect source, int destX, int destY) { }
 
 		public void Apply() { }
 
@@ -122,8 +116,7 @@ namespace UnityEngine
 		public bool loop { get; set; }
 		public bool mute { get; set; }
 		public float volume { get; set; } = 1;
-		public int playCount;
-		public void Play() { playCount++; }
+		public void Play() { }
 	}
 
 	public class AudioListener : Behaviour

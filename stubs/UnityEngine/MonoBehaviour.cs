@@ -43,16 +43,6 @@ namespace UnityEngine
 				if (c.owner == this && c.methodName == methodName) c.Stop();
 		}
 
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine c in Engine.routines.ToArray())
-				if (c.owner == this && c.stack.Count > 0 && c.stack.ToArray()[c.stack.Count - 1] == routine) c.Stop();
-		}
-
-		public void StopCoroutine(Coroutine routine) { if (routine != null && routine.owner == this) routine.Stop(); }
-
-		public void StopAllCoroutines() { Engine.StopRoutines(this); }
-
 		public static void print(object message) { Debug.Log(message); }
 	}
 }

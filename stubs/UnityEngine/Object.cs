@@ -32,7 +32,7 @@ namespace UnityEngine
 		{
 			Object clone = Instantiate(original);
 			Transform t = clone is GameObject ? ((GameObject)clone).transform : clone is Component ? ((Component)clone).transform : null;
-			if (t != null) { t.position = position; t.rotation = rotation; }
+			if (t != null) t.position = position;
 			return clone;
 		}
 
@@ -72,7 +72,6 @@ namespace UnityEngine
 				{
 					Transform t = (Transform)c;
 					clone.transform.localPosition = t.localPosition;
-					clone.transform.localRotation = t.localRotation;
 					clone.transform.localScale = t.localScale;
 					map[c] = clone.transform;
 				}
@@ -162,8 +161,6 @@ namespace UnityEngine
 						if (type.IsInstanceOfType(c)) return c;
 			return null;
 		}
-
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 	}
 
 	public class HideInInspector : Attribute { }
@@ -172,7 +169,6 @@ namespace UnityEngine
 
 	public class SpaceAttribute : Attribute
 	{
-		public float height;
-		public SpaceAttribute(float height) { this.height = height; }
+		public SpaceAttribute(float height) { }
 	}
 }

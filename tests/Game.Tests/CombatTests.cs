@@ -233,7 +233,6 @@ public class CombatTests : CombatPlayTest
 		Tap(0, 0);
 		Assert.Equal(new[] { Elements[0], Elements[1], Elements[1] }, Enumerable.Range(0, 3).Select(x => RuneAt(x, 7).GetComponent<CombatRuneCoords>().runeType));
 
-		MethodInfo weigh = typeof(CombatNoPhysics).GetMethod("setProbabilitiesRunesElements", BindingFlags.NonPublic | BindingFlags.Instance);
 		var expected = new Dictionary<Quest.enum_background_quest, int[]> {
 			[Quest.enum_background_quest.FOREST] = new[] { 22, 20, 18, 20, 20 },
 			[Quest.enum_background_quest.VOLCAN] = new[] { 20, 18, 22, 20, 20 },
@@ -242,10 +241,11 @@ public class CombatTests : CombatPlayTest
 			[Quest.enum_background_quest.RIVER] = new[] { 20, 20, 20, 20, 20 } };
 		foreach (var background in expected)
 		{
-			board.probabilitiesRunesElements = new[] { 20, 20, 20, 20, 20 };
 			Quest.Background_quest = background.Key;
-			weigh.Invoke(board, null);
-			Assert.Equal(background.Value, board.probabilitiesRunesElements);
+			Load("Combat");
+			EngineHost.RunFrames(2);
+			Click("Combat/Gate");
+			Assert.Equal(background.Value, Find("Combat/Puzzle").GetComponent<CombatNoPhysics>().probabilitiesRunesElements);
 		}
 	}
 }

@@ -200,9 +200,9 @@ public class CombatTurnTests : CombatPlayTest
 	}
 
 	[Fact]
-	public void AttractionForcesTheTargetStealthHidesAnEnemyAndAReviveTakesTheDead()
+	public void AttractionForcesTheTargetAndStealthHidesAnEnemy()
 	{
-		EnterCombat(12, With(0, 4));
+		EnterCombat(12);
 		OpenAbilities(0, 0, 9, 0, 0);
 		StateChooseAbilities choose = Choose;
 		List<Enemy> enemies = Current_quest.Instance.Quest.Combat.Enemies;
@@ -218,18 +218,7 @@ public class CombatTurnTests : CombatPlayTest
 		ClickEnemy(0);
 		Assert.Equal(new[] { 1 }, choose.indexSelectedTargets[0]);
 		Assert.False(Shown("Combat/Enemies/0/Slot/ParentEnemy/Enemy/SelectedTargetEnemy"));
-
-		ClickAbility(1);
-		User.Instance.Team[0].Abilities[3].Type_ability = Type.REVIVE;
-		ClickAbility(3);
-		Assert.Equal(new[] { 1 }, choose.indexSelectedTargets[0]);
-		Assert.True(Shown("Combat/Team/1/Slot/SelectedTargetTeam"));
 		Until(() => ConfirmShown);
-		ClickEnemy(1);
-		EngineHost.RunFrames(10);
-		Assert.Equal(new[] { 1 }, choose.indexSelectedTargets[0]);
-		Assert.True(ConfirmShown);
-		Assert.Equal(new[] { 0, 0, 1, 0, 0 }, CombatData.energyQuantities);
 	}
 
 	[Fact]

@@ -1,7 +1,9 @@
-// After a quest: the rewards and experience screen, and the capture of a runemal.
+// After a quest: the rewards and experience screen, sharing the quest, and the capture of a runemal.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
+using Soomla.Profile;
 using StandInServer;
 using UnityEngine;
 using Xunit;
@@ -59,8 +61,27 @@ public class ExpScreenTests : PlayerTest
 		Assert.Equal(Locale("defeat"), Text(Team + "Tittle"));
 		Assert.Equal("ExpBar_BW", Find(Team + "0/ExpBar").GetComponent<UISprite>().spriteName);
 		Assert.True(Find(Team + "ButtonShare").GetComponent<SetEnabledButton>().disabled);
+		SoomlaProfile.Shares.Clear();
+		Click(Team + "ButtonShare");
+		Until(() => GameObject.Find("error") != null);
+		EngineHost.RunFrames(10);
+		Assert.Empty(SoomlaProfile.Shares);
 		Click("ExpScreen/UserRewards/ButtonSeeRewards");
 		Until(() => Application.loadedLevelName == "Map");
+	}
+
+	[Fact]
+	public void ShareAfterAWonQuestHandsTheTextFromTheTemplateAndTheScreenshotToTheProfile()
+	{
+		NewPlayer();
+		LogIn();
+		EndQuest(101);
+		Singleton<ShareManager>.Instance.QuestName = "Beach"; // as the quest list names it when the quest starts
+		Load("ExpScreen");
+		SoomlaProfile.Shares.Clear();
+		Click(Team + "ButtonShare");
+		Until(() => SoomlaProfile.Shares.Count == 1);
+		Assert.Equal(new KeyValuePair<string, string>("I won Beach and 60 XP! link", Constants.SCREENSHOT_QUEST_FILE), SoomlaProfile.Shares[0]);
 	}
 
 	[Fact]

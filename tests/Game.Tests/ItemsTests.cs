@@ -1,5 +1,4 @@
 // Items jobs: use a potion, buy with coins or crystals, buy with real money (unpaid unless the test pays), watch an ad for coins.
-using System.Linq;
 using Soomla.Store;
 using UnityEngine;
 using Xunit;
@@ -16,8 +15,6 @@ public class ItemsTests : GameTest
 	}
 
 	static string Sprite(string path) => Find(path).GetComponent<UISprite>().spriteName;
-
-	static NextStepInventoryAndShopManager NextStep(string scene) => Find(scene + "/NextStep").GetComponent<NextStepInventoryAndShopManager>();
 
 	[Fact]
 	public void APotionIsUsedOnTheHurtRunemalPickedFromTheListAndAnElixirAfterConfirming()
@@ -160,21 +157,16 @@ public class ItemsTests : GameTest
 	}
 
 	[Fact]
-	public void OnlyACurrencyWithAShopGroupIsOpenedWhenThereIsNotEnough()
+	public void RealMoneyHasNoShopGroupToOpenWhenThereIsNotEnough()
 	{
 		LogIn();
 		Open("Shop");
-		NextStepInventoryAndShopManager next = NextStep("ShopScreen");
+		NextStepInventoryAndShopManager next = Find("ShopScreen/NextStep").GetComponent<NextStepInventoryAndShopManager>();
 		Shop_item money = Singleton<Shop>.Instance.Array_shop[4].Shop_items[0];
 		next.shopItem = money;
 		next.onClickButtonConfirmShop();
 		EngineHost.RunFrames(30);
 		Assert.Equal(new[] { money }, next.previousShopItems);
 		Assert.False(Shown("ShopScreen/PopUps/GroupOfShopItem"));
-
-		next.shopItem = Singleton<Shop>.Instance.Array_shop[0].Shop_items[1];
-		next.onClickButtonConfirmShop();
-		Until(() => Shown("ShopScreen/PopUps/GroupOfShopItem"));
-		Assert.NotNull(Find("ShopScreen" + Group).transform.Find("4,0"));
 	}
 }

@@ -75,9 +75,10 @@ public class MapTests : GameTest
 	}
 
 	[Fact]
-	public void AQuestDoesNotStartWithTooLittleEnergyOrATeamThatCannotFight()
+	public void AQuestAsksForEnergyBeforeTheTeamAndDoesNotStartWithATeamThatCannotFight()
 	{
 		OpenQuest(energy: 9);
+		User.Instance.Team[0].Hp = 0;
 		Assert.False(Shown("QuestsScreen/PopUpStartQuest/Card/ButtonStart/Inside"));
 		Click("QuestsScreen/PopUpStartQuest/Card/ButtonStart");
 		Until(() => Shown("QuestsScreen/PopUps/PopUpToConfirmUseEnergy"));

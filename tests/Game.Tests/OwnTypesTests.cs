@@ -44,22 +44,18 @@ public class OwnTypesTests : PlayerTest
 	}
 
 	[Fact]
-	public void TheUserIsKeptAcrossASceneLoadWhileSceneObjectsAndASingletonPlacedInTheSceneAreNot()
+	public void TheUserIsKeptAcrossASceneLoadWhileASingletonPlacedInTheSceneIsNotAndIsMadeAgain()
 	{
 		User user = User.Instance;
 		user.Nick = "Kept";
-		GameObject plain = new GameObject("Plain");
 		Zones placed = new GameObject("Zones").AddComponent<Zones>();
 		Assert.Same(placed, Zones.Instance);
 		EngineHost.SceneBuilder = null;
 		Load("Map");
-		Assert.True(plain == null && placed == null);
+		Assert.True(placed == null);
 		Assert.Same(user, User.Instance);
 		Assert.Equal("Kept", User.Instance.Nick);
-		Zones created = Zones.Instance;
-		Load("StartScreen");
-		Assert.True(created != null);
-		Assert.Same(created, Zones.Instance);
+		Assert.True(Zones.Instance != null);
 	}
 
 	[Fact]

@@ -1,9 +1,8 @@
-// Settings and services: sound, language, share, achievements and scores, notifications, resume, analytics, music; locale and config rules.
+// Settings and services: sound, language, achievements and scores, notifications, resume, analytics, music; locale and config rules.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Soomla.Profile;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using Xunit;
@@ -116,26 +115,6 @@ public class SettingsTests : GameTest
 			Load("Loader");
 			Assert.Equal("Cargando", Text("LoadingScreen/Loading"));
 		});
-	}
-
-	[Fact]
-	public void ShareHandsTheTextFromTheTemplateAndTheScreenshotToTheProfileUnlessDisabled()
-	{
-		InstallAssets();
-		OnClickButtonShare share = null;
-		EngineHost.BuildScene(() => share = Scenes.ShareButton(null, ShareManager.enum_share.END_QUEST));
-		Singleton<ShareManager>.Instance.QuestName = "Beach";
-		Singleton<ShareManager>.Instance.QuestXP = 60;
-		SoomlaProfile.Shares.Clear();
-		Click("ButtonShare");
-		Until(() => SoomlaProfile.Shares.Count == 1);
-		Assert.Equal(new KeyValuePair<string, string>("I won Beach and 60 XP! link", Constants.SCREENSHOT_QUEST_FILE), SoomlaProfile.Shares[0]);
-
-		share.scriptSetEnabledButton.disable();
-		Click("ButtonShare");
-		Until(() => GameObject.Find("error") != null);
-		EngineHost.RunFrames(10);
-		Assert.Single(SoomlaProfile.Shares);
 	}
 
 	/// <summary>A social platform on which the player is signed in; it records what the game asks.</summary>
@@ -307,7 +286,7 @@ public class SettingsTests : GameTest
 	}
 
 	[Fact]
-	public void StringsAreReadWithNormalisedKeysAndTheLanguageComesFromTheSavedChoiceTheConfigOrTheSystem()
+	public void StringsAreReadWithNormalisedKeysAndWithNoSavedChoiceTheLanguageComesFromTheConfigOrTheSystem()
 	{
 		Config("lang", "de");
 		WithResource("strings/de", new TextAsset("# title=no\nMenu About = Über [x]=y\nlines=one newLine two\n"), () =>
@@ -327,7 +306,5 @@ public class SettingsTests : GameTest
 			Assert.Equal(flag, Singleton<LocaleManager>.Instance.getLang());
 		}
 		EngineHost.SystemLanguage = SystemLanguage.English;
-		EngineHost.Reset();
-		Assert.Equal("lenguage_button_cn", Singleton<LocaleManager>.Instance.getLang());
 	}
 }

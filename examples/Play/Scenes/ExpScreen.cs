@@ -17,7 +17,9 @@ public static partial class Scenes
 		GameObject teamExp = Obj("TeamExp", next.gameObjectUserRewards);
 		manager.tittle = Label("Tittle", teamExp);
 		manager.labelIndexCombat = Label("Combat", teamExp);
-		manager.scriptSetEnabledButtonButtonShare = Enabled(Button("ButtonShare", teamExp));
+		OnClickButtonShare share = Add<OnClickButtonShare>(Button("ButtonShare", teamExp));
+		share.typeShare = ShareManager.enum_share.END_QUEST;
+		manager.scriptSetEnabledButtonButtonShare = share.scriptSetEnabledButton = Enabled(share.scriptButtonAnimation);
 		manager.teamExp = new GameObject[6];
 		manager.transformsNames = new Transform[6];
 		manager.textures = new UITexture[6];

@@ -1,4 +1,4 @@
-// The settings menu a scene holds (the map's): sound switches, language flag, achievements and leaderboards; and a share button.
+// The settings menu a scene holds (the map's): sound switches, language flag, achievements and leaderboards.
 using UnityEngine;
 
 public static partial class Scenes
@@ -30,16 +30,5 @@ public static partial class Scenes
 		CloseMenu close = Add<CloseMenu>(Button("ButtonClose", menu));
 		close.gameObjectMenu = menu;
 		menu.AddComponent<ButtonBackAndroidManager>().scriptClosePopUp = close;
-	}
-
-	/// <summary>A share button of the given kind, enabled or not by its SetEnabledButton.</summary>
-	public static OnClickButtonShare ShareButton(GameObject parent, ShareManager.enum_share type)
-	{
-		OnClickButtonShare share = Add<OnClickButtonShare>(Button("ButtonShare", parent));
-		share.typeShare = type;
-		share.scriptSetEnabledButton = share.gameObject.AddComponent<SetEnabledButton>();
-		share.scriptSetEnabledButton.sprite = share.gameObject.AddComponent<UISprite>();
-		share.scriptSetEnabledButton.boxCollider = share.GetComponent<BoxCollider>();
-		return share;
 	}
 }

@@ -6,11 +6,8 @@ public class HeyzapAds
 {
 	public const int FLAG_NO_OPTIONS = 0;
 
-	public static string PublisherId;
-
 	public static void start(string publisherId, int options)
 	{
-		PublisherId = publisherId;
 	}
 }
 

@@ -18,7 +18,6 @@ public static class NGUITools
 		Transform transform = child.transform;
 		transform.parent = parent.transform;
 		transform.localPosition = Vector3.zero;
-		transform.localRotation = Quaternion.identity;
 		transform.localScale = Vector3.one;
 		return child;
 	}
