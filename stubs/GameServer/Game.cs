@@ -309,7 +309,7 @@ public class Game
 		return new {
 			Zones_unlock = ZonesJson(p), Coins = coins, Crystals = crystals, Objects = objects, User_won_experience = userExp, Runemals_won_experience_combats = runemalExp,
 			Team = owned.Select(RunemalJson), Can_capture = capture != null, Id_runemal = capture?.Id ?? 0, Name = capture?.Name ?? "", Element = capture?.Element ?? 0,
-			Regular_rune_probability = 3000, Special_rune_probability = 8000, Tutorial_step = p.TutorialStep, story_mode_step = p.StoryStep, Sa = false, achievements_won = None };
+			Regular_rune_probability = 30, Special_rune_probability = 80, Tutorial_step = p.TutorialStep, story_mode_step = p.StoryStep, Sa = false, achievements_won = None };
 	}
 
 	object SetTeam(Player p, int[] ids)
@@ -410,7 +410,7 @@ public class Game
 		if (p.CaptureSpecies > 0) {
 			if (p.Objects[(4, subtype)] == 0) return Error(subtype == 1 ? 36 : 37);
 			p.Objects[(4, subtype)]--;
-			if (p.TutorialStep == 2 || p.Rng.Next(10000) < (subtype == 1 ? 3000 : 8000)) {
+			if (p.TutorialStep == 2 || p.Rng.Next(100) < (subtype == 1 ? 30 : 80)) {
 				caught = AddRunemal(p, p.CaptureSpecies);
 				p.CaptureSpecies = 0;
 				if (p.TutorialStep == 2) p.TutorialStep = 3;

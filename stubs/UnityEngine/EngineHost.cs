@@ -389,7 +389,7 @@ namespace UnityEngine
 				if (!more)
 				{
 					c.stack.Pop();
-					if (c.stack.Count == 0) c.done = true;
+					if (c.stack.Count == 0) { c.done = true; ResumeWaiting(c); }
 					continue;
 				}
 				object current = top.Current;
@@ -403,6 +403,13 @@ namespace UnityEngine
 				if (current is WaitForSeconds) c.resumeAt = time + ((WaitForSeconds)current).seconds;
 				return;
 			}
+		}
+
+		// A routine waiting on one that has just ended goes on in the same frame, as in the engine.
+		static void ResumeWaiting(Coroutine ended)
+		{
+			foreach (Coroutine c in routines.ToArray())
+				if (!c.done && c.waitingFor == ended && !c.owner.destroyed && c.owner.gameObject.activeInHierarchy) Advance(c);
 		}
 
 		// A routine blocked on an IEnumerator that is not a compiled script routine (an HTTP request, a WWW).

@@ -125,8 +125,8 @@ public class ExpScreenTests : PlayerTest
 		Click("ExpScreen/UserRewards/ButtonSeeRewards");
 		Until(() => Visible(Capture + "TutorialText"));
 		Assert.Equal(Locale("to_capture").Replace("[name]", "Fenndarell"), Text(Capture + "Label"));
-		Assert.Equal(Locale("runes_left").Replace("[probability]", "3000").Replace("[left]", "2"), Text(Capture + "Runes/1/ButtonCapture/Label"));
-		Assert.Equal(Locale("runes_left").Replace("[probability]", "8000").Replace("[left]", "0"), Text(Capture + "Runes/2/ButtonCapture/Label"));
+		Assert.Equal(Locale("runes_left").Replace("[probability]", "30").Replace("[left]", "2"), Text(Capture + "Runes/1/ButtonCapture/Label"));
+		Assert.Equal(Locale("runes_left").Replace("[probability]", "80").Replace("[left]", "0"), Text(Capture + "Runes/2/ButtonCapture/Label"));
 		Click(Capture + "TutorialText");
 		Assert.True(Shown(Capture + "TutorialHand"));
 		Screenshot(Constants.SCREENSHOT_CAPTURE_FILE, () => Click(Capture + "Runes/1/ButtonCapture/Background"));

@@ -31,6 +31,7 @@ public static partial class Scenes
 		OnClickButtonOffer onOffer = offer.gameObject.AddComponent<OnClickButtonOffer>();
 		onOffer.scriptNextStepInventoryAndShopManager = next;
 		onOffer.scriptTutorialBase = tutorial;
+		Tabs(root);
 		SendingData();
 	}
 }

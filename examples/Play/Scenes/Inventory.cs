@@ -51,6 +51,12 @@ public static partial class Scenes
 			Label("Label", Obj("SpriteLevel", portrait));
 		});
 		next.gameObjectPanelGridPortraitRunemals = portraits.gameObject;
+		// Its close button (and the back key) go back to the objects.
+		OnClickButtonCancel closeGrid = Add<OnClickButtonCancel>(Button("ButtonClose", parentGrid));
+		closeGrid.currentGameObject = parentGrid;
+		closeGrid.previousGameObject = manager.gameObject;
+		parentGrid.AddComponent<ButtonBackAndroidManager>().scriptClosePopUp = closeGrid;
+		Tabs(root);
 		SendingData();
 	}
 }

@@ -38,6 +38,10 @@ public static partial class Scenes
 			team.scriptsSetEnabledButtonTeamTutorial[i] = portrait.scriptSetEnabledButtonTeamTutorial = empty.scriptSetEnabledButtonTeamTutorial = slot.AddComponent<SetEnabledButtonTeamTutorial>();
 		}
 		team.gameObjectCoverSceneListOfRunemalsScreen = Obj("Cover", root, false);
+		// While a runemal is being chosen, a tap on the cover or the back key gives up the choice.
+		ClosePanelGridPortraitRunemals giveUp = team.gameObjectCoverSceneListOfRunemalsScreen.AddComponent<ClosePanelGridPortraitRunemals>();
+		giveUp.scriptTeamInformationListOfRunemals = team;
+		team.gameObjectCoverSceneListOfRunemalsScreen.AddComponent<ButtonBackAndroidManager>().scriptClosePopUp = giveUp;
 
 		// With no runemal outside the team an empty slot offers the fountain.
 		team.gameObjectPopUpToConfirmLoadLevel = Obj("PopUpToConfirmLoadLevel", popUps, false);
@@ -48,6 +52,8 @@ public static partial class Scenes
 		team.spriteForeground = Obj<UISprite>("Foreground", load.gameObject);
 		team.scriptOnClickButtonCancelLoadLevel = Add<OnClickButtonCancel>(Button("ButtonCancel", team.gameObjectPopUpToConfirmLoadLevel));
 		team.scriptOnClickButtonCancelLoadLevel.currentGameObject = team.gameObjectPopUpToConfirmLoadLevel;
+		team.gameObjectPopUpToConfirmLoadLevel.AddComponent<ButtonBackAndroidManager>().scriptClosePopUp = team.scriptOnClickButtonCancelLoadLevel;
+		Tabs(root);
 		SendingData();
 	}
 
@@ -128,7 +134,9 @@ public static partial class Scenes
 		onShowCard.gameObjectRunemalInformationManager = panel;
 		onShowCard.scriptRunemalInformationManager = information;
 		onShowCard.scriptRunemalInformationCard = card;
-		Add<CloseRunemalInformation>(Button("ButtonClose", panel)).scriptTeamInformationListOfRunemals = team;
+		CloseRunemalInformation close = Add<CloseRunemalInformation>(Button("ButtonClose", panel));
+		close.scriptTeamInformationListOfRunemals = team;
+		panel.AddComponent<ButtonBackAndroidManager>().scriptClosePopUp = close;
 		return information;
 	}
 
@@ -178,6 +186,7 @@ public static partial class Scenes
 		}
 		card.scriptOnClickButtonChangeRunemalInformationCard = Add<OnClickButtonChange>(Button("ButtonClose", panel));
 		card.scriptOnClickButtonChangeRunemalInformationCard.currentGameObject = panel;
+		panel.AddComponent<ButtonBackAndroidManager>().scriptClosePopUp = card.scriptOnClickButtonChangeRunemalInformationCard;
 
 		ButtonAnimation sell = Button("Button", Obj("Sell", panel));
 		OnClickButtonSellRunemal onSell = Add<OnClickButtonSellRunemal>(sell);

@@ -21,6 +21,7 @@ public static partial class Scenes
 		OnClickButtonChangeLanguage language = Add<OnClickButtonChangeLanguage>(Button("ButtonLanguage", menu));
 		language.sprite = language.gameObject.AddComponent<UISprite>();
 		GameObject notConnected = Obj("PopUpNotConnected", menu, false);
+		ClosingButton(notConnected);
 		foreach (string social in new[] { "Achievements", "Leaderboards" })
 		{
 			OnClickButtonLoadLevel load = Add<OnClickButtonLoadLevel>(Button("Button" + social, menu));

@@ -41,6 +41,8 @@ public static partial class Scenes
 		popUp.gameObjectInside = Obj("Inside", choose.gameObject);
 		choose.gameObjectPopUpTeamNotReady = Obj("PopUpTeamNotReady", root, false);
 		choose.labelPopUpTeamNotReady = Label("Label", choose.gameObjectPopUpTeamNotReady);
+		ClosingButton(popUp.gameObject);
+		ClosingButton(choose.gameObjectPopUpTeamNotReady);
 
 		TutorialQuests tutorial = Obj<TutorialQuests>("TutorialQuests", root);
 		manager.scriptTutorialQuests = tutorial;
@@ -57,7 +59,16 @@ public static partial class Scenes
 		choose.scriptNextStepInventoryAndShopManager = shop;
 		choose.scriptUserInformation = shop.scriptUserInformation;
 		shop.scriptUserInformation.scriptPopUpStartQuestManager = popUp;
+		Tabs(root);
 		SendingData();
+	}
+
+	/// <summary>A close button on the pop-up, which the back key presses too.</summary>
+	static void ClosingButton(GameObject popUp)
+	{
+		Close close = Add<Close>(Button("ButtonClose", popUp));
+		close.gameObjectToDisable = popUp;
+		popUp.AddComponent<ButtonBackAndroidManager>().scriptClosePopUp = close;
 	}
 
 	/// <summary>The pop-up offering an energy potion when the player has too little energy (its button buys one when none is left).</summary>

@@ -10,6 +10,7 @@ public static partial class Scenes
 		GameObject items = Obj("Items", manager.gameObject);
 		manager.gameObjectGrid = Obj<UIGrid>("Grid", items).gameObject;
 		manager.scriptGroupOfShopItemManager = ShopPopUps(manager.gameObject, items).scriptGroupOfShopItemManager;
+		Tabs(manager.gameObject);
 		SendingData();
 	}
 
@@ -31,7 +32,9 @@ public static partial class Scenes
 		next.gameObjectGroupOfShopItem = Obj("GroupOfShopItem", popUps, false);
 		UIPanel scrollView = Obj<UIPanel>("ScrollViewGroupOfShopItem", next.gameObjectGroupOfShopItem);
 		Obj<UIGrid>("Grid", scrollView.gameObject);
-		Add<OnClickButtonBackInventoryAndShop>(Button("ButtonBack", next.gameObjectGroupOfShopItem)).scriptNextStepInventoryAndShopManager = next;
+		OnClickButtonBackInventoryAndShop back = Add<OnClickButtonBackInventoryAndShop>(Button("ButtonBack", next.gameObjectGroupOfShopItem));
+		back.scriptNextStepInventoryAndShopManager = next;
+		next.gameObjectGroupOfShopItem.AddComponent<ButtonBackAndroidManager>().scriptClosePopUp = back;
 
 		GroupOfShopItemManager groups = next.gameObject.AddComponent<GroupOfShopItemManager>();
 		groups.scriptNextStepInventoryAndShopManager = next;
@@ -59,9 +62,12 @@ public static partial class Scenes
 	{
 		GameObject popUp = Obj(name, parent, false);
 		Label("Label", popUp);
-		Add<OnClickButtonCancel>(Button("Background", Obj("ButtonCancel", popUp)));
+		OnClickButtonCancel cancel = Add<OnClickButtonCancel>(Button("Background", Obj("ButtonCancel", popUp)));
+		cancel.currentGameObject = popUp;
 		T confirm = Add<T>(Button("Background", Obj("ButtonConfirm", popUp)));
 		typeof(T).GetField("scriptNextStepInventoryAndShopManager")?.SetValue(confirm, next);
+		// The back key closes the pop-up as its closing button does.
+		popUp.AddComponent<ButtonBackAndroidManager>().scriptClosePopUp = confirm as ClosePopUp ?? cancel;
 		return popUp;
 	}
 
