@@ -146,12 +146,7 @@ public class ExpScreenTests : PlayerTest
 	[Fact]
 	public void WithNoRuneLeftTheRuneShopOpensAndAMissedCaptureGoesToTheMap()
 	{
-		NewPlayer();
-		LogIn();
-		EndQuest(101);
-		Load("ExpScreen");
-		Click("ExpScreen/UserRewards/ButtonSeeRewards");
-		ClickWhenShown("ExpScreen/UserRewards/ButtonSeeRewards");
+		ReachCapture();
 		Until(() => Visible(Capture.TrimEnd('/')));
 		Click(Capture + "Runes/2/ButtonCapture/Background");
 		Until(() => Visible("ExpScreen/PopUps/PopUpToConfirmShop"));
@@ -175,12 +170,7 @@ public class ExpScreenTests : PlayerTest
 	[Fact]
 	public void SkipLeavesWithoutCapturing()
 	{
-		NewPlayer();
-		LogIn();
-		EndQuest(101);
-		Load("ExpScreen");
-		Click("ExpScreen/UserRewards/ButtonSeeRewards");
-		ClickWhenShown("ExpScreen/UserRewards/ButtonSeeRewards");
+		ReachCapture();
 		ClickWhenShown(Capture + "ButtonSkip");
 		Until(() => Application.loadedLevelName == "Map");
 		Assert.Equal(2, Player.Objects[(4, 1)]);
@@ -188,6 +178,17 @@ public class ExpScreenTests : PlayerTest
 
 	/// <summary>The quest played on the server stand-in (every enemy, or every team member, beaten), then its end as the game
 	/// reads it after the last turn.</summary>
+	/// <summary>A won regular quest whose rewards were seen, up to the capture offer.</summary>
+	void ReachCapture()
+	{
+		NewPlayer();
+		LogIn();
+		EndQuest(101);
+		Load("ExpScreen");
+		Click("ExpScreen/UserRewards/ButtonSeeRewards");
+		ClickWhenShown("ExpScreen/UserRewards/ButtonSeeRewards");
+	}
+
 	void EndQuest(int quest, bool won = true)
 	{
 		Reply<Response_start_quest>("startquest", new JObject { ["Idquest"] = quest }).ActualizaDatos();

@@ -60,17 +60,19 @@ public abstract class GameTest : IDisposable
 				+ string.Join("\n", EngineHost.LogLines.GetRange(Math.Max(0, EngineHost.LogLines.Count - 20), Math.Min(20, EngineHost.LogLines.Count))));
 	}
 
-	/// <summary>The object at "Root/Child/..." (the root active, children active or not).</summary>
-	protected static GameObject Find(string path)
+	/// <summary>The object at "Root/Child/..." (the root active, children active or not), or null.</summary>
+	protected static Transform Lookup(string path)
 	{
 		string[] names = path.Split('/', 2);
-		GameObject root = GameObject.Find(names[0]);
-		Assert.True(root != null, "No object " + names[0]);
-		if (names.Length == 1)
-			return root;
-		Transform child = root.transform.Find(names[1]);
-		Assert.True(child != null, "No object " + path);
-		return child.gameObject;
+		Transform root = GameObject.Find(names[0])?.transform;
+		return names.Length == 1 ? root : root?.Find(names[1]);
+	}
+
+	protected static GameObject Find(string path)
+	{
+		Transform found = Lookup(path);
+		Assert.True(found != null, "No object " + path);
+		return found.gameObject;
 	}
 
 	protected static bool Shown(string path) => Find(path).activeInHierarchy;

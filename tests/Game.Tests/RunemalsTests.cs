@@ -64,9 +64,7 @@ public abstract class PlayerTest : GameTest
 	/// <summary>Whether the object at the path exists and is active (it may not be drawn yet).</summary>
 	protected static bool Visible(string path)
 	{
-		string[] names = path.Split('/', 2);
-		Transform found = GameObject.Find(names[0])?.transform;
-		found = names.Length == 1 ? found : found?.Find(names[1]);
+		Transform found = Lookup(path);
 		return found != null && found.gameObject.activeInHierarchy;
 	}
 
