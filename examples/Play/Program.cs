@@ -1,6 +1,8 @@
-// The start: the engine host's part. Sets the paths, builds each scene the game loads, runs frames until the game waits.
+// The start: the engine host's part. Sets the paths, builds each scene the game loads, runs frames until the game waits,
+// then hands on the player's touches and keys, one action a line from standard input.
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 // Usage: Play [persistent folder] [name]. With a name, the player types it at the username entry and presses Enter.
@@ -15,34 +17,114 @@ EngineHost.SceneBuilder = Scenes.Build;
 EngineHost.SceneNames = Scenes.Names;
 Application.LoadLevel("Downloader");
 
-// The game waits for the player once nothing has been logged for 600 frames (20 s of game time). The first start asks
-// before downloading the assets: the player agrees. Each thing the player does is printed.
-int logged = 0, quiet = 0;
+// The game waits for the player once nothing has been logged for 30 frames (1 s of game time) and no server call is
+// pending. The first start asks before downloading the assets: the player agrees. Each thing the player does is printed.
 bool accepted = false;
-bool waits = EngineHost.RunUntil(() =>
+void RunUntilWaits()
 {
-	quiet = EngineHost.LogLines.Count == logged ? quiet + 1 : 0;
-	logged = EngineHost.LogLines.Count;
-	GameObject popUp = GameObject.Find("PopUpHasToUpdate");
-	OnClickButtonUpdate update = popUp == null ? null : popUp.GetComponent<PopUpHasToUpdateManager>().scriptOnClickButtonUpdate;
-	if (!accepted && update != null && update.type == PopUpHasToUpdateManager.UpdateType.FILES)
+	int logged = 0, quiet = 0;
+	bool waits = EngineHost.RunUntil(() =>
 	{
-		accepted = true;
-		Console.WriteLine("== The player accepts the download.");
-		update.gameObject.SendMessage("OnClick");
-	}
-	GameObject input = GameObject.Find("StartScreen/Username/Input");
-	if (name != null && input != null)
-	{
-		Console.WriteLine("== The player types " + name + " and presses Enter.");
-		input.GetComponent<UIInput>().value = name;
-		input.GetComponentInChildren<UILabel>().text = name;
-		input.SendMessage("OnSubmit");
-		name = null;
-	}
-	return quiet > 600;
-}, 30000);
+		quiet = EngineHost.LogLines.Count == logged && EngineHost.PendingIO == 0 ? quiet + 1 : 0;
+		logged = EngineHost.LogLines.Count;
+		GameObject popUp = GameObject.Find("PopUpHasToUpdate");
+		OnClickButtonUpdate update = popUp == null ? null : popUp.GetComponent<PopUpHasToUpdateManager>().scriptOnClickButtonUpdate;
+		if (!accepted && update != null && update.type == PopUpHasToUpdateManager.UpdateType.FILES)
+		{
+			accepted = true;
+			Console.WriteLine("== The player accepts the download.");
+			update.gameObject.SendMessage("OnClick");
+		}
+		GameObject input = GameObject.Find("StartScreen/Username/Input");
+		if (name != null && input != null)
+		{
+			Console.WriteLine("== The player types " + name + " and presses Enter.");
+			input.GetComponent<UIInput>().value = name;
+			input.GetComponentInChildren<UILabel>().text = name;
+			input.SendMessage("OnSubmit");
+			name = null;
+		}
+		return quiet > 30;
+	}, 30000);
+	Console.WriteLine(waits ? "== The game waits for the player." : "== Frame limit reached.");
+	Console.WriteLine("== Scene: " + Application.loadedLevelName);
+	Console.Write(Scenes.Shown());
+}
 
-Console.WriteLine(waits ? "== The game waits for the player." : "== Frame limit reached.");
-Console.WriteLine("== Scene: " + Application.loadedLevelName);
-Console.Write(Scenes.Shown());
+// The object at "Root/Child/...": the root by GameObject.Find, the rest by Transform.Find.
+GameObject Lookup(string path)
+{
+	string[] names = path.Split('/', 2);
+	Transform found = GameObject.Find(names[0])?.transform;
+	found = names.Length == 1 || found == null ? found : found.Find(names[1]);
+	if (found == null)
+		Console.WriteLine("== No object " + path + ".");
+	return found?.gameObject;
+}
+
+// A message as NGUI sends it: only to an object with a script that receives it.
+void Send(GameObject target, string message, object value = null)
+{
+	foreach (MonoBehaviour script in target.GetComponentsInChildren<MonoBehaviour>(true))
+		for (Type type = script.GetType(); script.gameObject == target && type != typeof(MonoBehaviour); type = type.BaseType)
+			if (Array.Exists(type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly), method => method.Name == message))
+			{
+				target.SendMessage(message, value);
+				return;
+			}
+}
+
+RunUntilWaits();
+string line;
+while ((line = Console.ReadLine()) != null)
+{
+	string[] words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+	if (words.Length == 0 || words[0].StartsWith("#"))
+		continue;
+	Console.WriteLine("> " + line.Trim());
+	GameObject target = words.Length > 1 && words[0] != "wait" ? Lookup(words[1]) : null;
+	switch (words[0])
+	{
+		case "press":
+			// A touch reaches only a shown object whose collider is on, as NGUI's raycast does.
+			if (target == null)
+				break;
+			if (!target.activeInHierarchy || !Array.Exists(target.GetComponentsInChildren<Collider>(true), collider => collider.gameObject == target && collider.enabled))
+			{
+				Console.WriteLine("== The touch misses " + words[1] + ": it is not shown or its collider is off.");
+				break;
+			}
+			Send(target, "OnPress", true);
+			EngineHost.Step();
+			Send(target, "OnPress", false);
+			Send(target, "OnClick");
+			break;
+		case "type":
+			if (target == null)
+				break;
+			string text = words.Length > 2 ? words[2] : "";
+			target.GetComponent<UIInput>().value = text;
+			target.GetComponentInChildren<UILabel>().text = text;
+			Send(target, "OnChange");
+			break;
+		case "enter":
+			if (target != null)
+				Send(target, "OnSubmit");
+			break;
+		case "back":
+			EngineHost.KeysDown.Add(KeyCode.Escape);
+			EngineHost.Step();
+			break;
+		case "pause":
+		case "resume":
+			EngineHost.ApplicationPause(words[0] == "pause");
+			break;
+		case "wait" when words.Length > 1 && float.TryParse(words[1], System.Globalization.CultureInfo.InvariantCulture, out float seconds):
+			EngineHost.RunFrames((int)Math.Round(seconds / EngineHost.FrameStep));
+			break;
+		default:
+			Console.WriteLine("== Actions: press PATH, type PATH TEXT, enter PATH, back, pause, resume, wait SECONDS.");
+			break;
+	}
+	RunUntilWaits();
+}
