@@ -26,7 +26,7 @@ public static partial class Scenes
 			builder.CreateDelegate<Action>()();
 	}
 
-	/// <summary>Every active object of the built scene, one path a line, with the text of its label.</summary>
+	/// <summary>Every active object of the built scene, one path a line, with the text of its label or its sprite's name.</summary>
 	public static string Shown()
 	{
 		StringBuilder shown = new StringBuilder();
@@ -41,7 +41,11 @@ public static partial class Scenes
 		if (!transform.gameObject.activeSelf)
 			return;
 		UILabel label = transform.GetComponent<UILabel>();
-		shown.AppendLine(label == null ? path : path + ": \"" + label.text + "\"");
+		UISprite sprite = transform.GetComponent<UISprite>();
+		if (label != null)
+			shown.AppendLine(path + ": \"" + label.text + "\"");
+		else
+			shown.AppendLine(sprite == null || string.IsNullOrEmpty(sprite.spriteName) ? path : path + " [" + sprite.spriteName + "]");
 		for (int i = 0; i < transform.childCount; i++)
 			List(transform.GetChild(i), path + "/" + transform.GetChild(i).name, shown);
 	}
