@@ -78,11 +78,12 @@ RunUntilWaits();
 string line;
 while ((line = Console.ReadLine()) != null)
 {
-	string[] words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
-	if (words.Length == 0 || words[0].StartsWith("#"))
+	// The text typed is the rest of the line, spaces kept.
+	string[] words = line.TrimStart().TrimEnd('\r').Split(' ', 3);
+	if (words[0] == "" || words[0].StartsWith("#"))
 		continue;
-	Console.WriteLine("> " + line.Trim());
-	GameObject target = words.Length > 1 && words[0] != "wait" ? Lookup(words[1]) : null;
+	Console.WriteLine("> " + line.TrimEnd('\r'));
+	GameObject target = words.Length > 1 && words[1] != "" && words[0] != "wait" ? Lookup(words[1]) : null;
 	switch (words[0])
 	{
 		case "press":
