@@ -15,13 +15,14 @@ public class Player
 {
 	// Tutorial steps as numbers: 0 first login / access kingdom, 1 first combat, 2 first capture, 3 first offer, 4 offer done.
 	public string Uuid, Pass, Nick;
-	public int Coins = 100, Crystals = 100, Energy = 100, MaxEnergy = 500, Level = 7, Exp, TutorialStep, StoryStep, Logins, NextId = 1, CaptureSpecies;
+	public int Coins = 100, Crystals = 100, Energy = 100, MaxEnergy = 500, Level = 7, Exp, TutorialStep, StoryStep, Logins, NextId = 1, CaptureSpecies, Wins;
 	public DateTime TimeEnergy = DateTime.UtcNow;
 	public List<OwnedRunemal> Runemals = new();
 	public List<int> Team = new();
 	public Dictionary<(int, int), int> Objects = Catalogue.Objects.ToDictionary(o => (o.Type, o.Subtype), o => o.Type == 1 && o.Subtype == 1 ? 3 : o.Subtype == 1 ? 1 : 0);
 	public bool[] Zones = { true, false, false, false, false, false };
 	public HashSet<int> Completed = new();
+	public HashSet<string> Achievements = new();
 	public Session Session;
 	public Random Rng;
 	public Dictionary<string, string> Transactions = new();
@@ -31,8 +32,8 @@ public class Game
 {
 	public const int ChargeSeconds = 18000, LifeRefillSeconds = 1800, ReviveSeconds = 600, OfferCost = 20, AdCoins = 20, MinSell = 10;
 	public readonly Dictionary<string, Player> Players = new();
-	readonly string assetVersion;
-	public Game(string assetVersion) { this.assetVersion = assetVersion; }
+	readonly string assetVersion, storeLink;
+	public Game(string assetVersion, string storeLink) { this.assetVersion = assetVersion; this.storeLink = storeLink; }
 
 	static DateTime Now => DateTime.UtcNow;
 	static object Error(int code) => new { error = code };
@@ -40,7 +41,7 @@ public class Game
 	public (int, string) Handle(string call, JObject req)
 	{
 		lock (this) {
-			if (call == "checkversion") return (200, JsonConvert.SerializeObject(new { Version = "1", Store_link = "", AssetVersion = assetVersion, Time_reference = Now, DataPath = "data", Min_value_sell_runemal = MinSell }));
+			if (call == "checkversion") return (200, JsonConvert.SerializeObject(new { Version = "1", Store_link = storeLink, AssetVersion = assetVersion, Time_reference = Now, DataPath = "data", Min_value_sell_runemal = MinSell }));
 			if (call == "createuser") return Reply(CreateUser((string)req["Nick"]));
 			Player p = null;
 			if (Players.TryGetValue((string)req.SelectToken("Auth.Auth_data.uuid") ?? "", out Player found) && found.Pass == (string)req.SelectToken("Auth.Auth_data.pass")) p = found;
@@ -114,7 +115,6 @@ public class Game
 
 	object CreateUser(string nick)
 	{
-		if (string.IsNullOrWhiteSpace(nick)) return Error(2);
 		var p = new Player { Uuid = Guid.NewGuid().ToString("N"), Pass = Guid.NewGuid().ToString("N"), Nick = nick, Rng = new Random(Players.Count + 1) };
 		Players[p.Uuid] = p;
 		return new { Auth_data = new { uuid = p.Uuid, pass = p.Pass } };
@@ -125,7 +125,7 @@ public class Game
 		p.Logins++;
 		EndSession(p);
 		return new {
-			coins = p.Coins, crystals = p.Crystals, daily_login_count = p.Logins, p.Energy, Max_energy = p.MaxEnergy, Time_Energy = p.TimeEnergy, Energy_Charging_Time = ChargeSeconds,
+			coins = p.Coins, crystals = p.Crystals, daily_login_count = p.Logins, Energy = LiveEnergy(p), Max_energy = p.MaxEnergy, Time_Energy = Now, Energy_Charging_Time = ChargeSeconds,
 			experience = p.Exp, max_experience = 100, level = p.Level, nick = p.Nick, story_mode_step = p.StoryStep, objects = ObjectsJson(p), verification_code = "",
 			auth_data = new { uuid = p.Uuid, pass = p.Pass }, Min_value_sell_runemal = MinSell, Team = TeamJson(p), Out_of_team = p.Runemals.Where(r => !p.Team.Contains(r.Id)).Select(RunemalJson),
 			Life_refill_time = LifeRefillSeconds, Revive_time = ReviveSeconds, Cost_offer_fountain = OfferCost, Tutorial_step = p.TutorialStep, Zones_unlock = ZonesJson(p), Time_reference = Now };
@@ -140,13 +140,16 @@ public class Game
 		if (zone >= 1 && zone <= 6 && p.Zones[zone - 1]) {
 			int chapter = Chapter(p.StoryStep);
 			quests = chapter == zone - 1 ? new[] { Catalogue.Quests[Catalogue.StoryQuests[chapter]] } : Catalogue.Quests.Values.Where(q => q.Zone == zone && !Catalogue.StoryQuests.Contains(q.Id));
+			// The first-combat tutorial leads to the zone's first quest.
+			if (p.TutorialStep == 1) quests = quests.Take(1);
 		}
+		// pr lists what a won quest pays: coins (7), then crystals (6) and a health potion for a story quest, a rune for another.
 		return new { array_quests = quests.Select(q => new {
-			q.Id, Name = "quest_" + q.Id, Description = "quest_" + q.Id, Requirements = new { Coins = 0, Crystals = 0, q.Energy }, Type_quest = 0,
+			q.Id, Name = "quest_" + q.Id, Description = "quest_" + q.Id, Requirements = new { Coins = 0, Crystals = 0, q.Energy }, Type_quest = q.Id == Catalogue.StoryQuests[^1] ? 99 : 0,
 			Story_mode_step = Catalogue.StoryQuests.Contains(q.Id) ? Catalogue.StartSteps[Array.IndexOf(Catalogue.StoryQuests, q.Id)] : 0,
 			q.Zone, Background_quest = q.Zone, Can_expire = false, Expire_at = Now.AddDays(1), Num_combats = q.Combats.Length,
 			Is_new = !p.Completed.Contains(q.Id), Already_completed = p.Completed.Contains(q.Id), Dificulty = q.Difficulty,
-			pr = new[] { new { Type_object = 4, Subtype = 1 }, new { Type_object = 1, Subtype = 1 } } }) };
+			pr = (Catalogue.StoryQuests.Contains(q.Id) ? new[] { 7, 6, 1 } : new[] { 7, 4 }).Select(type => new { Type_object = type, Subtype = 1 }) }) };
 	}
 
 	static List<Fighter> Enemies(QuestDef q, int combat) => q.Combats[combat].Select(id => Catalogue.Of(q.Id, id)).Select(s => new Fighter { S = s, Hp = s.Hp }).ToList();
@@ -265,6 +268,7 @@ public class Game
 	}
 
 	// Won when the last combat ends with every enemy at 0. Rewards are increments; the client adds them.
+	// A runemal alive after a combat gains 40 (60 in quest 0: the tutorial's level-up), 10 otherwise; every third win past the tutorial asks for the ad (Sa).
 	object EndQuest(Player p)
 	{
 		var s = p.Session;
@@ -288,10 +292,11 @@ public class Game
 			p.Objects[reward]++;
 			p.Coins += coins;
 			p.Crystals += crystals;
+			p.Wins++;
 			userExp = Gain(ref p.Level, ref p.Exp, 30 * combats);
 			for (int c = 0; c < combats; c++) {
 				var alive = s.AliveAfterCombat[c];
-				runemalExp.Add(new { Runemals_won_experience = owned.Select(m => new { Id_user_runemal = m.Id, Alive = alive[s.Team.IndexOf(m)], Won_experience = Gain(ref m.Level, ref m.Exp, alive[s.Team.IndexOf(m)] ? 40 : 10) }).ToList() });
+				runemalExp.Add(new { Runemals_won_experience = owned.Select(m => new { Id_user_runemal = m.Id, Alive = alive[s.Team.IndexOf(m)], Won_experience = Gain(ref m.Level, ref m.Exp, alive[s.Team.IndexOf(m)] ? (q.Id == 0 ? 60 : 40) : 10) }).ToList() });
 			}
 			p.Completed.Add(q.Id);
 			if (chapter >= 0) {
@@ -309,8 +314,11 @@ public class Game
 		return new {
 			Zones_unlock = ZonesJson(p), Coins = coins, Crystals = crystals, Objects = objects, User_won_experience = userExp, Runemals_won_experience_combats = runemalExp,
 			Team = owned.Select(RunemalJson), Can_capture = capture != null, Id_runemal = capture?.Id ?? 0, Name = capture?.Name ?? "", Element = capture?.Element ?? 0,
-			Regular_rune_probability = 30, Special_rune_probability = 80, Tutorial_step = p.TutorialStep, story_mode_step = p.StoryStep, Sa = false, achievements_won = None };
+			Regular_rune_probability = 30, Special_rune_probability = 80, Tutorial_step = p.TutorialStep, story_mode_step = p.StoryStep, Sa = won && p.TutorialStep == 4 && p.Wins % 3 == 0, achievements_won = Award(p, won, "Applicant") };
 	}
+
+	// An achievement is sent once, in the reply to the first time its event happens (names as SocialAchievements.RunemalAchievement).
+	static string[] Award(Player p, bool happened, string achievement) => happened && p.Achievements.Add(achievement) ? new[] { achievement } : new string[0];
 
 	object SetTeam(Player p, int[] ids)
 	{
@@ -416,7 +424,7 @@ public class Game
 				if (p.TutorialStep == 2) p.TutorialStep = 3;
 			}
 		}
-		return new { Captured = caught != null, Captured_runemal = caught == null ? null : RunemalJson(caught), objects = ObjectsJson(p), Tutorial_step = p.TutorialStep, Team = TeamJson(p), achievements_won = None };
+		return new { Captured = caught != null, Captured_runemal = caught == null ? null : RunemalJson(caught), objects = ObjectsJson(p), Tutorial_step = p.TutorialStep, Team = TeamJson(p), achievements_won = Award(p, caught != null, "Hunter") };
 	}
 
 	// 0 red Shally, 1 green Fenndarell, 2 blue Keuppi; a player who already has runemals keeps them.

@@ -40,8 +40,9 @@ public class GameServer : IDisposable
 	public GameServer(int port, string dataDir)
 	{
 		this.dataDir = Path.GetFullPath(dataDir);
-		Game = new Game(File.ReadAllText(Path.Combine(this.dataDir, "build")).Replace("\n", "").Replace("\r", ""));
-		listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+		string address = "http://127.0.0.1:" + port + "/";
+		Game = new Game(File.ReadAllText(Path.Combine(this.dataDir, "build")).Replace("\n", "").Replace("\r", ""), address + "store");
+		listener.Prefixes.Add(address);
 		listener.Start();
 		new Thread(Serve) { IsBackground = true }.Start();
 	}

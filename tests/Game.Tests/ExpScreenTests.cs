@@ -23,6 +23,7 @@ public class ExpScreenTests : PlayerTest
 	{
 		NewPlayer();
 		Player.Exp = 50;
+		Player.Wins = 2;
 		LogIn();
 		int coins = Singleton<User>.Instance.Coins, potions = Objects(1, 1).Quantity;
 		EndQuest(12);
@@ -44,10 +45,14 @@ public class ExpScreenTests : PlayerTest
 		Assert.Equal("Tester", Text("ExpScreen/UserRewards/Rewards/UserExp/Nick"));
 		Until(() => Text("ExpScreen/UserInformation/Level") == Locale("button_20") + " 8" && Visible("ExpScreen/UserRewards/Rewards/UserExp/LevelUp"));
 
+		// The third win asks for the interstitial on leaving.
+		HZInterstitialAd.Ads.Available.Add("default");
+		int calls = HZInterstitialAd.Ads.Calls.Count;
 		Click("ExpScreen/UserRewards/ButtonSeeRewards");
 		Until(() => StoryModeScreenManager.step == 4);
 		Assert.Equal(new[] { coins + 40, potions + 1, 8, 10 }, new[] { Singleton<User>.Instance.Coins, Objects(1, 1).Quantity, Singleton<User>.Instance.Level, Singleton<User>.Instance.Experience });
 		Until(() => Application.loadedLevelName == "StoryMode");
+		Assert.Equal("show default", HZInterstitialAd.Ads.Calls[calls]);
 		StoryModeScreenManager.step = -1;
 	}
 
@@ -88,13 +93,14 @@ public class ExpScreenTests : PlayerTest
 	public void AfterTheFirstCombatTheBarsWaitForTheTutorialTextAndTheStoryGoesOn()
 	{
 		NewPlayer(0);
+		Player.Runemals[0].Exp = 0;
 		LogIn();
 		EndQuest(0);
 		Load("ExpScreen");
 		Assert.Equal(User.Tutorial_step_enum.FIRST_COMBAT, Singleton<User>.Instance.Tutorial_step);
 		Assert.True(Shown("ExpScreen/TutorialText0"));
 		EngineHost.RunFrames(60);
-		Assert.Equal(0.9f, Find(Team + "0/ExpBar").GetComponent<UIProgressBar>().value);
+		Assert.Equal(0f, Find(Team + "0/ExpBar").GetComponent<UIProgressBar>().value);
 
 		Click("ExpScreen/TutorialText0");
 		Until(() => Visible("ExpScreen/TutorialText1"));
@@ -111,6 +117,8 @@ public class ExpScreenTests : PlayerTest
 	public void TheFirstCaptureIsTaughtAndTheCapturedRunemalsCardLeavesForTheMap()
 	{
 		NewPlayer(1);
+		Social.Active = new SettingsTests.SignedIn();
+		Singleton<SocialManager>.Instance.init();
 		LogIn();
 		EndQuest(101);
 		Load("ExpScreen");
@@ -134,6 +142,8 @@ public class ExpScreenTests : PlayerTest
 		Assert.Equal(Locale("captured").Replace("[name]", "Fenndarell"), Text("ExpScreen/PopUps/ConfirmedEvolution/Label"));
 		Assert.Equal(1, Objects(4, 1).Quantity);
 		Assert.Equal(User.Tutorial_step_enum.FIRST_OFFER, Singleton<User>.Instance.Tutorial_step);
+		// The first won quest and the first capture are reported as achievements.
+		Assert.All(new[] { "APPLICANT", "HUNTER" }, id => Assert.Equal("true", SecurePlayerPrefs.GetString("achievement_ACHIEVEMENT_ID_" + id, "password")));
 
 		ClickWhenShown("ExpScreen/PopUps/ConfirmedEvolution/ButtonContinue");
 		Until(() => Visible("ExpScreen/RunemalInformationCard"));

@@ -6,6 +6,7 @@ using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
+using UnityEngine.SocialPlatforms;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -16,6 +17,7 @@ public abstract class GameTest : IDisposable
 	static readonly int port = FreePort();
 	protected static readonly GameServer Server = GameServerHost.Start(port, Path.Combine(RepoRoot, "data"));
 	protected static readonly string ServerUrl = "http://127.0.0.1:" + port + "/";
+	static readonly ISocialPlatform social = Social.Active;
 
 	protected readonly string Persistent = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 	string config = File.ReadAllText(Path.Combine(EngineHost.ResourcesPath, "config.txt"));
@@ -34,6 +36,7 @@ public abstract class GameTest : IDisposable
 
 	public void Dispose()
 	{
+		Social.Active = social;
 		EngineHost.Reset();
 		Directory.Delete(Persistent, true);
 	}

@@ -59,7 +59,7 @@ public class MapTests : GameTest
 		Assert.Equal(Locale("quest_102"), Text("QuestsScreen/PopUpStartQuest/Name"));
 		Assert.Equal("10", Text("QuestsScreen/PopUpStartQuest/Energy"));
 		Assert.Equal(new[] { true, true, false }, Enumerable.Range(0, 3).Select(i => Shown("QuestsScreen/PopUpStartQuest/Difficulty" + i)));
-		Assert.Equal(new[] { false, false, true, true, false }, Enumerable.Range(0, 5).Select(i => Shown("QuestsScreen/PopUpStartQuest/Reward" + i)));
+		Assert.Equal(new[] { true, false, true, false, false }, Enumerable.Range(0, 5).Select(i => Shown("QuestsScreen/PopUpStartQuest/Reward" + i)));
 		Assert.Equal("rune_1", Find("QuestsScreen/PopUpStartQuest/Reward2").GetComponent<UISprite>().spriteName);
 		Assert.True(Shown("QuestsScreen/PopUpStartQuest/Card/ButtonStart/Inside"));
 
@@ -143,6 +143,7 @@ public class MapTests : GameTest
 
 		Click("0/Zones/1/Button");
 		Until(() => Application.loadedLevelName == "Quests");
+		Assert.Equal(101, Quests.Instance.Array_quests.Single().Id);
 		Assert.True(Shown("QuestsScreen/TutorialQuests/Tutorial"));
 		for (int step = 25; step <= 27; step++)
 		{

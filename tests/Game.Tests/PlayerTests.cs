@@ -37,14 +37,14 @@ public class PlayerTests : GameTest
 		Assert.Equal(players, Server.Game.Players.Count);
 		Assert.True(Shown("StartScreen/Username"));
 
-		Type("Newcomer");
+		Type("   ");
 		Assert.False(Find("StartScreen/Username/ButtonOk").GetComponent<SetEnabledButton>().disabled);
 		Click("StartScreen/Username/ButtonOk");
 		Until(() => Shown("StartScreen/PopUpWelcome"));
 		StandInServer.Player player = Server.Game.Players[SecurePlayerPrefs.GetString("AuthDataUuid", "password")];
-		Assert.Equal("Newcomer", player.Nick);
+		Assert.Equal("   ", player.Nick);
 		Assert.Equal(player.Pass, SecurePlayerPrefs.GetString("AuthDataPass", "password"));
-		Assert.Equal("Newcomer", User.Instance.Nick);
+		Assert.Equal("   ", User.Instance.Nick);
 		Assert.False(Shown("StartScreen/Username"));
 
 		// In the early tutorial the back key puts the game in the background.

@@ -118,7 +118,7 @@ public class SettingsTests : GameTest
 	}
 
 	/// <summary>A social platform on which the player is signed in; it records what the game asks.</summary>
-	class SignedIn : ISocialPlatform, ILocalUser
+	internal class SignedIn : ISocialPlatform, ILocalUser
 	{
 		public readonly List<string> Calls = new List<string>();
 		public ILocalUser localUser => this;
@@ -183,12 +183,12 @@ public class SettingsTests : GameTest
 	[Fact]
 	public void LeavingTheGameSchedulesEnergyAndRevivalNoticesAndComingBackCancelsThem()
 	{
-		LogIn(p => { p.Energy = 100; p.Runemals[0].Hp = 0; p.Runemals[0].TimeHp = DateTime.UtcNow; });
+		LogIn(p => { p.Energy = 100; p.TimeEnergy = DateTime.UtcNow.AddHours(-1); p.Runemals[0].Hp = 0; p.Runemals[0].TimeHp = DateTime.UtcNow; });
 		EngineHost.ApplicationPause(true);
 		ELANNotification revived = ELANManager.Scheduled.Single(n => n.message == Locale("revived_runemals"));
 		ELANNotification energy = ELANManager.Scheduled.Single(n => n.message == Locale("charged_energy"));
 		Assert.InRange(revived.delay, 600 + 11 - 5, 600 + 11);
-		Assert.InRange(energy.delay, 14400 - 200, 14400);
+		Assert.InRange(energy.delay, 10800 - 200, 10800);
 		Assert.Equal(revived.ID, PlayerPrefs.GetInt("revived_runemals"));
 		Assert.Equal(energy.ID, PlayerPrefs.GetInt("charged_energy"));
 

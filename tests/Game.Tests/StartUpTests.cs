@@ -2,7 +2,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using Newtonsoft.Json.Linq;
 using Soomla.Store;
 using UnityEngine;
 using Xunit;
@@ -45,7 +44,7 @@ public class StartUpTests : GameTest
 
 		Click("Downloader/PopUpHasToUpdate/ButtonUpdate");
 		Until(() => EngineHost.OpenedUrls.Count > 0);
-		Assert.Equal(new[] { (string)JObject.Parse(Server.Game.Handle("checkversion", new JObject()).Item2)["Store_link"] }, EngineHost.OpenedUrls);
+		Assert.Equal(new[] { ServerUrl + "store" }, EngineHost.OpenedUrls);
 		Assert.Equal("Downloader", Application.loadedLevelName);
 	}
 
