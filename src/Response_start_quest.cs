@@ -32,6 +32,9 @@ public class Response_start_quest {
 		Current_quest.Instance.Quest.Id = Id_quest;
 		Current_quest.Instance.Quest.Background_quest = Background_quest;
 		Current_quest.Instance.Quest.Num_combats = Num_combats;
+		// The type comes only with the quest list (99 plays the final boss's music).
+		Quest listed = Array.Find(Singleton<Quests>.Instance.Array_quests ?? new Quest[0], delegate(Quest x) {return x.Id == Id_quest;});
+		Current_quest.Instance.Quest.Type_quest = listed == null ? 0 : listed.Type_quest;
 		Current_quest.Instance.Current_combat = Combat.Current_combat;
 
 		List<Enemy> enemies = new List<Enemy> ();

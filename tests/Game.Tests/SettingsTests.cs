@@ -256,11 +256,17 @@ public class SettingsTests : GameTest
 
 	void PlayTracks(Dictionary<string, AudioClip> clips)
 	{
-		LogIn();
+		LogIn(player => { player.StoryStep = 15; player.Zones[5] = true; });
 		Until(() => Audio.backgroundMusic.clip == clips["rm_menu"] && Audio.backgroundMusic.volume == 1);
 
+		// The last story quest, listed and started as the story mode does; its boss is the final boss.
 		EngineHost.SceneBuilder = null;
-		Singleton<Current_quest>.Instance.Quest = new Quest { Combat = new Combat(true, new List<Enemy>()), Type_quest = Quest.SPECIAL_QUEST };
+		Server_api api = Singleton<Server_api>.Instance;
+		api.StartCoroutine(api.getQuestsAndGoScene(6));
+		Until(() => Application.loadedLevelName == "StoryMode");
+		api.StartCoroutine(api.start_quest(56, 6, true));
+		Until(() => Singleton<Current_quest>.Instance.Quest != null && Singleton<Current_quest>.Instance.Quest.Id == 56);
+		Singleton<Current_quest>.Instance.Quest.Combat.Is_boss = true;
 		foreach (string[] step in new[] { new[] { "Combat", "rm_final_boss" }, new[] { "StoryMode", "rm_historia" }, new[] { "Fountain", "rm_fuente" }, new[] { "Inventory", "rm_menu" } })
 		{
 			Load(step[0]);
