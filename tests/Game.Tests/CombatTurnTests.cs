@@ -109,6 +109,8 @@ public class CombatTurnTests : CombatPlayTest
 
 		ClickAbility(1);
 		ClickEnemy(0);
+		Until(() => Shown("Combat/ChooseAbilities/ButtonConfirm"));
+		Assert.DoesNotContain(Find("Combat/ChooseAbilities/ButtonConfirm").GetComponentsInChildren<Collider>(true), collider => collider.enabled);
 		Until(() => ConfirmShown);
 		Assert.Equal(new[] { 0, 0, 1, 0, 0 }, CombatData.energyQuantities);
 

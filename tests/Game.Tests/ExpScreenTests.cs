@@ -144,6 +144,10 @@ public class ExpScreenTests : PlayerTest
 		Assert.Equal(User.Tutorial_step_enum.FIRST_OFFER, Singleton<User>.Instance.Tutorial_step);
 		// The first won quest and the first capture are reported as achievements.
 		Assert.All(new[] { "APPLICANT", "HUNTER" }, id => Assert.Equal("true", SecurePlayerPrefs.GetString("achievement_ACHIEVEMENT_ID_" + id, "password")));
+		SoomlaProfile.Shares.Clear();
+		ClickWhenShown("ExpScreen/PopUps/ConfirmedEvolution/ButtonShare");
+		Until(() => SoomlaProfile.Shares.Count == 1);
+		Assert.Equal(new KeyValuePair<string, string>("I captured Fenndarell! link", Constants.SCREENSHOT_CAPTURE_FILE), SoomlaProfile.Shares[0]);
 
 		ClickWhenShown("ExpScreen/PopUps/ConfirmedEvolution/ButtonContinue");
 		Until(() => Visible("ExpScreen/RunemalInformationCard"));

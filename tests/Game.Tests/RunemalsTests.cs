@@ -139,10 +139,15 @@ public class RunemalsTests : PlayerTest
 	{
 		NewPlayer();
 		Player.Runemals[0].Hp = 0;
-		Own(7);
+		int other = Own(7).Id;
 		LogIn();
 		Runemal shally = Runemal(1);
 		Load("ListOfRunemalsScreen");
+		ClickWhenShown(Screen + "PanelGridPortraitRunemals/Panel/ScrollView/Grid/" + other + "/Portrait");
+		Until(() => Visible(Screen + "RunemalInformation"));
+		Assert.Equal(Runemal(other).Name, Text(Screen + "RunemalInformation/Name"));
+		Click(Screen + "RunemalInformation/ButtonClose");
+		Until(() => !Visible(Screen + "RunemalInformation"));
 		Click(Screen + "TeamUI/0/1/Portrait");
 		Until(() => Visible(Screen + "RunemalInformation"));
 		Assert.Equal(new[] { "Shally", "1" }, new[] { Text(Screen + "RunemalInformation/Name"), Text(Screen + "RunemalInformation/Level") });

@@ -204,13 +204,13 @@ public static partial class Scenes
 			Sprite("IconType", ability);
 			Sprite("NumberOfTargets", ability);
 		}
-		ButtonAnimation confirmButton = Button("ButtonConfirm", information, false);
+		GameObject confirmButton = Obj("ButtonConfirm", information, false);
 		UISprite confirmSprite = confirmButton.gameObject.AddComponent<UISprite>();
 		confirmSprite.width = 84;
 		Obj("Inside", confirmButton.gameObject, false);
 		choose.sphereColliderButtonConfirmChoosedAbilities = confirmButton.gameObject.AddComponent<SphereCollider>();
 		choose.sphereColliderButtonConfirmChoosedAbilities.enabled = false;
-		OnClickConfirmAbilities confirm = Add<OnClickConfirmAbilities>(confirmButton);
+		OnClickConfirmAbilities confirm = confirmButton.AddComponent<OnClickConfirmAbilities>();
 		visualTeam.spriteNameBottle = new[] { "", "bottleGreen", "bottleBlue", "bottleRed", "bottleWhite", "bottleBlack" };
 		visualTeam.greyShader = new Shader();
 		visualTeam.defaultShader = new Shader();

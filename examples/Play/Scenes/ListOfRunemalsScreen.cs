@@ -18,7 +18,7 @@ public static partial class Scenes
 		card.scriptPanelGridPortraitRunemalsManager = team.scriptPanelGridPortraitRunemalsManager = list;
 		next.gameObjectPanelGridPortraitRunemals = list.gameObject;
 		team.parentPanelGridPortraitRunemals = list.gameObjectParentPanelGridPortraitRunemals;
-		RunemalInformationManager information = RunemalInformation(root, next, team, card, list.gameObjectGrid.transform);
+		RunemalInformationManager information = list.scriptRunemalInformationManager = RunemalInformation(root, next, team, card, list.gameObjectGrid.transform);
 		team.gameObjectRunemalInformation = card.scriptOnClickButtonChangeRunemalInformationCard.nextGameObject = information.gameObject;
 		next.scriptTeamInformationListOfRunemals = team;
 		team.scriptsSetEnabledButtonTeamTutorial = new SetEnabledButtonTeamTutorial[3];
@@ -153,7 +153,8 @@ public static partial class Scenes
 	}
 
 	/// <summary>The runemal card under root (hidden), with its sell and evolve buttons under Sell/ and Evolve/ (renamed to the
-	/// runemal's id) and their pop-ups; the result pop-up of a capture, evolution or offer, whose Continue does typeContinue;
+	/// runemal's id) and their pop-ups; the result pop-up of a capture, evolution or offer, whose Continue does typeContinue
+	/// and whose share button shares the same kind;
 	/// the back button and the UI camera that the result's screenshot reads.</summary>
 	static RunemalInformationCard RunemalCard(GameObject root, NextStepInventoryAndShopManager next, OnClickButtonContinue.enum_continue typeContinue)
 	{
@@ -214,6 +215,7 @@ public static partial class Scenes
 		OnClickButtonContinue onContinue = Add<OnClickButtonContinue>(Button("ButtonContinue", next.gameObjectConfirmedEvolution));
 		onContinue.scriptNextStepInventoryAndShopManager = next;
 		onContinue.typeContinue = typeContinue;
+		Add<OnClickButtonShare>(Button("ButtonShare", next.gameObjectConfirmedEvolution)).typeShare = System.Enum.Parse<ShareManager.enum_share>(typeContinue.ToString());
 
 		OnClickButtonLoadLevel back = Add<OnClickButtonLoadLevel>(Button("ButtonBack", root));
 		back.isButtonBack = true;
