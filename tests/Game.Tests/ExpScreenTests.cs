@@ -99,11 +99,13 @@ public class ExpScreenTests : PlayerTest
 		Load("ExpScreen");
 		Assert.Equal(User.Tutorial_step_enum.FIRST_COMBAT, Singleton<User>.Instance.Tutorial_step);
 		Assert.True(Shown("ExpScreen/TutorialText0"));
+		Assert.Equal(Locale("tutorial_18"), Text("ExpScreen/TutorialText0/Label"));
 		EngineHost.RunFrames(60);
 		Assert.Equal(0f, Find(Team + "0/ExpBar").GetComponent<UIProgressBar>().value);
 
 		Click("ExpScreen/TutorialText0");
 		Until(() => Visible("ExpScreen/TutorialText1"));
+		Assert.Equal(Locale("tutorial_19"), Text("ExpScreen/TutorialText1/Label"));
 		Assert.Equal("2", Text(Team + "0/Portrait/Level"));
 		Click("ExpScreen/UserRewards/ButtonSeeRewards");
 		Until(() => Visible("ExpScreen/UserRewards/Rewards"));
@@ -125,14 +127,17 @@ public class ExpScreenTests : PlayerTest
 		Click("ExpScreen/UserRewards/ButtonSeeRewards");
 		Until(() => Visible("ExpScreen/TutorialText2"));
 		Assert.False(Shown("ExpScreen/UserRewards/Rewards"));
+		Assert.Equal(Locale("tutorial_33"), Text("ExpScreen/TutorialText2/Label"));
 		Click("ExpScreen/TutorialText2");
 		Assert.True(Shown("ExpScreen/UserRewards/Rewards"));
 		Assert.True(Shown("ExpScreen/TutorialText3"));
+		Assert.Equal(Locale("tutorial_34"), Text("ExpScreen/TutorialText3/Label"));
 		Click("ExpScreen/TutorialText3");
 
 		Click("ExpScreen/UserRewards/ButtonSeeRewards");
 		Until(() => Visible(Capture + "TutorialText"));
 		Assert.Equal(Locale("to_capture").Replace("[name]", "Fenndarell"), Text(Capture + "Label"));
+		Assert.Equal(Locale("tutorial_35"), Text(Capture + "TutorialText/Label"));
 		Assert.Equal(Locale("runes_left").Replace("[probability]", "30").Replace("[left]", "2"), Text(Capture + "Runes/1/ButtonCapture/Label"));
 		Assert.Equal(Locale("runes_left").Replace("[probability]", "80").Replace("[left]", "0"), Text(Capture + "Runes/2/ButtonCapture/Label"));
 		Click(Capture + "TutorialText");

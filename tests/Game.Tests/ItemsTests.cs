@@ -137,6 +137,7 @@ public class ItemsTests : GameTest
 
 		Click("ShopScreen/Items/Grid/5,1/ButtonBuy/Background");
 		Until(() => Shown("ShopScreen/PopUps/PopUpNoMoreVideos"));
+		Assert.Equal(Locale("no_more_videos"), Text("ShopScreen/PopUps/PopUpNoMoreVideos/Label"));
 		Click("ShopScreen/PopUps/PopUpNoMoreVideos/ButtonConfirm/Background");
 		Until(() => !Shown("ShopScreen/PopUps/PopUpNoMoreVideos"));
 

@@ -145,6 +145,7 @@ public class MapTests : GameTest
 		Until(() => Application.loadedLevelName == "Quests");
 		Assert.Equal(101, Quests.Instance.Array_quests.Single().Id);
 		Assert.True(Shown("QuestsScreen/TutorialQuests/Tutorial"));
+		Assert.Equal(Locale("tutorial_24"), Text("QuestsScreen/TutorialQuests/Tutorial/Text/Label"));
 		for (int step = 25; step <= 27; step++)
 		{
 			Click("QuestsScreen/TutorialQuests/Tutorial/Text");

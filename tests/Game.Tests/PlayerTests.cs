@@ -41,6 +41,7 @@ public class PlayerTests : GameTest
 		Assert.False(Find("StartScreen/Username/ButtonOk").GetComponent<SetEnabledButton>().disabled);
 		Click("StartScreen/Username/ButtonOk");
 		Until(() => Shown("StartScreen/PopUpWelcome"));
+		Assert.Equal(Locale("welcome"), Text("StartScreen/PopUpWelcome/Label"));
 		StandInServer.Player player = Server.Game.Players[SecurePlayerPrefs.GetString("AuthDataUuid", "password")];
 		Assert.Equal("   ", player.Nick);
 		Assert.Equal(player.Pass, SecurePlayerPrefs.GetString("AuthDataPass", "password"));

@@ -189,6 +189,7 @@ public class RunemalsTests : PlayerTest
 		Click(Screen + "RunemalInformationCard/Evolve/1");
 		Until(() => Visible(Screen + "PopUps/PopUpToConfirmEvolve"));
 		Assert.Equal(Locale("evolve").Replace("[name]", "Shally").Replace("[price]", "500"), Text(Screen + "PopUps/PopUpToConfirmEvolve/Label"));
+		Assert.DoesNotContain("[", Text(Screen + "PopUps/PopUpToConfirmEvolve/Label"));
 		Screenshot(Constants.SCREENSHOT_EVOLVE_FILE, () => Click(Screen + "PopUps/PopUpToConfirmEvolve/ButtonConfirm/Background"));
 		Assert.Equal(Locale("evolved").Replace("[name]", "Shally").Replace("[name2]", "Shallazard"), Text(Screen + "PopUps/ConfirmedEvolution/Label"));
 		Assert.Equal(100, Singleton<User>.Instance.Coins);

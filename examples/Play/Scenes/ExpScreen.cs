@@ -66,6 +66,7 @@ public static partial class Scenes
 		{
 			texts[i] = Obj("TutorialText" + i, root, false);
 			texts[i].AddComponent<BoxCollider>();
+			texts[i].AddComponent<SetLabel>().key = new[] { "tutorial_18", "tutorial_19", "tutorial_33", "tutorial_34" }[i];
 			Label("Label", texts[i]);
 			OnClickTutorialTextExpScreen onText = texts[i].AddComponent<OnClickTutorialTextExpScreen>();
 			onText.scriptExpScreenManager = manager;
@@ -101,6 +102,7 @@ public static partial class Scenes
 		tutorial.widgetsButtonTutorialStep1 = runeWidgets;
 		tutorial.gameObjectsTutorials = new[] { Obj("TutorialText", capture, false), Obj("TutorialHand", capture, false) };
 		Label("Label", tutorial.gameObjectsTutorials[0]);
+		tutorial.gameObjectsTutorials[0].AddComponent<SetLabel>().key = "tutorial_35";
 		tutorial.boxColliderTutorialTextStep1 = tutorial.gameObjectsTutorials[0].AddComponent<BoxCollider>();
 		tutorial.gameObjectsTutorials[0].AddComponent<OnClickTutorialTextOutCombat>().scriptTutorialBase = tutorial;
 		see.scriptOnClickButtonLoadLevelSkip = manager.scriptOnClickButtonLoadLevelSkipCapture = Add<OnClickButtonLoadLevel>(Button("ButtonSkip", capture));

@@ -27,6 +27,8 @@ public static partial class Scenes
 		tutorial.transformHand = Obj("Hand", tutorial.gameObjectTutorial).transform;
 		tutorial.offerWidgets = new UIWidget[] { offer.gameObject.AddComponent<UISprite>() };
 		tutorial.gameObjectTutorialRunemalInformationCard = Obj("CardText", tutorial.gameObject, false);
+		tutorial.gameObjectTutorialRunemalInformationCard.AddComponent<SetLabel>().key = "tutorial_41";
+		Label("Label", tutorial.gameObjectTutorialRunemalInformationCard);
 		tutorial.scriptUserInformation = next.scriptUserInformation;
 		OnClickButtonOffer onOffer = offer.gameObject.AddComponent<OnClickButtonOffer>();
 		onOffer.scriptNextStepInventoryAndShopManager = next;

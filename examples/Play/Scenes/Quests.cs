@@ -50,6 +50,7 @@ public static partial class Scenes
 		tutorial.gameObjectTutorial = Obj("Tutorial", tutorial.gameObject, false);
 		tutorial.boxColliderTutorialText = Obj<BoxCollider>("Text", tutorial.gameObjectTutorial);
 		tutorial.boxColliderTutorialText.gameObject.AddComponent<OnClickTutorialTextOutCombat>().scriptTutorialBase = tutorial;
+		tutorial.boxColliderTutorialText.gameObject.AddComponent<SetLabel>().key = "tutorial_24";
 		tutorial.labelTutorialText = Label("Label", tutorial.boxColliderTutorialText.gameObject);
 		tutorial.transformHand = Obj("Hand", tutorial.gameObjectTutorial).transform;
 

@@ -27,6 +27,7 @@ public static partial class Scenes
 		next.gameObjectPopUpToConfirmUse = PopUp<OnClickButtonConfirmUse>("PopUpToConfirmUse", popUps, next);
 		next.gameObjectPopUpConfirmed = PopUp<OnClickButtonConfirmed>("PopUpConfirmed", popUps, next);
 		next.gameObjectPopUpNoMoreVideos = PopUp<OnClickButtonCancel>("PopUpNoMoreVideos", popUps, next);
+		next.gameObjectPopUpNoMoreVideos.AddComponent<SetLabel>().key = "no_more_videos";
 		next.gameObjectPopUpNoMoreVideos.transform.Find("ButtonConfirm/Background").GetComponent<OnClickButtonCancel>().currentGameObject = next.gameObjectPopUpNoMoreVideos;
 
 		next.gameObjectGroupOfShopItem = Obj("GroupOfShopItem", popUps, false);

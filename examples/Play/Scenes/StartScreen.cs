@@ -10,6 +10,8 @@ public static partial class Scenes
 		manager.gameObjectStart = Obj("Start", root);
 		manager.gameObjectParentUsername = Obj("Username", root, false);
 		manager.gameObjectPopUpWelcomeToRuneIsland = Obj("PopUpWelcome", root, false);
+		manager.gameObjectPopUpWelcomeToRuneIsland.AddComponent<SetLabel>().key = "welcome";
+		Label("Label", manager.gameObjectPopUpWelcomeToRuneIsland);
 		manager.scriptOnClickButtonLoadLevel = Add<OnClickButtonLoadLevel>(Button("ButtonStart", manager.gameObjectPopUpWelcomeToRuneIsland));
 		manager.scriptOnClickButtonLoadLevel.levelName = "StoryMode";
 
