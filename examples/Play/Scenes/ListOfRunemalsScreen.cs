@@ -42,6 +42,7 @@ public static partial class Scenes
 		ClosePanelGridPortraitRunemals giveUp = team.gameObjectCoverSceneListOfRunemalsScreen.AddComponent<ClosePanelGridPortraitRunemals>();
 		giveUp.scriptTeamInformationListOfRunemals = team;
 		team.gameObjectCoverSceneListOfRunemalsScreen.AddComponent<ButtonBackAndroidManager>().scriptClosePopUp = giveUp;
+		team.gameObjectCoverSceneListOfRunemalsScreen.AddComponent<BoxCollider>();
 
 		// With no runemal outside the team an empty slot offers the fountain.
 		team.gameObjectPopUpToConfirmLoadLevel = Obj("PopUpToConfirmLoadLevel", popUps, false);

@@ -44,6 +44,7 @@ public static partial class Scenes
 		mainMenu.scriptSetLabel = Obj<SetLabel>("Text", mainMenu.gameObjectTutorial);
 		mainMenu.scriptSetLabel.key = "tutorial_38";
 		mainMenu.scriptSetLabel.gameObject.AddComponent<OnClickTutorialTextOutCombat>().scriptTutorialBase = mainMenu;
+		mainMenu.scriptSetLabel.gameObject.AddComponent<BoxCollider>();
 		Label("Label", mainMenu.scriptSetLabel.gameObject);
 
 		UserBar(map.gameObject);
