@@ -407,7 +407,8 @@ public class Game
 		if (!tutorial) p.Crystals -= OfferCost;
 		else p.TutorialStep = 4;
 		var r = AddRunemal(p, Catalogue.FountainSpecies[p.Rng.Next(Catalogue.FountainSpecies.Length)]);
-		return new { p.Crystals, Captured_runemal = RunemalJson(r), Tutorial_step = p.TutorialStep, Team = TeamJson(p), achievements_won = None };
+		// The tutorial's reply keeps the first-offer step, for the client's card text; later replies carry the step done.
+		return new { p.Crystals, Captured_runemal = RunemalJson(r), Tutorial_step = tutorial ? 3 : p.TutorialStep, Team = TeamJson(p), achievements_won = None };
 	}
 
 	// A rune of the subtype is spent on the runemal offered by the last won quest; it is caught for sure in the capture tutorial (step 2).

@@ -291,8 +291,14 @@ public class RunemalsTests : PlayerTest
 		Until(() => Visible("Fountain/PopUps/ConfirmedEvolution"));
 		Assert.False(Shown("Fountain/Tutorial/Text"));
 		Assert.Equal(2, Player.Runemals.Count);
-		Assert.Equal(User.Tutorial_step_enum.FIRST_OFFER_DONE, Singleton<User>.Instance.Tutorial_step);
+		ClickWhenShown("Fountain/PopUps/ConfirmedEvolution/ButtonContinue");
+		Until(() => Visible("Fountain/Tutorial/CardText"));
+		Assert.Equal(Locale("tutorial_41"), Text("Fountain/Tutorial/CardText/Label"));
+		Click("Fountain/Tutorial/CardText");
+		Assert.False(Shown("Fountain/Tutorial/CardText"));
 
+		LogIn();
+		Assert.Equal(User.Tutorial_step_enum.FIRST_OFFER_DONE, Singleton<User>.Instance.Tutorial_step);
 		Load("Fountain");
 		Click("Fountain/Panel/ButtonOffer");
 		Until(() => Visible("Fountain/PopUps/PopUpToConfirmShop"));

@@ -28,6 +28,8 @@ public static partial class Scenes
 		tutorial.offerWidgets = new UIWidget[] { offer.gameObject.AddComponent<UISprite>() };
 		tutorial.gameObjectTutorialRunemalInformationCard = Obj("CardText", tutorial.gameObject, false);
 		tutorial.gameObjectTutorialRunemalInformationCard.AddComponent<SetLabel>().key = "tutorial_41";
+		tutorial.gameObjectTutorialRunemalInformationCard.AddComponent<OnClickTutorialTextOutCombat>().scriptTutorialBase = tutorial;
+		tutorial.gameObjectTutorialRunemalInformationCard.AddComponent<BoxCollider>();
 		Label("Label", tutorial.gameObjectTutorialRunemalInformationCard);
 		tutorial.scriptUserInformation = next.scriptUserInformation;
 		OnClickButtonOffer onOffer = offer.gameObject.AddComponent<OnClickButtonOffer>();
