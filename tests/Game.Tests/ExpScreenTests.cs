@@ -46,7 +46,6 @@ public class ExpScreenTests : PlayerTest
 		Until(() => Text("ExpScreen/UserInformation/Level") == Locale("button_20") + " 8" && Visible("ExpScreen/UserRewards/Rewards/UserExp/LevelUp"));
 
 		// The third win asks for the interstitial on leaving.
-		HZInterstitialAd.Ads.Available.Add("default");
 		int calls = HZInterstitialAd.Ads.Calls.Count;
 		Click("ExpScreen/UserRewards/ButtonSeeRewards");
 		Until(() => StoryModeScreenManager.step == 4);
@@ -81,12 +80,14 @@ public class ExpScreenTests : PlayerTest
 		NewPlayer();
 		LogIn();
 		EndQuest(101);
+		Singleton<SocialManager>.Instance.init();
 		Singleton<ShareManager>.Instance.QuestName = "Beach"; // as the quest list names it when the quest starts
 		Load("ExpScreen");
 		SoomlaProfile.Shares.Clear();
 		Click(Team + "ButtonShare");
 		Until(() => SoomlaProfile.Shares.Count == 1);
 		Assert.Equal(new KeyValuePair<string, string>("I won Beach and 60 XP! link", Constants.SCREENSHOT_QUEST_FILE), SoomlaProfile.Shares[0]);
+		Assert.Equal(new[] { "ACHIEVEMENT_ID_BARD" }, ((GooglePlayGames.PlayGamesPlatform)Social.Active).Achievements.Keys);
 	}
 
 	[Fact]
@@ -119,7 +120,6 @@ public class ExpScreenTests : PlayerTest
 	public void TheFirstCaptureIsTaughtAndTheCapturedRunemalsCardLeavesForTheMap()
 	{
 		NewPlayer(1);
-		Social.Active = new SettingsTests.SignedIn();
 		Singleton<SocialManager>.Instance.init();
 		LogIn();
 		EndQuest(101);

@@ -136,22 +136,22 @@ public class ItemsTests : GameTest
 		Assert.Equal(Locale("free"), Text("ShopScreen/Items/Grid/5,1/PriceLabel"));
 
 		Click("ShopScreen/Items/Grid/5,1/ButtonBuy/Background");
+		Until(() => Text("ShopScreen/UserInformation/Coins") == "120");
+		Assert.Equal(120, player.Coins);
+		Assert.False(AudioListener.pause);
+
+		HZIncentivizedAd.Ads.Available.Clear();
+		Click("ShopScreen/Items/Grid/5,1/ButtonBuy/Background");
 		Until(() => Shown("ShopScreen/PopUps/PopUpNoMoreVideos"));
 		Assert.Equal(Locale("no_more_videos"), Text("ShopScreen/PopUps/PopUpNoMoreVideos/Label"));
 		Click("ShopScreen/PopUps/PopUpNoMoreVideos/ButtonConfirm/Background");
 		Until(() => !Shown("ShopScreen/PopUps/PopUpNoMoreVideos"));
 
-		HZIncentivizedAd.Ads.Available.Add("default");
-		Click("ShopScreen/Items/Grid/5,1/ButtonBuy/Background");
-		Until(() => Text("ShopScreen/UserInformation/Coins") == "120");
-		Assert.Equal(120, player.Coins);
-		Assert.False(AudioListener.pause);
-
 		// Leaving ExpScreen after a quest whose reply asked for it shows an interstitial.
 		EngineHost.SceneBuilder = null;
 		Load("ExpScreen");
 		Singleton<End_quest>.Instance.Sa = true;
-		HZInterstitialAd.Ads.Available.Add("default");
+		HZInterstitialAd.Ads.Calls.Clear();
 		Singleton<Server_api>.Instance.cargaScena("Map");
 		Until(() => Application.loadedLevelName == "Map");
 		Assert.Contains("show default", HZInterstitialAd.Ads.Calls);

@@ -3,8 +3,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using GooglePlayGames;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 using Xunit;
 
 public class SettingsTests : GameTest
@@ -117,67 +117,31 @@ public class SettingsTests : GameTest
 		});
 	}
 
-	/// <summary>A social platform on which the player is signed in; it records what the game asks.</summary>
-	internal class SignedIn : ISocialPlatform, ILocalUser
-	{
-		public readonly List<string> Calls = new List<string>();
-		public ILocalUser localUser => this;
-		public string userName => "Tester";
-		public string id => "1";
-		public bool underage => false;
-		public void Authenticate(Action<bool> callback) { Calls.Add("authenticate"); callback(true); }
-		public IAchievement CreateAchievement() => new Achievement { Calls = Calls };
-		public void LoadAchievements(Action<IAchievement[]> callback) => callback(new IAchievement[0]);
-		public void ReportScore(long score, string board, Action<bool> callback) { Calls.Add("score " + board + " " + score); callback(true); }
-		public void ShowAchievementsUI() => Calls.Add("achievements");
-		public void ShowLeaderboardUI() => Calls.Add("leaderboards");
-	}
-
-	class Achievement : IAchievement
-	{
-		public List<string> Calls;
-		public string id { get; set; }
-		public double percentCompleted { get; set; }
-		public bool completed => false;
-		public DateTime lastReportedDate => DateTime.MinValue;
-		public void ReportProgress(Action<bool> callback) { Calls.Add("achievement " + id + " " + percentCompleted); callback(true); }
-	}
-
 	[Fact]
 	public void SignedInTheGameReportsAchievementsOnceSendsScoresAndOpensTheSocialScreens()
 	{
-		ISocialPlatform local = Social.Active;
-		SignedIn platform = new SignedIn();
-		Social.Active = platform;
-		try
-		{
-			LogIn();
-			Assert.Equal(new[] { "authenticate" }, platform.Calls);
+		LogIn();
+		PlayGamesPlatform platform = (PlayGamesPlatform)Social.Active;
 
-			Load("Fountain");
-			Click("Fountain/Panel/ButtonOffer");
-			Until(() => Shown("Fountain/PopUps/PopUpToConfirmOffer"));
-			Click("Fountain/PopUps/PopUpToConfirmOffer/ButtonConfirm/Background");
-			Until(() => platform.Calls.Count >= 2);
-			Assert.Equal(new[] { "authenticate", "score LEADERBOARD_ID_BEST_HUNTER 2" }, platform.Calls);
+		Load("Fountain");
+		Click("Fountain/Panel/ButtonOffer");
+		Until(() => Shown("Fountain/PopUps/PopUpToConfirmOffer"));
+		Click("Fountain/PopUps/PopUpToConfirmOffer/ButtonConfirm/Background");
+		Until(() => platform.Scores.Count > 0);
+		Assert.Equal(new Dictionary<string, long> { ["LEADERBOARD_ID_BEST_HUNTER"] = 2 }, platform.Scores);
 
-			new Response_buy_product { objects = new Runemals_object[0], achievements_won = new[] { SocialAchievements.RunemalAchievement.Trader } }.ActualizaDatos();
-			new Response_buy_product { objects = new Runemals_object[0], achievements_won = new[] { SocialAchievements.RunemalAchievement.Trader } }.ActualizaDatos();
-			Assert.Equal("achievement ACHIEVEMENT_ID_TRADER 100", platform.Calls.Last());
-			Assert.Equal(3, platform.Calls.Count);
-			Assert.Equal("true", SecurePlayerPrefs.GetString("achievement_ACHIEVEMENT_ID_TRADER", "password"));
+		new Response_buy_product { objects = new Runemals_object[0], achievements_won = new[] { SocialAchievements.RunemalAchievement.Trader } }.ActualizaDatos();
+		new Response_buy_product { objects = new Runemals_object[0], achievements_won = new[] { SocialAchievements.RunemalAchievement.Trader } }.ActualizaDatos();
+		Assert.Equal(new[] { "ACHIEVEMENT_ID_TRADER" }, platform.Achievements.Keys);
+		Assert.Equal("Achievement already won", EngineHost.LogLines.Last());
+		Assert.Equal("true", SecurePlayerPrefs.GetString("achievement_ACHIEVEMENT_ID_TRADER", "password"));
 
-			Load("Map");
-			OpenMenu();
-			Click("0/Menu/ButtonAchievements");
-			Click("0/Menu/ButtonLeaderboards");
-			Until(() => platform.Calls.Count == 5);
-			Assert.Equal(new[] { "achievements", "leaderboards" }, platform.Calls.Skip(3));
-		}
-		finally
-		{
-			Social.Active = local;
-		}
+		Load("Map");
+		OpenMenu();
+		Click("0/Menu/ButtonAchievements");
+		Click("0/Menu/ButtonLeaderboards");
+		Until(() => EngineHost.LogLines.Contains("Leaderboards: LEADERBOARD_ID_BEST_HUNTER 2"));
+		Assert.Contains("Achievements: ACHIEVEMENT_ID_TRADER 100%", EngineHost.LogLines);
 	}
 
 	[Fact]

@@ -60,7 +60,7 @@ public class StartUpTests : GameTest
 		Assert.Equal(Locale("loading"), Text("LoadingScreen/Loading"));
 
 		Until(() => Application.loadedLevelName == "StartScreen");
-		Assert.Contains("Failed to authenticate", EngineHost.LogLines);
+		Assert.Contains("Authenticated, checking achievements", EngineHost.LogLines);
 		Assert.False(PlayerPrefs.HasKey("charged_energy"));
 		Assert.Empty(ELANManager.Scheduled);
 		Assert.NotEmpty(StoreInfo.Goods);

@@ -1,4 +1,4 @@
-// Stands in for the Heyzap ads SDK: records what it was asked; an ad is available only once a test adds its tag to Ads.Available.
+// Stands in for the Heyzap ads SDK: records what it was asked; fetch loads an ad of its tag, available until show uses it up.
 using System;
 using System.Collections.Generic;
 
@@ -11,7 +11,7 @@ public class HeyzapAds
 	}
 }
 
-/// <summary>The ads of one kind: the calls made, the tags a test made available, and the states a shown ad reports.</summary>
+/// <summary>The ads of one kind: the calls made, the tags loaded by fetch, and the states a shown ad reports.</summary>
 public class HZAds
 {
 	readonly string[] shownStates;
@@ -27,6 +27,7 @@ public class HZAds
 	internal void Fetch(string tag)
 	{
 		Calls.Add("fetch " + tag);
+		Available.Add(tag);
 	}
 
 	/// <summary>An available ad is used up and reports its states; otherwise "failed".</summary>
