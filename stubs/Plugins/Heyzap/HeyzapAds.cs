@@ -1,6 +1,7 @@
-// Stands in for the Heyzap ads SDK: records what it was asked; fetch loads an ad of its tag, available until show uses it up.
+// Stands in for the Heyzap ads SDK: records what it was asked; fetch loads an ad of its tag, available until show uses it up and prints its states.
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 public class HeyzapAds
 {
@@ -30,12 +31,15 @@ public class HZAds
 		Available.Add(tag);
 	}
 
-	/// <summary>An available ad is used up and reports its states; otherwise "failed".</summary>
+	/// <summary>An available ad is used up and reports its states (printed to the log); otherwise "failed".</summary>
 	internal void Show(string tag)
 	{
 		Calls.Add("show " + tag);
 		foreach (string state in Available.Remove(tag) ? shownStates : new[] { "failed" })
+		{
+			Debug.Log("Ad " + tag + ": " + state);
 			listener?.Invoke(state, tag);
+		}
 	}
 }
 
