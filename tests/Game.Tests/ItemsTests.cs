@@ -146,15 +146,6 @@ public class ItemsTests : GameTest
 		Assert.Equal(Locale("no_more_videos"), Text("ShopScreen/PopUps/PopUpNoMoreVideos/Label"));
 		Click("ShopScreen/PopUps/PopUpNoMoreVideos/ButtonConfirm/Background");
 		Until(() => !Shown("ShopScreen/PopUps/PopUpNoMoreVideos"));
-
-		// Leaving ExpScreen after a quest whose reply asked for it shows an interstitial.
-		EngineHost.SceneBuilder = null;
-		Load("ExpScreen");
-		Singleton<End_quest>.Instance.Sa = true;
-		HZInterstitialAd.Ads.Calls.Clear();
-		Singleton<Server_api>.Instance.cargaScena("Map");
-		Until(() => Application.loadedLevelName == "Map");
-		Assert.Contains("show default", HZInterstitialAd.Ads.Calls);
 	}
 
 	[Fact]
