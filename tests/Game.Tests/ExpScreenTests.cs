@@ -45,7 +45,8 @@ public class ExpScreenTests : PlayerTest
 		Assert.Equal("Tester", Text("ExpScreen/UserRewards/Rewards/UserExp/Nick"));
 		Until(() => Text("ExpScreen/UserInformation/Level") == Locale("button_20") + " 8" && Visible("ExpScreen/UserRewards/Rewards/UserExp/LevelUp"));
 
-		// The third win asks for the interstitial on leaving.
+		// The third win asks for the interstitial on leaving (the ads are loaded as the Loader starts them).
+		Singleton<ValriRixManager>.Instance.init();
 		int calls = HZInterstitialAd.Ads.Calls.Count;
 		Click("ExpScreen/UserRewards/ButtonSeeRewards");
 		Until(() => StoryModeScreenManager.step == 4);
