@@ -2,7 +2,6 @@
 // then hands on the player's touches and keys, one action a line from standard input.
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 
 // Usage: Play [persistent folder] [name]. With a name, the player types it at the username entry and presses Enter.
@@ -51,28 +50,16 @@ void RunUntilWaits()
 	Console.Write(Scenes.Shown());
 }
 
-// The object at "Root/Child/...": the root by GameObject.Find, the rest by Transform.Find.
 GameObject Lookup(string path)
 {
-	string[] names = path.Split('/', 2);
-	Transform found = GameObject.Find(names[0])?.transform;
-	found = names.Length == 1 || found == null ? found : found.Find(names[1]);
+	Transform found = Scenes.Lookup(path);
 	if (found == null)
 		Console.WriteLine("== No object " + path + ".");
 	return found?.gameObject;
 }
 
-// A message as NGUI sends it: only to an object with a script that receives it.
-void Send(GameObject target, string message, object value = null)
-{
-	foreach (MonoBehaviour script in target.GetComponentsInChildren<MonoBehaviour>(true))
-		for (Type type = script.GetType(); script.gameObject == target && type != typeof(MonoBehaviour); type = type.BaseType)
-			if (Array.Exists(type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly), method => method.Name == message))
-			{
-				target.SendMessage(message, value);
-				return;
-			}
-}
+// A message as NGUI sends it: to the scripts that receive it, if any.
+void Send(GameObject target, string message, object value = null) => target.SendMessage(message, value, SendMessageOptions.DontRequireReceiver);
 
 RunUntilWaits();
 string line;

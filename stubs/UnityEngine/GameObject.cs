@@ -78,9 +78,10 @@ namespace UnityEngine
 		}
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null); }
+		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 
 		// Calls the named method on every MonoBehaviour of an active object; a method returning IEnumerator runs as its coroutine.
-		public void SendMessage(string methodName, object value)
+		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			bool received = false;
 			if (!destroyed && activeInHierarchy)
@@ -93,7 +94,7 @@ namespace UnityEngine
 					object result = Engine.Invoke(c, method, value);
 					if (result is IEnumerator) ((MonoBehaviour)c).StartCoroutine((IEnumerator)result);
 				}
-			if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");
+			if (!received && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");
 		}
 
 		// By name, or by path "a/b" from an object named a; active objects only.
@@ -123,4 +124,6 @@ namespace UnityEngine
 			return Engine.objects.FindAll(go => !go.destroyed && go.tag == tag && go.activeInHierarchy).ToArray();
 		}
 	}
+
+	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 }

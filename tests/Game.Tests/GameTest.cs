@@ -63,17 +63,9 @@ public abstract class GameTest : IDisposable
 				+ string.Join("\n", EngineHost.LogLines.GetRange(Math.Max(0, EngineHost.LogLines.Count - 20), Math.Min(20, EngineHost.LogLines.Count))));
 	}
 
-	/// <summary>The object at "Root/Child/..." (the root active, children active or not), or null.</summary>
-	protected static Transform Lookup(string path)
-	{
-		string[] names = path.Split('/', 2);
-		Transform root = GameObject.Find(names[0])?.transform;
-		return names.Length == 1 ? root : root?.Find(names[1]);
-	}
-
 	protected static GameObject Find(string path)
 	{
-		Transform found = Lookup(path);
+		Transform found = Scenes.Lookup(path);
 		Assert.True(found != null, "No object " + path);
 		return found.gameObject;
 	}

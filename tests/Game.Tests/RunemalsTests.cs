@@ -64,7 +64,7 @@ public abstract class PlayerTest : GameTest
 	/// <summary>Whether the object at the path exists and is active (it may not be drawn yet).</summary>
 	protected static bool Visible(string path)
 	{
-		Transform found = Lookup(path);
+		Transform found = Scenes.Lookup(path);
 		return found != null && found.gameObject.activeInHierarchy;
 	}
 

@@ -50,6 +50,14 @@ public static partial class Scenes
 			List(transform.GetChild(i), path + "/" + transform.GetChild(i).name, shown);
 	}
 
+	/// <summary>The object at "Root/Child/...": the root by GameObject.Find (active), the rest by Transform.Find (active or not); or null.</summary>
+	public static Transform Lookup(string path)
+	{
+		string[] names = path.Split('/', 2);
+		Transform root = GameObject.Find(names[0])?.transform;
+		return names.Length == 1 ? root : root?.Find(names[1]);
+	}
+
 	static GameObject Obj(string name, GameObject parent = null, bool active = true)
 	{
 		GameObject gameObject = new GameObject(name);
