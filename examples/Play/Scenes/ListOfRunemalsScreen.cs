@@ -74,9 +74,9 @@ public static partial class Scenes
 	}
 
 	/// <summary>The scrolled list of runemal portraits under root/PanelGridPortraitRunemals/Panel/ScrollView/Grid.</summary>
-	static PanelGridPortraitRunemalsManager PortraitList(GameObject root, NextStepInventoryAndShopManager next)
+	static PanelGridPortraitRunemalsManager PortraitList(GameObject root, NextStepInventoryAndShopManager next, bool active = true)
 	{
-		GameObject parent = Obj("PanelGridPortraitRunemals", root);
+		GameObject parent = Obj("PanelGridPortraitRunemals", root, active);
 		PanelGridPortraitRunemalsManager list = Obj<PanelGridPortraitRunemalsManager>("Panel", parent);
 		list.panel = list.gameObject.AddComponent<UIPanel>();
 		list.gameObjectParentPanelGridPortraitRunemals = parent;

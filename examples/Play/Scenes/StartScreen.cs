@@ -17,9 +17,7 @@ public static partial class Scenes
 
 		UIInput input = Obj<UIInput>("Input", manager.gameObjectParentUsername);
 		ButtonAnimation ok = Button("ButtonOk", manager.gameObjectParentUsername);
-		SetEnabledButton enabled = ok.gameObject.AddComponent<SetEnabledButton>();
-		enabled.sprite = ok.gameObject.AddComponent<UISprite>();
-		enabled.boxCollider = ok.boxCollider;
+		SetEnabledButton enabled = Enabled(ok);
 		enabled.disable();
 		OnClickSetUsername setUsername = Add<OnClickSetUsername>(ok);
 		setUsername.input = Label("Label", input.gameObject);

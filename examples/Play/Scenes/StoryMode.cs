@@ -20,9 +20,7 @@ public static partial class Scenes
 
 		ButtonAnimation start = Button("ButtonStart", root);
 		manager.gameObjectButtonStart = start.gameObject;
-		manager.scriptSetEnabledButtonStartStory = start.gameObject.AddComponent<SetEnabledButton>();
-		manager.scriptSetEnabledButtonStartStory.sprite = start.gameObject.AddComponent<UISprite>();
-		manager.scriptSetEnabledButtonStartStory.boxCollider = start.boxCollider;
+		manager.scriptSetEnabledButtonStartStory = Enabled(start);
 		OnClickStartStoryMode onStart = Add<OnClickStartStoryMode>(start);
 		onStart.scriptStoryModeScreenManager = manager;
 		onStart.scriptSetEnabledButton = manager.scriptSetEnabledButtonStartStory;
