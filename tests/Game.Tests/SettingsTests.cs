@@ -106,15 +106,12 @@ public class SettingsTests : GameTest
 		Until(() => menu == null && Application.loadedLevelName == "Map");
 		Assert.Equal(((int)SystemLanguage.Spanish).ToString(), SecurePlayerPrefs.GetString("language", "password"));
 		OpenMenu();
-		Assert.Equal(Locale("menu_about"), Text("0/Menu/Title/Label"));
+		Assert.Equal("Acerca de", Text("0/Menu/Title/Label"));
 		Assert.Equal("lenguage_button_es", Find("0/Menu/ButtonLanguage").GetComponent<UISprite>().spriteName);
 
 		EngineHost.Reset();
-		WithResource("strings/es", new TextAsset("loading=Cargando"), () =>
-		{
-			Load("Loader");
-			Assert.Equal("Cargando", Text("LoadingScreen/Loading"));
-		});
+		Load("Loader");
+		Assert.Equal("Cargando", Text("LoadingScreen/Loading"));
 	}
 
 	[Fact]
