@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's AndroidJavaObject and AndroidJavaClass: there is no Java side, calls are only recorded.
+// Stand-in for the Unity engine's AndroidJavaObject and AndroidJavaClass: there is no Java side, calls are recorded and printed to the log.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,7 +8,12 @@ namespace UnityEngine
 		/// <summary>The names of the Java methods called, in order.</summary>
 		public static readonly List<string> Calls = new List<string>();
 
-		public ReturnType Call<ReturnType>(string methodName, params object[] args) { Calls.Add(methodName); return default(ReturnType); }
+		public ReturnType Call<ReturnType>(string methodName, params object[] args)
+		{
+			Calls.Add(methodName);
+			Debug.Log("Java call: " + methodName + "(" + string.Join(", ", args) + ")");
+			return default(ReturnType);
+		}
 
 		public FieldType GetStatic<FieldType>(string fieldName)
 		{

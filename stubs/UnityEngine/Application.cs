@@ -44,7 +44,7 @@ namespace UnityEngine
 			return operation;
 		}
 
-		public static void OpenURL(string url) { EngineHost.OpenedUrls.Add(url); }
+		public static void OpenURL(string url) { EngineHost.OpenedUrls.Add(url); Debug.Log("Open URL: " + url); }
 	}
 
 	public static class Time
