@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's textures, shaders, audio, animation and particles: nothing renders or plays; animation and particle plays are recorded.
+// Stand-in for the Unity engine's textures, shaders, audio, animation and particles: nothing renders or plays; animation and particle plays are recorded, the clip an audio source plays is printed to the log.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -116,7 +116,7 @@ namespace UnityEngine
 		public bool loop { get; set; }
 		public bool mute { get; set; }
 		public float volume { get; set; } = 1;
-		public void Play() { }
+		public void Play() { Debug.Log("Audio " + name + ": " + (clip == null ? "no clip" : clip.name)); }
 	}
 
 	public class AudioListener : Behaviour

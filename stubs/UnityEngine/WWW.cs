@@ -13,12 +13,14 @@ namespace UnityEngine
 	public class WWW : IEnumerator
 	{
 		static readonly HttpClient client = new HttpClient();
+		readonly string url;
 		readonly Task<byte[]> download;
 		byte[] result;
 		string failure;
 
 		public WWW(string url)
 		{
+			this.url = url;
 			if (url.StartsWith("file://"))
 			{
 				string path = url.Substring("file://".Length);
@@ -52,9 +54,12 @@ namespace UnityEngine
 		public byte[] bytes { get { return isDone ? (download == null ? result : download.Result) ?? new byte[0] : new byte[0]; } }
 		public string text { get { return Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF'); } }
 
+		// The clip is named after its file, without extension, as Resources names its assets.
 		public AudioClip GetAudioClip(bool threeD, bool stream, AudioType audioType)
 		{
-			return AudioClip.FromBytes(bytes, audioType == AudioType.WAV);
+			AudioClip clip = AudioClip.FromBytes(bytes, audioType == AudioType.WAV);
+			clip.name = Path.GetFileNameWithoutExtension(url);
+			return clip;
 		}
 
 		public object Current { get { return null; } }

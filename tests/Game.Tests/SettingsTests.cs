@@ -200,25 +200,14 @@ public class SettingsTests : GameTest
 		Until(() => GA.Events.Contains("Design listQuests:1"));
 	}
 
+	/// <summary>The track playing: the downloaded music file's clip.</summary>
+	static string Track => Audio.backgroundMusic.clip?.name;
+
 	[Fact]
 	public void TheMusicFollowsTheSceneAndTheBossOfTheQuestFadingBetweenTracks()
 	{
-		string[] tracks = { "rm_menu", "rm_final_boss", "rm_normalboss", "rm_combat", "rm_historia", "rm_fuente" };
-		Dictionary<string, AudioClip> clips = tracks.ToDictionary(track => track, track => new AudioClip { name = track });
-		foreach (string track in tracks)
-			EngineHost.RegisterResource("m/" + track, clips[track]);
-		try { PlayTracks(clips); }
-		finally
-		{
-			foreach (string track in tracks)
-				EngineHost.RegisterResource("m/" + track, null);
-		}
-	}
-
-	void PlayTracks(Dictionary<string, AudioClip> clips)
-	{
 		LogIn(player => { player.StoryStep = 15; player.Zones[5] = true; });
-		Until(() => Audio.backgroundMusic.clip == clips["rm_menu"] && Audio.backgroundMusic.volume == 1);
+		Until(() => Track == "rm_menu" && Audio.backgroundMusic.volume == 1);
 
 		// The last story quest, listed and started as the story mode does; its boss is the final boss.
 		EngineHost.SceneBuilder = null;
@@ -232,13 +221,13 @@ public class SettingsTests : GameTest
 		{
 			Load(step[0]);
 			Until(() => Audio.backgroundMusic.volume < 1);
-			Until(() => Audio.backgroundMusic.clip == clips[step[1]] && Audio.backgroundMusic.volume == 1);
+			Until(() => Track == step[1] && Audio.backgroundMusic.volume == 1);
 		}
 		Singleton<Current_quest>.Instance.Quest.Type_quest = 0;
 		Load("Combat");
-		Until(() => Audio.backgroundMusic.clip == clips["rm_normalboss"]);
+		Until(() => Track == "rm_normalboss");
 		Singleton<Current_quest>.Instance.Quest.Combat.Is_boss = false;
-		Until(() => Audio.backgroundMusic.clip == clips["rm_combat"]);
+		Until(() => Track == "rm_combat");
 	}
 
 	[Fact]
