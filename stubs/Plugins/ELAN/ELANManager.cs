@@ -1,5 +1,6 @@
-// Stands in for the ELAN local notifications plug-in: scheduled notifications are kept in a list with increasing IDs; cancelling removes them.
+// Stands in for the ELAN local notifications plug-in: scheduled notifications are kept in a list with increasing IDs; cancelling removes them; both are printed to the log.
 using System.Collections.Generic;
+using UnityEngine;
 
 public enum EnumTimeType
 {
@@ -24,6 +25,7 @@ public class ELANNotification
 	{
 		ID = ++lastId;
 		ELANManager.Scheduled.Add(this);
+		Debug.Log("Notification " + ID + " scheduled in " + delay + " s: " + title + ": " + message);
 	}
 }
 
@@ -34,10 +36,12 @@ public class ELANManager
 	public static void CancelLocalNotification(int id)
 	{
 		Scheduled.RemoveAll(notification => notification.ID == id);
+		Debug.Log("Notification " + id + " cancelled");
 	}
 
 	public static void CancelAllNotifications()
 	{
 		Scheduled.Clear();
+		Debug.Log("All notifications cancelled");
 	}
 }

@@ -1,12 +1,19 @@
-// Stands in for GameAnalytics (GA): records each business and design event in Events instead of posting it.
+// Stands in for GameAnalytics (GA): records each business and design event in Events and prints it to the log instead of posting it.
 using System.Collections.Generic;
 using System.Globalization;
+using UnityEngine;
 
 public class GA
 {
 	public static readonly List<string> Events = new List<string>();
 
 	public static GA_API API { get; } = new GA_API();
+
+	static void Record(string e)
+	{
+		Events.Add(e);
+		Debug.Log("GA event: " + e);
+	}
 
 	public class GA_API
 	{
@@ -19,7 +26,7 @@ public class GA
 		/// <summary>Recorded as "Business eventName currency amount".</summary>
 		public void NewEvent(string eventName, string currency, int amount)
 		{
-			Events.Add("Business " + eventName + " " + currency + " " + amount);
+			Record("Business " + eventName + " " + currency + " " + amount);
 		}
 	}
 
@@ -28,13 +35,13 @@ public class GA
 		/// <summary>Recorded as "Design eventName".</summary>
 		public void NewEvent(string eventName)
 		{
-			Events.Add("Design " + eventName);
+			Record("Design " + eventName);
 		}
 
 		/// <summary>Recorded as "Design eventName value".</summary>
 		public void NewEvent(string eventName, float value)
 		{
-			Events.Add("Design " + eventName + " " + value.ToString(CultureInfo.InvariantCulture));
+			Record("Design " + eventName + " " + value.ToString(CultureInfo.InvariantCulture));
 		}
 	}
 }

@@ -1,5 +1,6 @@
-// Stands in for Soomla Profile's sharing: records each share (text and image path) instead of opening the system share sheet.
+// Stands in for Soomla Profile's sharing: records each share (text and image path) and prints it to the log instead of opening the system share sheet.
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace Soomla.Profile
 {
@@ -10,6 +11,7 @@ namespace Soomla.Profile
 		public static void MultiShare(string text, string imageFilePath)
 		{
 			Shares.Add(new KeyValuePair<string, string>(text, imageFilePath));
+			Debug.Log("Share: " + text + " (" + imageFilePath + ")");
 		}
 	}
 }
