@@ -196,6 +196,7 @@ public class CombatEndTests : CombatPlayTest
 		Click("Combat/ButtonPause");
 		Assert.False(Shown("Combat/Paused/Buttons"));
 		Assert.True(Shown("Combat/Paused/Label"));
+		Assert.Equal(Locale("paused_tutorial"), Text("Combat/Paused/Label"));
 	}
 
 	static Runemal Member(int id) => new Runemal(id, 1, "M", "desc", Element_enum.element.RED, 1, 100, 50, DateTime.UtcNow, 0, new Ability[0], new List<Runemal.enum_type_state>());

@@ -287,6 +287,7 @@ public static partial class Scenes
 		PausedGameManager pausedManager = paused.AddComponent<PausedGameManager>();
 		pausedManager.gameObjectButtonsPausedGame = Obj("Buttons", paused);
 		pausedManager.gameObjectLabelPausedGame = Label("Label", paused).gameObject;
+		pausedManager.gameObjectLabelPausedGame.AddComponent<SetLabel>().key = "paused_tutorial";
 		pausedManager.gameObjectLabelPausedGame.SetActive(false);
 		OnClickButtonPauseGame resume = Add<OnClickButtonPauseGame>(Button("ButtonResume", paused));
 		resume.closeButton = true;
