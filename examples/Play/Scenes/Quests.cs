@@ -35,6 +35,9 @@ public static partial class Scenes
 		popUp.spritesRewards = new UISprite[5];
 		for (int i = 0; i < 5; i++)
 			popUp.spritesRewards[i] = Obj<UISprite>("Reward" + i, popUp.gameObject);
+		// The fixed coins and crystals icons, with the sprites of the end-quest rewards.
+		popUp.spritesRewards[0].spriteName = "coinsLarge";
+		popUp.spritesRewards[1].spriteName = "shopCrisals1";
 		GameObject card = Obj<UIWidget>("Card", popUp.gameObject).gameObject;
 		OnClickButtonChooseQuest choose = Add<OnClickButtonChooseQuest>(Button("ButtonStart", card));
 		popUp.scriptOnClickButtonChooseQuest = choose;
