@@ -186,7 +186,7 @@ public class Game
 			target.Hp = Math.Max(0, target.Hp - damage);
 			value = -damage;
 			if (target.Hp == 0) target.States.Clear();
-			else if (a.Type == "PETRIFIED" && !target.States.Contains("PETRIFIED")) { target.States.Add("PETRIFIED"); added.Add("PETRIFIED"); }
+			else if (HostileStates.Contains(a.Type) && !target.States.Contains(a.Type)) { target.States.Add(a.Type); added.Add(a.Type); }
 		} else if (a.Type == "DEFEND" || a.Type == "BUFF_DEFENSE") {
 			target.Defending = true;
 		} else {
@@ -195,6 +195,8 @@ public class Game
 		}
 		return new { Player = player, Pos_run = pos, Miss = miss, Value = value, Life_after = target.Hp, Removed_states = None, Added_states = added, todo_contraataque = "" };
 	}
+	// The types cast on the other side (Ability.abilityAgainstEnemies) that name a Runemal.enum_type_state.
+	static readonly string[] HostileStates = { "FEAR", "PETRIFIED", "CONFUSION", "DISEASE", "BLIND", "MUTE", "ATTRACTS", "VIEW_INFO" };
 	static object Action(int player, int pos, int ability, List<object> targets, string[] finished) =>
 		new { Player = player, Pos_run = pos, Ability = ability, Target = targets, Added_states = None, Origin_states = None, Finished_states = finished };
 
@@ -222,12 +224,15 @@ public class Game
 		for (int i = 0; i < s.Enemies.Count; i++) {
 			var e = s.Enemies[i];
 			if (e.Hp == 0) continue;
-			if (e.States.Remove("PETRIFIED")) { enemies[i] = Action(-1, i, -1, new List<object>(), new[] { "PETRIFIED" }); continue; }
+			// An enemy's states end on its next turn, which a petrified one loses.
+			var finished = e.States.ToArray();
+			e.States.Clear();
+			if (finished.Contains("PETRIFIED")) { enemies[i] = Action(-1, i, -1, new List<object>(), finished); continue; }
 			var living = Enumerable.Range(0, s.Team.Count).Where(m => s.Team[m].Hp > 0 && !s.Team[m].States.Contains("PETRIFIED")).ToList();
-			if (living.Count == 0) { enemies[i] = Action(-1, i, -1, new List<object>(), new string[0]); continue; }
+			if (living.Count == 0) { enemies[i] = Action(-1, i, -1, new List<object>(), finished); continue; }
 			int ability = e.S.Abilities.Length == 1 ? 0 : 1 + (s.Turn + i) % (e.S.Abilities.Length - 1);
 			int target = living[p.Rng.Next(living.Count)];
-			enemies[i] = Action(-1, i, ability, new List<object> { Hit(p, e.S.Abilities[ability], s.Team[target], 0, target, true) }, new string[0]);
+			enemies[i] = Action(-1, i, ability, new List<object> { Hit(p, e.S.Abilities[ability], s.Team[target], 0, target, true) }, finished);
 		}
 		s.Turn++;
 		return new { Team_abilities = team, Enemies_abilities = enemies, Died_user_runemals = s.Team.All(m => m.Hp == 0), Died_enemies_runemals = s.Enemies.All(e => e.Hp == 0), Time_reference = Now };

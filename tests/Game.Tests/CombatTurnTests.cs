@@ -164,6 +164,23 @@ public class CombatTurnTests : CombatPlayTest
 	}
 
 	[Fact]
+	public void AHitOfAStateTypedAbilityShowsItsStateUntilTheTargetsTurnAndTheLegendListsIt()
+	{
+		EnterCombat(101, With(), firstRunemal: 2);
+		OpenAbilities(0, 8, 0, 0, 0);
+		ClickAbility(3);
+		Until(() => ConfirmShown);
+		Click("Combat/ChooseAbilities/ButtonConfirm");
+		UISprite confusion = Find("Combat/Enemies/0/Slot/States/State0").GetComponent<UISprite>();
+		Until(() => confusion.gameObject.activeSelf);
+		Assert.Equal("state_confusion", confusion.spriteName);
+		Until(() => CombatData.state == CombatData.StatesCombat.waitStartPuzzle);
+		Assert.False(confusion.gameObject.activeSelf);
+		Click("Combat/LegendBox");
+		Assert.Contains(Find("Combat/Legend/Grid").GetComponentsInChildren<UISprite>(), icon => icon.spriteName == "state_confusion");
+	}
+
+	[Fact]
 	public void PauseFreezesTheCombatTheLegendAndTheCardOpenAndClose()
 	{
 		EnterCombat(101);
