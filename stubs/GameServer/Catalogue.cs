@@ -79,7 +79,7 @@ public static class Catalogue
 	public static readonly ShopItem[] Shop = {
 		new(1, 1, "hpp1", 1, 1, 50), new(1, 2, "hpp2", 1, 2, 10), new(2, 1, "rebirth1", 1, 1, 100),
 		new(3, 1, "elixir1", 1, 1, 50), new(3, 2, "elixir2", 1, 2, 10), new(4, 1, "rune1", 1, 1, 100), new(4, 2, "rune2", 1, 2, 20),
-		new(6, 1, "crystalsb1", 10, 3, 0.99f), new(6, 1, "crystalsb2", 50, 3, 3.99f),
+		new(6, 1, "crystalsb1", 10, 3, 0.99f), new(6, 1, "crystalsb2", 50, 3, 1.99f),
 		new(7, 1, "coins1", 100, 2, 10), new(7, 1, "coinsad", 20, 1, 0),
 	};
 
