@@ -143,13 +143,13 @@ public class Game
 			// The first-combat tutorial leads to the zone's first quest.
 			if (p.TutorialStep == 1) quests = quests.Take(1);
 		}
-		// pr lists what a won quest pays: coins (7), then crystals (6) and a health potion for a story quest, a rune for another.
+		// pr lists what a won quest pays: coins (7), crystals (6), then a health potion for a story quest, a rune for another.
 		return new { array_quests = quests.Select(q => new {
 			q.Id, Name = "quest_" + q.Id, Description = "quest_" + q.Id, Requirements = new { Coins = 0, Crystals = 0, q.Energy }, Type_quest = q.Id == Catalogue.StoryQuests[^1] ? 99 : 0,
 			Story_mode_step = Catalogue.StoryQuests.Contains(q.Id) ? Catalogue.StartSteps[Array.IndexOf(Catalogue.StoryQuests, q.Id)] : 0,
 			q.Zone, Background_quest = q.Zone, Can_expire = false, Expire_at = Now.AddDays(1), Num_combats = q.Combats.Length,
 			Is_new = !p.Completed.Contains(q.Id), Already_completed = p.Completed.Contains(q.Id), Dificulty = q.Difficulty,
-			pr = (Catalogue.StoryQuests.Contains(q.Id) ? new[] { 7, 6, 1 } : new[] { 7, 4 }).Select(type => new { Type_object = type, Subtype = 1 }) }) };
+			pr = (Catalogue.StoryQuests.Contains(q.Id) ? new[] { 7, 6, 1 } : new[] { 7, 6, 4 }).Select(type => new { Type_object = type, Subtype = 1 }) }) };
 	}
 
 	static List<Fighter> Enemies(QuestDef q, int combat) => q.Combats[combat].Select(id => Catalogue.Of(q.Id, id)).Select(s => new Fighter { S = s, Hp = s.Hp }).ToList();
@@ -291,7 +291,7 @@ public class Game
 		if (won) {
 			int combats = s.AliveAfterCombat.Count;
 			coins = 20 * combats;
-			crystals = chapter >= 0 ? 5 : 0;
+			crystals = chapter >= 0 ? 5 : 1;
 			var reward = chapter >= 0 ? (Type: 1, Subtype: 1) : (Type: 4, Subtype: 1);
 			objects.Add(new { Type_object = reward.Type, reward.Subtype, Quantity = 1 });
 			p.Objects[reward]++;

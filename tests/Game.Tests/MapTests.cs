@@ -59,8 +59,8 @@ public class MapTests : GameTest
 		Assert.Equal(Locale("quest_102"), Text("QuestsScreen/PopUpStartQuest/Name"));
 		Assert.Equal("10", Text("QuestsScreen/PopUpStartQuest/Energy"));
 		Assert.Equal(new[] { true, true, false }, Enumerable.Range(0, 3).Select(i => Shown("QuestsScreen/PopUpStartQuest/Difficulty" + i)));
-		Assert.Equal(new[] { true, false, true, false, false }, Enumerable.Range(0, 5).Select(i => Shown("QuestsScreen/PopUpStartQuest/Reward" + i)));
-		Assert.Equal(new[] { "coinsLarge", "rune_1" }, new[] { 0, 2 }.Select(i => Find("QuestsScreen/PopUpStartQuest/Reward" + i).GetComponent<UISprite>().spriteName));
+		Assert.Equal(new[] { true, true, true, false, false }, Enumerable.Range(0, 5).Select(i => Shown("QuestsScreen/PopUpStartQuest/Reward" + i)));
+		Assert.Equal(new[] { "coinsLarge", "shopCrisals1", "rune_1" }, new[] { 0, 1, 2 }.Select(i => Find("QuestsScreen/PopUpStartQuest/Reward" + i).GetComponent<UISprite>().spriteName));
 		Assert.True(Shown("QuestsScreen/PopUpStartQuest/Card/ButtonStart/Inside"));
 
 		player.Team.Clear();
