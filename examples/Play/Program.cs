@@ -58,6 +58,8 @@ GameObject Lookup(string path)
 	return found?.gameObject;
 }
 
+string PathOf(Transform transform) => transform.parent == null ? transform.name : PathOf(transform.parent) + "/" + transform.name;
+
 // A message as NGUI sends it: to the scripts that receive it, if any.
 void Send(GameObject target, string message, object value = null) => target.SendMessage(message, value, SendMessageOptions.DontRequireReceiver);
 
@@ -81,6 +83,13 @@ while ((line = Console.ReadLine()) != null)
 			{
 				Console.WriteLine("== The touch misses " + words[1] + ": it is not shown or its collider is off.");
 				break;
+			}
+			// NGUI hands the touch to the topmost collider under the finger: a tutorial's cover over the target takes it.
+			GameObject cover = Scenes.CoverOver(target);
+			if (cover != null)
+			{
+				Console.WriteLine("== The touch on " + words[1] + " lands on the tutorial's cover " + PathOf(cover.transform) + ".");
+				target = cover;
 			}
 			Send(target, "OnPress", true);
 			EngineHost.Step();

@@ -300,7 +300,9 @@ public static partial class Scenes
 			button.gameObjectPaused = paused;
 		}
 
+		// The legend box's sprite is what the second quest's tutorial lifts over its cover.
 		OnClickShowLegend showLegend = Obj<OnClickShowLegend>("LegendBox", root);
+		showLegend.gameObject.AddComponent<UISprite>();
 		choose.legendCollider = showLegend.gameObject.AddComponent<BoxCollider>();
 		ScrollViewLegendManager legend = Obj<ScrollViewLegendManager>("Legend", root, false);
 		showLegend.gameObjectParentScrollViewLegend = legend.gameObject;
@@ -348,16 +350,17 @@ public static partial class Scenes
 		seeCard.gameObjectRunemalInformationCard = card.gameObject;
 		seeCard.scriptRunemalInformationCard = card;
 
-		// Tutorial hints: the speaker, the hand and the text prefab it clones; the widgets it lifts over its cover.
+		// Tutorial hints: the speaker, the hand, its cover and the text prefab it clones (over the cover); the widgets it lifts over the cover.
 		Tutorial tutorial = Obj<Tutorial>("Tutorial", root, false);
 		UIWidget speaker = Obj<UIWidget>("Speaker", tutorial.gameObject, false);
 		tutorial.speakerWidgets = new UIWidget[] { speaker };
 		tutorial.textureSpeaker = Obj<UITexture>("TextureSpeaker", speaker.gameObject);
 		tutorial.spriteHand = Sprite("Hand", tutorial.gameObject);
 		tutorial.handTransform = tutorial.spriteHand.transform;
+		Cover(tutorial.gameObject);
 		tutorial.prefabTutorialText = EngineHost.Prefab("TutorialText", p =>
 		{
-			p.AddComponent<UISprite>();
+			p.AddComponent<UISprite>().depth = 8;
 			p.AddComponent<BoxCollider>().enabled = false;
 			p.AddComponent<OnClickTutorialText>();
 			Label("Text", p);

@@ -79,7 +79,8 @@ public static partial class Scenes
 		manager.gameObjectTutorialText0SecondCombat = texts[2];
 		manager.gameObjectTutorialText1SecondCombat = texts[3];
 
-		// Capture: the runemal and a button a rune kind (Runes/1 regular, Runes/2 special), the tutorial of the first capture, skip.
+		// Capture: the runemal and a button a rune kind (Runes/1 regular, Runes/2 special), the tutorial of the first capture (its text,
+		// then its hand, each with a cover), skip.
 		GameObject capture = next.firstGameObject = next.gameObjectToCaptureRunemal = Obj("Capture", popUps, false);
 		TutorialCaptureRunemal tutorial = capture.AddComponent<TutorialCaptureRunemal>();
 		tutorial.step = -1;
@@ -102,6 +103,9 @@ public static partial class Scenes
 		tutorial.widgetsButtonTutorialStep1 = runeWidgets;
 		tutorial.gameObjectsTutorials = new[] { Obj("TutorialText", capture, false), Obj("TutorialHand", capture, false) };
 		Label("Label", tutorial.gameObjectsTutorials[0]);
+		tutorial.gameObjectsTutorials[0].AddComponent<UISprite>().depth = 8;
+		Cover(tutorial.gameObjectsTutorials[0]);
+		Cover(tutorial.gameObjectsTutorials[1]);
 		tutorial.gameObjectsTutorials[0].AddComponent<SetLabel>().key = "tutorial_35";
 		tutorial.boxColliderTutorialTextStep1 = tutorial.gameObjectsTutorials[0].AddComponent<BoxCollider>();
 		tutorial.gameObjectsTutorials[0].AddComponent<OnClickTutorialTextOutCombat>().scriptTutorialBase = tutorial;

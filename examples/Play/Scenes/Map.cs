@@ -19,13 +19,14 @@ public static partial class Scenes
 			Obj<UITexture>("AnimationExistNewQuest", zone, false);
 		}
 
-		// The tutorial of the first combat step: covers, its text (a tap goes on) and the hand, over the first zone.
+		// The tutorial of the first combat step: covers, its text over them (a tap goes on) and the hand, over the first zone.
 		Transform beach = map.transformZones.GetChild(0);
 		TutorialMap tutorial = Obj<TutorialMap>("TutorialMap", map.gameObject);
 		tutorial.textureCoverMap = Obj<UITexture>("CoverMap", tutorial.gameObject, false);
-		tutorial.gameObjectsCovers = new[] { Obj("Cover", tutorial.gameObject, false) };
+		tutorial.gameObjectsCovers = new[] { Cover(tutorial.gameObject, false) };
 		tutorial.gameObjectTutorial = Obj("Tutorial", tutorial.gameObject, false);
 		tutorial.boxColliderTutorialText = Obj<BoxCollider>("Text", tutorial.gameObjectTutorial);
+		tutorial.boxColliderTutorialText.gameObject.AddComponent<UISprite>().depth = 8;
 		tutorial.boxColliderTutorialText.gameObject.AddComponent<OnClickTutorialTextOutCombat>().scriptTutorialBase = tutorial;
 		tutorial.labelTutorialText = Label("Label", tutorial.boxColliderTutorialText.gameObject);
 		tutorial.transformHand = Obj("Hand", tutorial.gameObjectTutorial).transform;

@@ -45,13 +45,17 @@ public static partial class Scenes
 		choose.gameObjectPopUpTeamNotReady = Obj("PopUpTeamNotReady", root, false);
 		choose.labelPopUpTeamNotReady = Label("Label", choose.gameObjectPopUpTeamNotReady);
 		ClosingButton(popUp.gameObject);
+		// The start pop-up lies over the tutorial's cover: the tutorial goes on through it.
+		foreach (string button in new[] { "Card/ButtonStart", "ButtonClose" })
+			popUp.transform.Find(button).gameObject.AddComponent<UISprite>().depth = 8;
 		ClosingButton(choose.gameObjectPopUpTeamNotReady);
 
 		TutorialQuests tutorial = Obj<TutorialQuests>("TutorialQuests", root);
 		manager.scriptTutorialQuests = tutorial;
-		tutorial.gameObjectsCovers = new[] { Obj("Cover", tutorial.gameObject, false) };
+		tutorial.gameObjectsCovers = new[] { Cover(tutorial.gameObject, false) };
 		tutorial.gameObjectTutorial = Obj("Tutorial", tutorial.gameObject, false);
 		tutorial.boxColliderTutorialText = Obj<BoxCollider>("Text", tutorial.gameObjectTutorial);
+		tutorial.boxColliderTutorialText.gameObject.AddComponent<UISprite>().depth = 8;
 		tutorial.boxColliderTutorialText.gameObject.AddComponent<OnClickTutorialTextOutCombat>().scriptTutorialBase = tutorial;
 		tutorial.boxColliderTutorialText.gameObject.AddComponent<SetLabel>().key = "tutorial_24";
 		tutorial.labelTutorialText = Label("Label", tutorial.boxColliderTutorialText.gameObject);

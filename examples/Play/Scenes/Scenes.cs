@@ -1,6 +1,7 @@
 // The host's part of the scenes: each scene the game loads is built here with its scripts wired as the inspector would.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using UnityEngine;
@@ -89,6 +90,27 @@ public static partial class Scenes
 		animation.maxScale = 1.2f;
 		animation.soundToPlay = string.Empty;
 		return animation;
+	}
+
+	/// <summary>A tutorial's cover under parent, shown with it: a screen-wide widget with a collider, under the depth (8) to which the
+	/// tutorial lifts what it points at, so that it takes the touches on everything else (see CoverOver).</summary>
+	static GameObject Cover(GameObject parent, bool active = true)
+	{
+		UIWidget cover = Obj<UIWidget>("Cover", parent, active);
+		cover.gameObject.tag = "TutorialCover";
+		cover.depth = 7;
+		(cover.width, cover.height) = (Screen.width, Screen.height);
+		cover.gameObject.AddComponent<BoxCollider>();
+		return cover.gameObject;
+	}
+
+	/// <summary>The shown tutorial cover that lies over the target, which takes a touch meant for it; or null. The target's depth is its
+	/// widget's, else the lowest of its children's widgets, as NGUI orders the colliders under a touch.</summary>
+	public static GameObject CoverOver(GameObject target)
+	{
+		UIWidget widget = target.GetComponent<UIWidget>();
+		int depth = widget != null ? widget.depth : target.GetComponentsInChildren<UIWidget>().Select(child => child.depth).DefaultIfEmpty().Min();
+		return Array.Find(GameObject.FindGameObjectsWithTag("TutorialCover"), cover => cover.GetComponent<UIWidget>().depth > depth);
 	}
 
 	/// <summary>The "sending data" pop-ups that Server_api finds by tag in every scene that calls the server.</summary>
