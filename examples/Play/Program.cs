@@ -99,6 +99,11 @@ while ((line = Console.ReadLine()) != null)
 		case "type":
 			if (target == null)
 				break;
+			if (!target.activeInHierarchy)
+			{
+				Console.WriteLine("== The typing misses " + words[1] + ": it is not shown.");
+				break;
+			}
 			string text = words.Length > 2 ? words[2] : "";
 			target.GetComponent<UIInput>().value = text;
 			target.GetComponentInChildren<UILabel>().text = text;
