@@ -100,7 +100,8 @@ public static partial class Scenes
 			onCapture.scriptNextStepInventoryAndShopManager = next;
 			onCapture.scriptTutorialBase = tutorial;
 		}
-		tutorial.widgetsButtonTutorialStep1 = runeWidgets;
+		// The first capture is taught with the regular rune (a new player has no special one): only its button is lifted over the cover.
+		tutorial.widgetsButtonTutorialStep1 = new[] { runeWidgets[0] };
 		tutorial.gameObjectsTutorials = new[] { Obj("TutorialText", capture, false), Obj("TutorialHand", capture, false) };
 		Label("Label", tutorial.gameObjectsTutorials[0]);
 		tutorial.gameObjectsTutorials[0].AddComponent<UISprite>().depth = 8;
