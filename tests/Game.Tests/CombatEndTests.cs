@@ -100,11 +100,13 @@ public class CombatEndTests : CombatPlayTest
 		Player player = EnterCombat(0, null, User.Tutorial_step_enum.ACCESS_KINGDOM, firstRunemal);
 		int colour = new[] { 3, 1, 2 }[firstRunemal];
 		Assert.Equal(Locale("story_0_11"), Hint());
+		Assert.Equal(Find("Combat/Tutorial/Cover"), Scenes.CoverOver(Find("Combat/Gate")));
 		Assert.Equal(0f, Find("Combat/Team/1").GetComponent<UIWidget>().alpha);
 		Assert.Contains(Runemal.enum_type_state.PETRIFIED, User.Instance.Team[1].States);
 		Until(() => Hints.stateTutorial == Tutorial.StatesTutorial.hasToClickGate);
 		Assert.Equal(Locale("tutorial_03"), Hint());
 		Assert.False(HintClickable());
+		Assert.Null(Scenes.CoverOver(Find("Combat/Gate")));
 
 		Click("Combat/Gate");
 		Until(HintClickable);

@@ -141,8 +141,13 @@ public class ExpScreenTests : PlayerTest
 		Assert.Equal(Locale("tutorial_35"), Text(Capture + "TutorialText/Label"));
 		Assert.Equal(Locale("runes_left").Replace("[probability]", "30").Replace("[left]", "2"), Text(Capture + "Runes/1/ButtonCapture/Label"));
 		Assert.Equal(Locale("runes_left").Replace("[probability]", "80").Replace("[left]", "0"), Text(Capture + "Runes/2/ButtonCapture/Label"));
+		// The tutorial's cover takes a touch on the runes until its text is pressed; then the regular rune is lifted over it.
+		Assert.Equal(Find(Capture + "TutorialText/Cover"), Scenes.CoverOver(Find(Capture + "Runes/2/ButtonCapture/Background")));
+		Assert.Null(Scenes.CoverOver(Find(Capture + "TutorialText")));
 		Click(Capture + "TutorialText");
 		Assert.True(Shown(Capture + "TutorialHand"));
+		Assert.Equal(Find(Capture + "TutorialHand/Cover"), Scenes.CoverOver(Find(Capture + "Runes/2/ButtonCapture/Background")));
+		Assert.Null(Scenes.CoverOver(Find(Capture + "Runes/1/ButtonCapture/Background")));
 		Screenshot(Constants.SCREENSHOT_CAPTURE_FILE, () => Click(Capture + "Runes/1/ButtonCapture/Background"));
 		Assert.False(Shown(Capture + "TutorialHand"));
 		Assert.Equal(Locale("captured").Replace("[name]", "Fenndarell"), Text("ExpScreen/PopUps/ConfirmedEvolution/Label"));
