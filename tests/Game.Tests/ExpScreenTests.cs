@@ -166,6 +166,8 @@ public class ExpScreenTests : PlayerTest
 		Click("ExpScreen/RunemalInformationCard/ButtonLoadLevel");
 		Until(() => Application.loadedLevelName == "Map");
 		Assert.Equal(2, Player.Runemals.Count);
+		// Back on this Map minimises the app instead of going back to the quest's end.
+		Assert.Empty(Singleton<Server_api>.Instance.stackPreviousLevelsNames);
 	}
 
 	[Fact]

@@ -111,10 +111,13 @@ public static partial class Scenes
 		tutorial.boxColliderTutorialTextStep1 = tutorial.gameObjectsTutorials[0].AddComponent<BoxCollider>();
 		tutorial.gameObjectsTutorials[0].AddComponent<OnClickTutorialTextOutCombat>().scriptTutorialBase = tutorial;
 		see.scriptOnClickButtonLoadLevelSkip = manager.scriptOnClickButtonLoadLevelSkipCapture = Add<OnClickButtonLoadLevel>(Button("ButtonSkip", capture));
+		// Leaving the quest's end puts nothing on the back stack, so back on the next scene does not reopen it.
+		manager.scriptOnClickButtonLoadLevelSkipCapture.notPushInStack = true;
 
 		// The captured runemal's card leaves for the same scene as skip.
 		RunemalInformationCard card = RunemalCard(root, next, OnClickButtonContinue.enum_continue.CAPTURE);
 		see.scriptOnClickButtonLoadLevelRunemalInformationCard = manager.scriptOnClickButtonLoadLevelCaptured = Add<OnClickButtonLoadLevel>(Button("ButtonLoadLevel", card.gameObject));
+		manager.scriptOnClickButtonLoadLevelCaptured.notPushInStack = true;
 		SendingData();
 	}
 }
