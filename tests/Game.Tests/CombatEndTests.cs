@@ -195,7 +195,9 @@ public class CombatEndTests : CombatPlayTest
 		Assert.True(Shown("Combat/Tutorial/Speaker"));
 		Assert.Equal(Locale("tutorial_32"), Hint());
 
-		Click("Combat/ButtonPause");
+		// The pause button lies under the tutorial's cover; the back key pauses.
+		EngineHost.KeysDown.Add(KeyCode.Escape);
+		EngineHost.Step();
 		Assert.False(Shown("Combat/Paused/Buttons"));
 		Assert.True(Shown("Combat/Paused/Label"));
 		Assert.Equal(Locale("paused_tutorial"), Text("Combat/Paused/Label"));
