@@ -196,8 +196,7 @@ public class CombatEndTests : CombatPlayTest
 		Assert.Equal(Locale("tutorial_32"), Hint());
 
 		// The pause button lies under the tutorial's cover; the back key pauses.
-		EngineHost.KeysDown.Add(KeyCode.Escape);
-		EngineHost.Step();
+		Back();
 		Assert.False(Shown("Combat/Paused/Buttons"));
 		Assert.True(Shown("Combat/Paused/Label"));
 		Assert.Equal(Locale("paused_tutorial"), Text("Combat/Paused/Label"));

@@ -63,6 +63,13 @@ public abstract class GameTest : IDisposable
 				+ string.Join("\n", EngineHost.LogLines.GetRange(Math.Max(0, EngineHost.LogLines.Count - 20), Math.Min(20, EngineHost.LogLines.Count))));
 	}
 
+	/// <summary>Android's back key (Escape), for one frame.</summary>
+	protected static void Back()
+	{
+		EngineHost.KeysDown.Add(KeyCode.Escape);
+		EngineHost.Step();
+	}
+
 	protected static GameObject Find(string path)
 	{
 		Transform found = Scenes.Lookup(path);

@@ -16,12 +16,6 @@ public class PlayerTests : GameTest
 		Find("StartScreen/Username/Input").SendMessage("OnChange");
 	}
 
-	static void Back()
-	{
-		EngineHost.KeysDown.Add(KeyCode.Escape);
-		EngineHost.Step();
-	}
-
 	[Fact]
 	public void ANameOfThreeCharactersCreatesThePlayerWhoIsLoggedInAndWelcomed()
 	{
