@@ -360,7 +360,7 @@ public static partial class Scenes
 		Cover(tutorial.gameObject);
 		tutorial.prefabTutorialText = EngineHost.Prefab("TutorialText", p =>
 		{
-			p.AddComponent<UISprite>().depth = 8;
+			OverCover(p);
 			p.AddComponent<BoxCollider>().enabled = false;
 			p.AddComponent<OnClickTutorialText>();
 			Label("Text", p);

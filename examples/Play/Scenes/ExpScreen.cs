@@ -104,7 +104,7 @@ public static partial class Scenes
 		tutorial.widgetsButtonTutorialStep1 = new[] { runeWidgets[0] };
 		tutorial.gameObjectsTutorials = new[] { Obj("TutorialText", capture, false), Obj("TutorialHand", capture, false) };
 		Label("Label", tutorial.gameObjectsTutorials[0]);
-		tutorial.gameObjectsTutorials[0].AddComponent<UISprite>().depth = 8;
+		OverCover(tutorial.gameObjectsTutorials[0]);
 		Cover(tutorial.gameObjectsTutorials[0]);
 		Cover(tutorial.gameObjectsTutorials[1]);
 		tutorial.gameObjectsTutorials[0].AddComponent<SetLabel>().key = "tutorial_35";

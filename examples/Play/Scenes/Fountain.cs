@@ -23,7 +23,7 @@ public static partial class Scenes
 		tutorial.gameObjectTutorial = Obj("Text", tutorial.gameObject, false);
 		tutorial.labelTutorialText = Label("Label", tutorial.gameObjectTutorial);
 		tutorial.boxColliderTutorialText = tutorial.gameObjectTutorial.AddComponent<BoxCollider>();
-		tutorial.gameObjectTutorial.AddComponent<UISprite>().depth = 8;
+		OverCover(tutorial.gameObjectTutorial);
 		Cover(tutorial.gameObjectTutorial);
 		tutorial.gameObjectTutorial.AddComponent<OnClickTutorialTextOutCombat>().scriptTutorialBase = tutorial;
 		tutorial.transformHand = Obj("Hand", tutorial.gameObjectTutorial).transform;

@@ -26,7 +26,7 @@ public static partial class Scenes
 		tutorial.gameObjectsCovers = new[] { Cover(tutorial.gameObject, false) };
 		tutorial.gameObjectTutorial = Obj("Tutorial", tutorial.gameObject, false);
 		tutorial.boxColliderTutorialText = Obj<BoxCollider>("Text", tutorial.gameObjectTutorial);
-		tutorial.boxColliderTutorialText.gameObject.AddComponent<UISprite>().depth = 8;
+		OverCover(tutorial.boxColliderTutorialText.gameObject);
 		tutorial.boxColliderTutorialText.gameObject.AddComponent<OnClickTutorialTextOutCombat>().scriptTutorialBase = tutorial;
 		tutorial.labelTutorialText = Label("Label", tutorial.boxColliderTutorialText.gameObject);
 		tutorial.transformHand = Obj("Hand", tutorial.gameObjectTutorial).transform;

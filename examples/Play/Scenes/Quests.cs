@@ -47,7 +47,7 @@ public static partial class Scenes
 		ClosingButton(popUp.gameObject);
 		// The start pop-up lies over the tutorial's cover: the tutorial goes on through it.
 		foreach (string button in new[] { "Card/ButtonStart", "ButtonClose" })
-			popUp.transform.Find(button).gameObject.AddComponent<UISprite>().depth = 8;
+			OverCover(popUp.transform.Find(button).gameObject);
 		ClosingButton(choose.gameObjectPopUpTeamNotReady);
 
 		TutorialQuests tutorial = Obj<TutorialQuests>("TutorialQuests", root);
@@ -55,7 +55,7 @@ public static partial class Scenes
 		tutorial.gameObjectsCovers = new[] { Cover(tutorial.gameObject, false) };
 		tutorial.gameObjectTutorial = Obj("Tutorial", tutorial.gameObject, false);
 		tutorial.boxColliderTutorialText = Obj<BoxCollider>("Text", tutorial.gameObjectTutorial);
-		tutorial.boxColliderTutorialText.gameObject.AddComponent<UISprite>().depth = 8;
+		OverCover(tutorial.boxColliderTutorialText.gameObject);
 		tutorial.boxColliderTutorialText.gameObject.AddComponent<OnClickTutorialTextOutCombat>().scriptTutorialBase = tutorial;
 		tutorial.boxColliderTutorialText.gameObject.AddComponent<SetLabel>().key = "tutorial_24";
 		tutorial.labelTutorialText = Label("Label", tutorial.boxColliderTutorialText.gameObject);

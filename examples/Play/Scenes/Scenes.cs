@@ -104,6 +104,12 @@ public static partial class Scenes
 		return cover.gameObject;
 	}
 
+	/// <summary>A sprite at the depth to which a tutorial lifts what it points at, so that the object lies over the covers.</summary>
+	static void OverCover(GameObject gameObject)
+	{
+		gameObject.AddComponent<UISprite>().depth = 8;
+	}
+
 	/// <summary>The shown tutorial cover that lies over the target, which takes a touch meant for it; or null. The target's depth is its
 	/// widget's, else the lowest of its children's widgets, as NGUI orders the colliders under a touch.</summary>
 	public static GameObject CoverOver(GameObject target)
