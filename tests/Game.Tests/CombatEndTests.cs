@@ -200,6 +200,7 @@ public class CombatEndTests : CombatPlayTest
 		Assert.False(Shown("Combat/Paused/Buttons"));
 		Assert.True(Shown("Combat/Paused/Label"));
 		Assert.Equal(Locale("paused_tutorial"), Text("Combat/Paused/Label"));
+		Assert.Null(Scenes.CoverOver(Find("Combat/Paused/ButtonResume")));
 	}
 
 	static Runemal Member(int id) => new Runemal(id, 1, "M", "desc", Element_enum.element.RED, 1, 100, 50, DateTime.UtcNow, 0, new Ability[0], new List<Runemal.enum_type_state>());

@@ -129,6 +129,7 @@ public class ExpScreenTests : PlayerTest
 		Until(() => Visible("ExpScreen/TutorialText2"));
 		Assert.False(Shown("ExpScreen/UserRewards/Rewards"));
 		Assert.Equal(Locale("tutorial_33"), Text("ExpScreen/TutorialText2/Label"));
+		Assert.Equal(Find("ExpScreen/TutorialText2/Cover"), Scenes.CoverOver(Find("ExpScreen/UserRewards/ButtonSeeRewards")));
 		Click("ExpScreen/TutorialText2");
 		Assert.True(Shown("ExpScreen/UserRewards/Rewards"));
 		Assert.True(Shown("ExpScreen/TutorialText3"));

@@ -152,6 +152,10 @@ public class MapTests : GameTest
 			Assert.Equal(Locale("tutorial_" + step), Text("QuestsScreen/TutorialQuests/Tutorial/Text/Label"));
 		}
 		Assert.False(Find("QuestsScreen/TutorialQuests/Tutorial/Text").GetComponent<BoxCollider>().enabled);
+		// What may open over the tutorial's cover lies over it: the quest's pop-ups and the server's retry.
+		foreach (string button in new[] { "PopUpStartQuest/Card/ButtonStart", "PopUpTeamNotReady/ButtonClose" })
+			Assert.Null(Scenes.CoverOver(Find("QuestsScreen/" + button)));
+		Assert.Null(Scenes.CoverOver(Find("ParentGameObjectSendingData/SendingDataToServer/PopUps/SendingData/Retry/ButtonRetry")));
 	}
 
 	[Fact]

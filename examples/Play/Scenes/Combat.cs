@@ -291,6 +291,8 @@ public static partial class Scenes
 		pausedManager.gameObjectLabelPausedGame.SetActive(false);
 		OnClickButtonPauseGame resume = Add<OnClickButtonPauseGame>(Button("ButtonResume", paused));
 		resume.closeButton = true;
+		// The tutorial's pause hides only the quit button: resume lies over the tutorial's cover.
+		OverCover(resume.gameObject);
 		OnClickButtonLoadLevel quit = Add<OnClickButtonLoadLevel>(Button("ButtonQuit", pausedManager.gameObjectButtonsPausedGame));
 		quit.isButtonBack = true;
 		quit.levelName = "Map";

@@ -60,12 +60,14 @@ public static partial class Scenes
 		see.scriptNextStepInventoryAndShopManager = next;
 		see.scriptExpScreenManager = manager;
 
-		// The tutorial texts of the first combat (bars, level up) and of the first capture (rewards, then the capture).
+		// The tutorial texts of the first combat (bars, level up) and of the first capture (rewards, then the capture), each over its cover.
 		GameObject[] texts = new GameObject[4];
 		for (int i = 0; i < 4; i++)
 		{
 			texts[i] = Obj("TutorialText" + i, root, false);
 			texts[i].AddComponent<BoxCollider>();
+			OverCover(texts[i]);
+			Cover(texts[i]);
 			texts[i].AddComponent<SetLabel>().key = new[] { "tutorial_18", "tutorial_19", "tutorial_33", "tutorial_34" }[i];
 			Label("Label", texts[i]);
 			OnClickTutorialTextExpScreen onText = texts[i].AddComponent<OnClickTutorialTextExpScreen>();

@@ -45,10 +45,11 @@ public static partial class Scenes
 		choose.gameObjectPopUpTeamNotReady = Obj("PopUpTeamNotReady", root, false);
 		choose.labelPopUpTeamNotReady = Label("Label", choose.gameObjectPopUpTeamNotReady);
 		ClosingButton(popUp.gameObject);
-		// The start pop-up lies over the tutorial's cover: the tutorial goes on through it.
+		ClosingButton(choose.gameObjectPopUpTeamNotReady);
+		// The start pop-up and the team's one lie over the tutorial's cover: the tutorial goes on through them.
 		foreach (string button in new[] { "Card/ButtonStart", "ButtonClose" })
 			OverCover(popUp.transform.Find(button).gameObject);
-		ClosingButton(choose.gameObjectPopUpTeamNotReady);
+		OverCover(choose.gameObjectPopUpTeamNotReady.transform.Find("ButtonClose").gameObject);
 
 		TutorialQuests tutorial = Obj<TutorialQuests>("TutorialQuests", root);
 		manager.scriptTutorialQuests = tutorial;

@@ -133,6 +133,8 @@ public static partial class Scenes
 		sending.gameObjectSpriteRotates = Obj("SpriteRotates", sending.gameObject);
 		sending.gameObjectRetry = Obj("Retry", sending.gameObject, false);
 		OnClickButtonRetry retry = Add<OnClickButtonRetry>(Button("ButtonRetry", sending.gameObjectRetry));
+		// Retry shows in any scene, tutorials included: it lies over their covers.
+		OverCover(retry.gameObject);
 		retry.label = Label("Tittle", sending.gameObjectRetry);
 		sending.gameObjectPopUpPirate = Obj("Pirate", popUps, false);
 		Label("Tittle", sending.gameObjectPopUpPirate);
