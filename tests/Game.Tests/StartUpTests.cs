@@ -14,6 +14,7 @@ public class StartUpTests : GameTest
 		Load("Downloader");
 		Until(() => Shown("Downloader/PopUpHasToUpdate"));
 		Assert.Equal(Locale("has_to_update_files"), Text("Downloader/PopUpHasToUpdate/Tittle"));
+		Until(() => Singleton<AudioManager>.Instance.backgroundMusic.clip?.name == "rm_main_theme");
 		UILabel files = Find("Downloader/Files").GetComponent<UILabel>();
 
 		Click("Downloader/PopUpHasToUpdate/ButtonUpdate");
