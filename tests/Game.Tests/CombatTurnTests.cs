@@ -203,6 +203,7 @@ public class CombatTurnTests : CombatPlayTest
 		Assert.True(Shown("Combat/RunemalInformationCard"));
 		Assert.Equal("Shally", Text("Combat/RunemalInformationCard/Name"));
 		Assert.Equal("170/170", Text("Combat/RunemalInformationCard/Hp"));
+		Assert.Equal(User.Instance.Team[0].Abilities[2].getIconTypeAbilityName(), Find("Combat/RunemalInformationCard/Ability0/ability1").GetComponent<UISprite>().spriteName);
 		Click("Combat/RunemalInformationCard/ButtonClose");
 		Until(() => !Shown("Combat/RunemalInformationCard"));
 	}
