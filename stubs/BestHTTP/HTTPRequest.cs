@@ -79,25 +79,18 @@ namespace BestHTTP
 
 		async Task<HTTPResponse> SendAsync()
 		{
-			try
+			HttpRequestMessage message = new HttpRequestMessage(new HttpMethod(MethodType.ToString().ToUpperInvariant()), Uri);
+			if (RawData != null)
+				message.Content = new ByteArrayContent(RawData);
+			foreach (KeyValuePair<string, string> header in headers)
+				if (!message.Headers.TryAddWithoutValidation(header.Key, header.Value))
+					message.Content?.Headers.TryAddWithoutValidation(header.Key, header.Value);
+			using (CancellationTokenSource timeout = new CancellationTokenSource(Timeout))
+			using (HttpResponseMessage answer = await client.SendAsync(message, timeout.Token).ConfigureAwait(false))
 			{
-				HttpRequestMessage message = new HttpRequestMessage(new HttpMethod(MethodType.ToString().ToUpperInvariant()), Uri);
-				if (RawData != null)
-					message.Content = new ByteArrayContent(RawData);
-				foreach (KeyValuePair<string, string> header in headers)
-					if (!message.Headers.TryAddWithoutValidation(header.Key, header.Value))
-						message.Content?.Headers.TryAddWithoutValidation(header.Key, header.Value);
-				using (CancellationTokenSource timeout = new CancellationTokenSource(Timeout))
-				using (HttpResponseMessage answer = await client.SendAsync(message, timeout.Token).ConfigureAwait(false))
-				{
-					byte[] body = await answer.Content.ReadAsByteArrayAsync(timeout.Token).ConfigureAwait(false);
-					IsRedirected = answer.RequestMessage.RequestUri != Uri;
-					return new HTTPResponse(answer, body, UseStreaming ? StreamFragmentSize : 0);
-				}
-			}
-			finally
-			{
-				Interlocked.Decrement(ref EngineHost.PendingIO);
+				byte[] body = await answer.Content.ReadAsByteArrayAsync(timeout.Token).ConfigureAwait(false);
+				IsRedirected = answer.RequestMessage.RequestUri != Uri;
+				return new HTTPResponse(answer, body, UseStreaming ? StreamFragmentSize : 0);
 			}
 		}
 
@@ -109,6 +102,8 @@ namespace BestHTTP
 			if (!sending.IsCompleted)
 				return true;
 			finished = true;
+			// Pending until the frame loop sees it end, so the host never takes a finished, unhandled request for a wait.
+			Interlocked.Decrement(ref EngineHost.PendingIO);
 			if (sending.IsCompletedSuccessfully)
 			{
 				Response = sending.Result;
