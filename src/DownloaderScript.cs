@@ -315,7 +315,7 @@ public class DownloaderScript : MonoBehaviour
 	private IEnumerator bajarListaFicheros ()
 	{
 		// Same backup and restore pattern as the "build" file: the old list is kept as .tmp until
-		// the new one arrives.
+		// the new one arrives, and then until procesarFicherosLocal has compared the two.
 		if (File.Exists (Application.persistentDataPath + datafolder + fileFiles + ".tmp")) {
 			File.Delete (Application.persistentDataPath + datafolder + fileFiles + ".tmp");
 		}
@@ -326,9 +326,6 @@ public class DownloaderScript : MonoBehaviour
 		yield return StartCoroutine(bajaFichero (fileFiles));
 
 		if (currentFileDownloadedStatus) {
-			if (File.Exists (Application.persistentDataPath + datafolder + fileFiles + ".tmp")) {
-				File.Delete (Application.persistentDataPath + datafolder + fileFiles + ".tmp");
-			}
 			//Metemos en el diccionario
 			StreamReader res = new StreamReader (Application.persistentDataPath + datafolder + fileFiles);
 			string line;
@@ -370,7 +367,7 @@ public class DownloaderScript : MonoBehaviour
 	/// </summary>
 	private void procesarFicherosLocal ()
 	{
-		if (File.Exists (Application.persistentDataPath + datafolder + fileFiles)) {
+		if (File.Exists (Application.persistentDataPath + datafolder + fileFiles + ".tmp")) {
 			if (File.Exists (Application.persistentDataPath + datafolder + "md5check")) {
 				if (File.Exists (Application.persistentDataPath + datafolder + "md5check.old")) {
 					File.Delete (Application.persistentDataPath + datafolder + "md5check.old");
@@ -399,9 +396,8 @@ public class DownloaderScript : MonoBehaviour
 					}
 				}
 			}
-			// fileFiles is the list just downloaded, so this compares it with itself; deletions
-			// only happen when remoteFiles lacks a path it contains.
-			string[] localfiles = File.ReadAllLines (Application.persistentDataPath + datafolder + fileFiles);
+			// The previous list, kept as .tmp: a path that remoteFiles lacks is deleted.
+			string[] localfiles = File.ReadAllLines (Application.persistentDataPath + datafolder + fileFiles + ".tmp");
 			foreach (string line in localfiles) {
 				string[] vals = line.Split (' ');
 				if (vals.Length >= 3 && estaEnDataFolder (vals [1])) {
@@ -424,6 +420,7 @@ public class DownloaderScript : MonoBehaviour
 					//Fichero corrupto
 				}
 			}
+			File.Delete (Application.persistentDataPath + datafolder + fileFiles + ".tmp");
 		}
 		siguientePaso (PasosLoading.BAJAR_FICHEROS_REMOTOS);
 	}
@@ -722,7 +719,8 @@ public class DownloaderScript : MonoBehaviour
 		{
 			resp.Dispose ();
 			this.isCurrentFileDownloading = false;
-			this.currentFileDownloadedStatus = true;
+			// An error status such as 404 streams its body too; it is not the file.
+			this.currentFileDownloadedStatus = resp.IsSuccess;
 		}
 	}
 
@@ -737,6 +735,7 @@ public class DownloaderScript : MonoBehaviour
 		this.currentFileDownload = Application.persistentDataPath + datafolder + filetodownload.getFile();
 
 		this.isCurrentFileDownloading = true;
+		this.currentFileDownloadedStatus = false;
 		// The HEAD request only probes range support; the actual chunks are fetched by
 		// DownloadCallback as chained GET requests.
 		HTTPRequest headRequest = new HTTPRequest(new System.Uri(serverURL + "/" + filetodownload.getFile()), HTTPMethods.Head, (request, response) =>
@@ -755,14 +754,20 @@ public class DownloaderScript : MonoBehaviour
 				Debug.LogError("Requested range not satisfiable");
 				HTTPRange range = response.GetRange();
 				Debug.LogWarning(string.Format("Download Status: {0}-{1}/{2}", range.FirstBytePos, range.LastBytePos, range.ContentLength));
+				// The local file is already as long as the server's and still wrong, so the retry
+				// starts it again from the first byte.
+				File.Delete(this.currentFileDownload);
+				this.isCurrentFileDownloading = false;
 			}
 			else if (response.StatusCode == 200)
 			{
 				Debug.LogError("Partial content doesn't supported by the server, content can be downloaded as a whole.");
+				this.isCurrentFileDownloading = false;
 			}
 			else if (response.HasHeaderWithValue("accept-ranges", "none"))
 			{
 				Debug.LogError("Server doesn't supports the 'Range' header! The file can't be downloaded in parts.");
+				this.isCurrentFileDownloading = false;
 			}
 			else
 			{

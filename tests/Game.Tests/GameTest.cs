@@ -84,13 +84,13 @@ public abstract class GameTest : IDisposable
 	/// <summary>A press, as NGUI sends it.</summary>
 	protected static void Click(string path) => Find(path).SendMessage("OnClick");
 
-	/// <summary>The assets as an earlier start left them downloaded (a copy of the served data/ tree).</summary>
-	protected void InstallAssets()
+	/// <summary>The assets as an earlier start left them downloaded (a copy of the served data/ tree), or that copy in another folder.</summary>
+	protected void InstallAssets(string folder = null)
 	{
 		string served = Path.Combine(RepoRoot, "data");
 		foreach (string file in Directory.GetFiles(served, "*", SearchOption.AllDirectories))
 		{
-			string copy = Path.Combine(Persistent, "data", Path.GetRelativePath(served, file));
+			string copy = Path.Combine(folder ?? Path.Combine(Persistent, "data"), Path.GetRelativePath(served, file));
 			Directory.CreateDirectory(Path.GetDirectoryName(copy));
 			File.Copy(file, copy);
 		}

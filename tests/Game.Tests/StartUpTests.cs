@@ -8,6 +8,8 @@ using Xunit;
 
 public class StartUpTests : GameTest
 {
+	const string Retry = "ParentGameObjectSendingData/SendingDataToServer/PopUps/SendingData/Retry";
+
 	[Fact]
 	public void FirstStartDownloadsTheAssetsAfterThePromptAndTheNextDownloadsNothing()
 	{
@@ -33,6 +35,53 @@ public class StartUpTests : GameTest
 		Until(() => Application.loadedLevelName == "Loader");
 		Assert.Equal("", files.text);
 		Assert.Equal(written, File.GetLastWriteTimeUtc(Path.Combine(data, listed[0])));
+
+		// A file the kept list names and the server's no longer does is deleted at the next check.
+		File.AppendAllText(Path.Combine(data, DownloaderScript.getFileList()), "ls l/old.bytes 0\n");
+		File.WriteAllText(Path.Combine(data, "l", "old.bytes"), "old");
+		File.Delete(Path.Combine(data, "md5check"));
+		EngineHost.Reset();
+		Load("Downloader");
+		Until(() => Application.loadedLevelName == "Loader");
+		Assert.False(File.Exists(Path.Combine(data, "l", "old.bytes")));
+	}
+
+	[Fact]
+	public void AListedFileTheServerCannotGiveEndsInRetryNotInADownload()
+	{
+		string served = Path.Combine(Persistent, "served");
+		InstallAssets(served);
+		File.Delete(Path.Combine(served, "l", "es.bytes"));
+		int port = FreePort();
+		using (GameServer server = GameServerHost.Start(port, served))
+		{
+			Config("serverurl", "http://127.0.0.1:" + port + "/");
+			Load("Downloader");
+			Until(() => Shown("Downloader/PopUpHasToUpdate"));
+			Click("Downloader/PopUpHasToUpdate/ButtonUpdate");
+			Until(() => Shown(Retry));
+			Assert.Equal("Downloader", Application.loadedLevelName);
+		}
+	}
+
+	[Fact]
+	public void InRangeModeAFileChangedOnTheServerOrLongerThanItsCopyThereIsFetchedFromItsFirstByte()
+	{
+		Config("downloadtype", "range");
+		InstallAssets();
+		string data = Path.Combine(Persistent, "data"), list = Path.Combine(data, DownloaderScript.getFileList());
+		// l/en.bytes changed on the server since the kept list; l/es.bytes is wrong and longer than the served one.
+		File.WriteAllLines(list, File.ReadAllLines(list).Select(line => line.StartsWith("ls l/en.bytes ") ? "ls l/en.bytes 0" : line));
+		File.WriteAllText(Path.Combine(data, "l", "en.bytes"), "stale");
+		File.WriteAllBytes(Path.Combine(data, "l", "es.bytes"), new byte[new FileInfo(Path.Combine(RepoRoot, "data", "l", "es.bytes")).Length + 10]);
+		Load("Downloader");
+		Until(() => Shown("Downloader/PopUpHasToUpdate"));
+		Click("Downloader/PopUpHasToUpdate/ButtonUpdate");
+		Until(() => Shown(Retry));
+		Click(Retry + "/ButtonRetry");
+		Until(() => Application.loadedLevelName == "Loader");
+		Assert.Single(EngineHost.LogLines, line => line.Contains("mostrar reintentar"));
+		Assert.All(new[] { "en", "es" }, code => Assert.Equal(File.ReadAllBytes(Path.Combine(RepoRoot, "data", "l", code + ".bytes")), File.ReadAllBytes(Path.Combine(data, "l", code + ".bytes"))));
 	}
 
 	[Fact]
