@@ -32,20 +32,22 @@ public class AutomaticParticleDestruction : MonoBehaviour {
     void OnEnable() {
         OnClickButtonPauseGame.listGameObjectsParticles.Add(gameObject);
         // When re-enabled, the effect resumes from its accumulated time, or is destroyed if that
-        // time already exceeds its duration.
+        // time already exceeds its duration. Disabling stopped the destroy coroutine, so it is
+        // scheduled again for the time that is left.
         if (currentTime > duration) {
             Destroy(gameObject);
         } else {
             particleSystem.Simulate(currentTime);
             particleSystem.Play();
+            StartCoroutine(waitAndDestroy(gameObject, duration - currentTime));
         }
     }
 
     /// <summary>
-    /// The elapsed particle time is accumulated at every disable so a pause/resume cycle continues
-    /// from the same point.
+    /// The particle time is kept at every disable so a pause/resume cycle continues from the same
+    /// point; after Simulate it already counts the time of the earlier cycles.
     /// </summary>
     void OnDisable() {
-        currentTime += particleSystem.time;
+        currentTime = particleSystem.time;
     }
 }

@@ -15,11 +15,12 @@ public class CoverTargetablesRunemalsManager : MonoBehaviour {
 	private int[] defaultDepthWidgets;
 	
 	private void setDefaultDepthWidgets(List<UIWidget> listWidgets){
+		bool raised = widgets.Length > 0;
 		widgets = listWidgets.ToArray();
 		
-		// Default depths are saved only when the first widget is below the cover depth, so raising
-		// twice keeps the originals.
-		if(widgets[0].depth < depthOverCover){
+		// Default depths are saved only when no widget is raised yet, so raising twice keeps the
+		// originals.
+		if(!raised){
 			defaultDepthWidgets = new int[widgets.Length];
 			for(int i = 0;i < listWidgets.Count; i++)
 				defaultDepthWidgets[i] = widgets[i].depth;

@@ -253,8 +253,9 @@ public class LocaleManager : Singleton<LocaleManager>
 	}
 
 	/// <summary>
-	/// Runs only when the choice differs. It saves the choice, reloads the downloaded strings and
-	/// reloads the current scene, except ExpScreen, so labels are rebuilt.
+	/// Runs only when the choice differs. It saves the choice, loads the bundled and downloaded
+	/// strings afresh as Awake does and reloads the current scene, except ExpScreen, so labels are
+	/// rebuilt.
 	/// </summary>
 	public void confirmChangeLang() {
 		if(tmpLanguage != currentLanguage)
@@ -262,6 +263,8 @@ public class LocaleManager : Singleton<LocaleManager>
 			Debug.Log("Changing language to " + tmpLanguage);
 			currentLanguage = tmpLanguage;
 			SecurePlayerPrefs.SetString("language", ((int)currentLanguage).ToString(), "password");
+			translations.Clear();
+			reloadLocal();
 			reload();
 			if(Application.loadedLevelName != "ExpScreen") {
 				Singleton<Server_api>.Instance.cargaScena(Application.loadedLevelName, false);}

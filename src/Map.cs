@@ -104,7 +104,7 @@ public class Map : MonoBehaviour
 				textureZoneAnimation.width = texturesZones[0][i].width;
 				textureZoneAnimation.height = texturesZones[0][i].height;
 				textureZoneAnimation.alpha = 0;
-				textureZoneAnimation.depth++;
+				textureZoneAnimation.depth = texturesZones[0][i].depth + 1;
 				texturesZones[0][i].depth--;
 				
 				gameObjectFlagAnimation = textureFlag.gameObject;

@@ -137,12 +137,13 @@ public class OnClickAbility : MonoBehaviour {
 	IEnumerator animationClick (){		
 		float scale = 1.0f;
 		float maxScale = 1.05f;
-		float originalScale = transform.localScale.x;
+		// A click during a running animation finds the scale above 1; it still ends at 1.
+		float originalScale = Mathf.Min(transform.localScale.x, 1.0f);
 		
 		float speed = 1.0f;
 		
 		// Scales up to 1.05 and then back to the original x scale. The loops stop at a scale of
-		// 1.0, so this assumes the original scale is 1.
+		// 1.0, so this assumes the original scale is at most 1.
 		while(scale < maxScale){
 			scale = Mathf.MoveTowards(scale,maxScale,speed * Time.deltaTime);
 			transform.localScale = new Vector3(scale,scale,1.0f);

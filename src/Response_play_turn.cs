@@ -26,8 +26,7 @@ public class Response_play_turn {
 		List<Runemal.enum_type_state>[] added_states = new List<Runemal.enum_type_state>[User.Instance.Team.Count];
 		List<Information_turn_origin_state>[] origin_states = new List<Information_turn_origin_state>[User.Instance.Team.Count];
 		List<Runemal.enum_type_state>[] finished_states = new List<Runemal.enum_type_state>[User.Instance.Team.Count];
-		// ability is filled at the acting runemal's Pos_run, while the other arrays follow reply
-		// order; both agree only when entry i has Pos_run i.
+		// Every array follows reply order, so entry i's origin, ability and targets stay together.
 		Ability[] ability = new Ability[User.Instance.Team.Count];
 		int[][] runemals_to_apply = new int[User.Instance.Team.Count][];
 		int[][] players_to_apply = new int[User.Instance.Team.Count][];
@@ -65,7 +64,7 @@ public class Response_play_turn {
 				// An Ability of -1 means no ability was used; its target arrays stay null and
 				// readers must check for that.
 				if (Team_abilities [i].Ability != -1) {
-					ability[Team_abilities[i].Pos_run] = User.Instance.Team [Team_abilities [i].Pos_run].Abilities [Team_abilities [i].Ability];
+					ability[i] = User.Instance.Team [Team_abilities [i].Pos_run].Abilities [Team_abilities [i].Ability];
 
 					// The seven target arrays are parallel: index j in each describes the same
 					// target.
@@ -110,7 +109,7 @@ public class Response_play_turn {
 				if (Enemies_abilities [i].Ability != -1) {
 					// The enemy position is an index into Combat.Enemies, whose order comes from
 					// the quest start reply.
-					enemy_ability[Enemies_abilities[i].Pos_run] = Current_quest.Instance.Quest.Combat.Enemies [Enemies_abilities [i].Pos_run].Abilities [Enemies_abilities [i].Ability];
+					enemy_ability[i] = Current_quest.Instance.Quest.Combat.Enemies [Enemies_abilities [i].Pos_run].Abilities [Enemies_abilities [i].Ability];
 
 					enemy_runemals_to_apply [i] = new int[Enemies_abilities [i].Target.Length];
 					enemy_players_to_apply [i] = new int[Enemies_abilities [i].Target.Length];

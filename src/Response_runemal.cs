@@ -237,6 +237,7 @@ public class Response_runemal {
             r.Abilities [5].Is_top = true;
         }
         
+        r.Level = this.Level;
         r.Element = this.Element;
         // Runs after Element is set, so the element data uses the new element.
         r.setElementStuff();

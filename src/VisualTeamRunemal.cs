@@ -524,10 +524,11 @@ public class VisualTeamRunemal : MonoBehaviour
             Ability ability = Singleton<User>.Instance.Team[this.stateChooseAbilities.indexActiveRunemal].Abilities[indexAbilitySelected];
             for (int i = 0; i < this.stateChooseAbilities.indexSelectedTargets[this.stateChooseAbilities.indexActiveRunemal].Length; i++) {
                 int t = this.stateChooseAbilities.indexSelectedTargets[this.stateChooseAbilities.indexActiveRunemal][i];
-                if (ability.abilityAgainstEnemies()) {
+                // -1 marks a target slot not chosen yet, as in hideSelectedTargets.
+                if (t != -1 && ability.abilityAgainstEnemies()) {
                     this.visualEnemiesRunemal.setEnemyRunemalAsSelected(t, true);
                 }
-                else {
+                else if (t != -1) {
                     this.selectedTargetTeam[t].SetActive(true);
                 }
             }

@@ -80,6 +80,9 @@ public class CombatTurnTests : CombatPlayTest
 	public void TheLivingMembersChooseAnAbilityTheyCanPayAndItsTargetsThenConfirm()
 	{
 		EnterCombat(12, With(0, 4, 7));
+		// The first widget lifted over the cover already lies at the cover's depth.
+		UIWidget defend = Find("Combat/Team/0/Slot/Defend").GetComponent<UIWidget>();
+		defend.depth = 6;
 		OpenAbilities(0, 3, 9, 0, 0);
 		StateChooseAbilities choose = Choose;
 		Assert.Equal(0, choose.indexActiveRunemal);
@@ -106,6 +109,7 @@ public class CombatTurnTests : CombatPlayTest
 		Assert.Equal("1", Text("Combat/Energy/3/Quantity"));
 		Until(() => choose.indexActiveRunemal == 2);
 		Assert.False(ConfirmShown);
+		Until(() => defend.depth == 6);
 
 		ClickAbility(1);
 		ClickEnemy(0);
@@ -124,6 +128,11 @@ public class CombatTurnTests : CombatPlayTest
 		Assert.Equal(new[] { 0 }, choose.indexSelectedTargets[0]);
 		Until(() => ConfirmShown);
 		Assert.Equal(new[] { 0, -1, 1 }, choose.indexChoosedAbility);
+
+		// A second tap while the first one's animation runs: the button still ends at its size.
+		ClickAbility(0);
+		ClickAbility(0);
+		Until(() => Find("Combat/ChooseAbilities/Abilities/0/Ability").transform.localScale.x == 1f);
 	}
 
 	[Fact]
@@ -185,6 +194,8 @@ public class CombatTurnTests : CombatPlayTest
 	{
 		EnterCombat(101);
 		EngineHost.RunFrames(2);
+		GameObject[] particles = OnClickButtonPauseGame.listGameObjectsParticles.Where(particle => particle != null && particle.GetComponent<AutomaticParticleDestruction>() != null).ToArray();
+		Assert.NotEmpty(particles);
 		Click("Combat/ButtonPause");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(Shown("Combat/GateCover") && Shown("Combat/Paused") && Shown("Combat/Paused/Buttons"));
@@ -197,6 +208,7 @@ public class CombatTurnTests : CombatPlayTest
 		Click("Combat/Paused/ButtonResume");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(Shown("Combat/GateCover") || Shown("Combat/Paused"));
+		Until(() => particles.All(particle => particle == null));
 
 		OpenAbilities(0, 0, 0, 0, 0);
 		Click("Combat/ChooseAbilities/RunemalImage");
@@ -282,11 +294,12 @@ public class CombatTurnTests : CombatPlayTest
 		User.Instance.Team = new List<Runemal> { Member(50, Skill(Type.DEFEND), Skill(Type.ATTACK, 2)), Member(0), Member(30) };
 		Current_quest.Instance.Quest = new Quest { Combat = new Combat(false, new List<Enemy> { Foe(70), Foe(70) }) };
 		const string target = "\"Removed_states\":[],\"Added_states\":[]";
+		const string enemy = "{\"Pos_run\":1,\"Ability\":0,\"Target\":[{\"Player\":0,\"Pos_run\":2,\"Value\":-12,\"Life_after\":18," + target + "}],\"Added_states\":[],\"Origin_states\":[],\"Finished_states\":[]}";
 		string reply = "{\"Team_abilities\":[{\"Pos_run\":0,\"Ability\":1,\"Target\":[{\"Player\":-1,\"Pos_run\":1,\"Value\":-30,\"Life_after\":40,\"Removed_states\":[],\"Added_states\":[\"PETRIFIED\"]},"
 			+ "{\"Player\":-1,\"Pos_run\":0,\"Miss\":true,\"Value\":null,\"Life_after\":70," + target + "}],\"Added_states\":[\"BUFF_DEFENSE\"],"
 			+ "\"Origin_states\":[{\"State\":\"DISEASE\",\"Name_prefab_state\":\"poison\",\"Value_state\":-5,\"Life_after_state\":45}],\"Finished_states\":[\"FEAR\"]},"
 			+ "null,{\"Pos_run\":2,\"Ability\":-1,\"Target\":[],\"Added_states\":[],\"Origin_states\":[],\"Finished_states\":[]}],"
-			+ "\"Enemies_abilities\":[null,{\"Pos_run\":1,\"Ability\":0,\"Target\":[{\"Player\":0,\"Pos_run\":2,\"Value\":-12,\"Life_after\":18," + target + "}],\"Added_states\":[],\"Origin_states\":[],\"Finished_states\":[]}],"
+			+ "\"Enemies_abilities\":[null," + enemy + "],"
 			+ "\"Died_user_runemals\":false,\"Died_enemies_runemals\":false,\"Time_reference\":\"2026-01-02T03:04:05Z\"}";
 
 		JsonConvert.DeserializeObject<Response_play_turn>(reply).ActualizaDatos();
@@ -309,5 +322,10 @@ public class CombatTurnTests : CombatPlayTest
 		Assert.Equal(new[] { 18 }, turn.Life_target_runemal_ability_from_enemy[1]);
 		Assert.False(turn.is_finished_current_combat());
 		Assert.Equal(new DateTime(2026, 1, 2, 3, 4, 5, DateTimeKind.Utc), turn.Time_reference.ToUniversalTime());
+
+		// Entries out of position order: each ability stays with its own origin and targets.
+		JsonConvert.DeserializeObject<Response_play_turn>(reply.Replace("[null," + enemy + "]", "[" + enemy + ",null]")).ActualizaDatos();
+		Assert.Equal(new[] { 1, -1 }, turn.Origin_runemals_from_enemy);
+		Assert.Equal(new[] { Current_quest.Instance.Quest.Combat.Enemies[1].Abilities[0], null }, turn.Abilities_from_enemy);
 	}
 }

@@ -64,12 +64,14 @@ public class MapTests : GameTest
 		Assert.True(Shown("QuestsScreen/PopUpStartQuest/Card/ButtonStart/Inside"));
 
 		player.Team.Clear();
+		player.Runemals[0].Level = 5;
 		// Constants keeps the data folder of the first test of the run: the game's folder is made by its download.
 		Directory.CreateDirectory(Path.GetDirectoryName(Constants.SCREENSHOT_QUEST_FILE));
 		Click("QuestsScreen/PopUpStartQuest/Card/ButtonStart");
 		Until(() => Application.loadedLevelName == "Combat");
 		Assert.Equal(102, player.Session.Quest.Id);
 		Assert.Equal(new[] { User.Instance.Team[0].User_runemal_id }, player.Team);
+		Assert.Equal(5, User.Instance.Team[0].Level);
 		Assert.Equal(90, User.Instance.Energy);
 		Assert.True(File.Exists(Constants.SCREENSHOT_QUEST_FILE));
 	}
@@ -164,8 +166,11 @@ public class MapTests : GameTest
 		LogIn(p => p.Zones[1] = true);
 		TutorialPlayerPrefs.setNewZone(1);
 		TutorialPlayerPrefs.setShowPopUpAfterFinishStory(1);
+		// The new zone's texture lies above the map's background.
+		EngineHost.SceneBuilder = scene => { Scenes.Build(scene); if (scene == "Map") GameObject.Find("0").transform.Find("Zones").GetChild(1).Find("Texture").GetComponent<UITexture>().depth = 3; };
 		Load("Map");
 		UITexture fade = Find("0/Zones/2/TextureZoneAnimation").GetComponent<UITexture>();
+		Assert.True(fade.depth > Find("0/Zones/2/Texture").GetComponent<UITexture>().depth);
 		Assert.False(Shown("0/Zones/2/Button"));
 		Assert.Equal(Locale("story_5_15"), Text("0/TutorialMap/Tutorial/Text/Label"));
 		Until(() => Shown("0/Zones/2/Button"));

@@ -107,6 +107,7 @@ public class SettingsTests : GameTest
 		Assert.Equal(((int)SystemLanguage.Spanish).ToString(), SecurePlayerPrefs.GetString("language", "password"));
 		OpenMenu();
 		Assert.Equal("Acerca de", Text("0/Menu/Title/Label"));
+		Assert.Equal("Cargando", Locale("loading"));
 		Assert.Equal("lenguage_button_es", Find("0/Menu/ButtonLanguage").GetComponent<UISprite>().spriteName);
 
 		EngineHost.Reset();
