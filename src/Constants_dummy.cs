@@ -229,15 +229,13 @@ public class Constants_dummy
 	//QUEST 2
 	public static Runemal[] runemal_to_choose_team_2_0 = {shally_team, fenndarell, keuppi}; 
 	/// <summary>
-	/// The index is read once, when the class is first touched, so this team keeps whichever
-	/// runemal was chosen at that moment; later changes to
-	/// StoryModeScreenManager.indexChoosedRunemal do not reach it. The index must lie in 0..2 or
-	/// type initialization fails with an index error.
+	/// The index is read each time the team is asked for, so the team follows the runemal chosen
+	/// in StoryModeScreenManager.indexChoosedRunemal; it must lie in 0..2 by then.
 	/// </summary>
-	private static Runemal[] runemal_team_3_0 = {runemal_to_choose_team_2_0[StoryModeScreenManager.indexChoosedRunemal], daeva};
-	private static List<Runemal> list_3_0 = new List<Runemal> (runemal_team_3_0);
+	private static Runemal[] runemal_team_3_0 { get { return new Runemal[] {runemal_to_choose_team_2_0[StoryModeScreenManager.indexChoosedRunemal], daeva}; } }
+	private static List<Runemal> list_3_0 { get { return new List<Runemal> (runemal_team_3_0); } }
 	
-	public static List<Runemal>[] teams_quest_3 = {list_3_0};
+	public static List<Runemal>[] teams_quest_3 { get { return new List<Runemal>[] {list_3_0}; } }
 	
 	
 	//QUEST 4

@@ -16,7 +16,8 @@ public class TestBundle : MonoBehaviour
             // The bytes are cloned so the bundle is built from a private copy, and the copy
             // reference is dropped right after so the collection below can reclaim it.
             byte[] bytes = asset.bytes.Clone() as byte[];
-            AssetBundleCreateRequest bundle = AssetBundle.CreateFromMemory(bytes );
+            // Awake cannot wait for an asynchronous request, so the bundle is made at once.
+            AssetBundle bundle = AssetBundle.CreateFromMemoryImmediate(bytes );
             bytes = null;
             System.GC.Collect();
 
@@ -24,7 +25,7 @@ public class TestBundle : MonoBehaviour
 
             // Loads a single audio clip from the bundle only to confirm the bundle is readable;
             // the clip is not kept.
-            AudioClip o = bundle.assetBundle.Load("amb_agua", typeof(AudioClip)) as AudioClip;
+            AudioClip o = bundle.Load("amb_agua", typeof(AudioClip)) as AudioClip;
 
             if (o == null)
             {

@@ -75,6 +75,8 @@ namespace UnityEngine
 			return new AssetBundleCreateRequest(new AssetBundle()) { isDone = true };
 		}
 
+		public static AssetBundle CreateFromMemoryImmediate(byte[] binary) { return new AssetBundle(); }
+
 		public Object Load(string name, Type type) { return null; }
 		public Object[] LoadAll() { return new Object[0]; }
 		public void Unload(bool unloadAllLoadedObjects) { destroyed = true; }
