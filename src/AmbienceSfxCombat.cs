@@ -41,7 +41,8 @@ public class AmbienceSfxCombat : MonoBehaviour {
         
         // The background is read once, so a change later in combat is not picked up.
         int indexBackgroundQuest = (int)Singleton<Current_quest>.Instance.Quest.Background_quest;
-        while (true)
+        // The generic background (0) has no ambience sound.
+        while (nameSfx[indexBackgroundQuest] != null)
         {
             // Adds up to 2.5 s of random delay so repeats do not land on a fixed beat.
             yield return new WaitForSeconds(secondsBetweenAmbienceSfx[indexBackgroundQuest] + Random.Range(0.0f, 2.5f));

@@ -190,7 +190,7 @@ public class AudioManager : Singleton<AudioManager>
             else{
                 i = 1.1f;
             }
-            yield return new WaitForSeconds(step*Time.deltaTime);
+            yield return null;
         }
     }
     #endregion

@@ -89,6 +89,7 @@ public class ButtonsLoadLevelManager : MonoBehaviour
 			{
 				w.depth += widgetCover.depth;
 			}
+			index = i;
 		}
 	}
 }

@@ -210,11 +210,11 @@ public class CombatNoPhysics : MonoBehaviour {
 
 	void generateRuneTypesAtCoords (int x, int y) {
 		// Random.Range with ints excludes its upper bound, so randomInt runs from 0 to the total
-		// inclusive. For example, probabilities {22,18,20,20,20} give acProbability
-		// {22,40,60,80,100}: values 0..22 pick GREEN and 23..40 pick BLUE.
-		int randomInt = Random.Range(0, acProbability[acProbability.Length - 1] + 1);
+		// minus one. For example, probabilities {22,18,20,20,20} give acProbability
+		// {22,40,60,80,100}: values 0..21 pick GREEN and 22..39 pick BLUE.
+		int randomInt = Random.Range(0, acProbability[acProbability.Length - 1]);
 		for (int k = 0; k < probabilitiesRunesElements.Length; k ++) {
-			if (randomInt <= acProbability[k]) {
+			if (randomInt < acProbability[k]) {
 				// The index k maps to an element in the fixed order GREEN, BLUE, RED, WHITE,
 				// BLACK, so probabilitiesRunesElements must follow that same order.
 				switch (k) {
@@ -610,6 +610,8 @@ public class CombatNoPhysics : MonoBehaviour {
 	// gets 10 energy and a new puzzle falls down.
 	IEnumerator resetPuzzle () {
 		StopCoroutine("waitAndPlayAnimation");
+		// A hint that began flickering during the fall stops, as the board it points at goes.
+		StartCoroutine("stopCoroutineAnimationIncrementAndDescendAlpha", new List<int[]>());
 		Singleton<AudioManager>.Instance.playSFX("attack_nature");
 		Singleton<AudioManager>.Instance.playSFX("attack_water");
 		Singleton<AudioManager>.Instance.playSFX("attack_fire");

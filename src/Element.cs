@@ -7,9 +7,10 @@ public class Element : MonoBehaviour
 
     void Start()
     {
-        // Spawns at a fixed point; the public position field is not used here.
-        Object.Instantiate(prefab, new Vector3(10, 10, -10), Quaternion.identity);
-        prefab.transform.position = new Vector3(10, 10, -10);
+        // Spawns at a fixed point; the public position field is not used here. The copy is placed,
+        // not the prefab.
+        GameObject spawned = Object.Instantiate(prefab, new Vector3(10, 10, -10), Quaternion.identity) as GameObject;
+        spawned.transform.position = new Vector3(10, 10, -10);
     }
     void Update()
     {

@@ -157,6 +157,12 @@ public class RunemalInformationManager : MonoBehaviour
 
 				texturePortrait.shader = greyShader;
 
+				// The team panel's portrait greys and its life bar hides, as SetPortraitRunemal
+				// shows a dead runemal.
+				widgetLifeBar.alpha = 0;
+
+				texturePanel.shader = greyShader;
+
 				foreach(UILabel label in labelsTimeToResurrect)
 				{
 					label.text = timeToResurrect;

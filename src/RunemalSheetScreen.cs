@@ -14,6 +14,7 @@ public class RunemalSheetScreen : MonoBehaviour {
 	public int hp;
 	public int maxHP;
 	public float progressBar;
+	UIProgressBar progressbar;
 	
 	// Use this for initialization
 	void Start () {
@@ -29,9 +30,8 @@ public class RunemalSheetScreen : MonoBehaviour {
 		skill2 = "Skills2";
 		skill3 = "Skills3";
 		
-		// The bar takes progressBar's value only once, here. The clamping in Update does not reach
-		// the bar.
-		UIProgressBar progressbar = GameObject.Find("exp").GetComponent<UIProgressBar>();
+		// The bar takes progressBar's value here and again each frame in Update, clamped.
+		progressbar = GameObject.Find("exp").GetComponent<UIProgressBar>();
 		progressbar.value = progressBar;
 		
 		UILabel[] labels = GameObject.FindGameObjectWithTag("Screen").GetComponentsInChildren<UILabel>();
@@ -79,5 +79,6 @@ public class RunemalSheetScreen : MonoBehaviour {
 		if(progressBar <= 0){
 			progressBar = 0;
 		}
+		progressbar.value = progressBar;
 	}
 }

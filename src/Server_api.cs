@@ -164,7 +164,7 @@ public class Server_api : Singleton<Server_api> {
             scriptOnClickButtonLoadLevelCaptured.GetComponent<ButtonAnimation>().disabledAnimation = true;
             StartCoroutine(scriptOnClickButtonLoadLevelCaptured.OnClick());
           }
-        }else
+        }else if (stackPreviousLevelsNames.Count > 0)
         {
           Singleton<Server_api>.Instance.cargaScena(Singleton<Server_api>.Instance.stackPreviousLevelsNames.Pop(), false);
         }

@@ -578,7 +578,7 @@ public class Tutorial : TutorialBase {
 		widgetsOverCover(daevaWidgets);
 		AnchorInformation aux = new AnchorInformation(transformCombatScreen, AnchorInformation.HorizontalTargetEnum.CENTER, AnchorInformation.HorizontalTargetEnum.CENTER, AnchorInformation.VerticalTargetEnum.CENTER, AnchorInformation.VerticalTargetEnum.CENTER, -127, 127, -99, 41);
 		Transform transformAnchorTargetHand = createPrefabsTutorialTextAnchor(aux, Singleton<LocaleManager>.Instance.getString("tutorial_15"), true);
-		AnchorInformation aux2 = new AnchorInformation(transformAnchorTargetHand, AnchorInformation.HorizontalTargetEnum.CENTER, AnchorInformation.HorizontalTargetEnum.CENTER, AnchorInformation.VerticalTargetEnum.CENTER, AnchorInformation.VerticalTargetEnum.CENTER, 136, 302, 1155, 185);
+		AnchorInformation aux2 = new AnchorInformation(transformAnchorTargetHand, AnchorInformation.HorizontalTargetEnum.CENTER, AnchorInformation.HorizontalTargetEnum.CENTER, AnchorInformation.VerticalTargetEnum.CENTER, AnchorInformation.VerticalTargetEnum.CENTER, 136, 302, 115, 185);
 		setAnchor(spriteHand, aux2);
 
 		gameObject.SetActive(true);

@@ -71,7 +71,7 @@ public class UserInformation : MonoBehaviour {
 			yield return new WaitForSeconds(0.2f);
 		}
 
-		playSFXAndParticle(int.Parse(coins.text), Singleton<User>.Instance.Coins, "gold_spend", "get_gold", coins.gameObject, particleModifiedCoins);
+		playSFXAndParticle(int.Parse(coins.text), Singleton<User>.Instance.Coins, "get_gold", "gold_spend", coins.gameObject, particleModifiedCoins);
 		coins.text = Singleton<User>.Instance.Coins.ToString();
 
 		// Energy effects are played only on request, so the periodic and initial refreshes change
@@ -102,7 +102,7 @@ public class UserInformation : MonoBehaviour {
 			if (previous != current) {
 				if (previous < current) {
 					Singleton<AudioManager>.Instance.playSFX(nameSFXGet);
-				}else if (previous > current && nameSFXGet != "energy_spend") {
+				}else if (previous > current && nameSFXSpend != "energy_spend") {
 					Singleton<AudioManager>.Instance.playSFX(nameSFXSpend);
 				}
 				// A particle is spawned on any change, up or down, under the label that changed.
