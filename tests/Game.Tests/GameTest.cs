@@ -17,6 +17,8 @@ public abstract class GameTest : IDisposable
 	static readonly int port = FreePort();
 	protected static readonly GameServer Server = GameServerHost.Start(port, Path.Combine(RepoRoot, "data"));
 	protected static readonly string ServerUrl = "http://127.0.0.1:" + port + "/";
+	/// <summary>The sending-data pop-ups (spinner, retry, pirate), built in every scene.</summary>
+	protected const string SendingData = "ParentGameObjectSendingData/SendingDataToServer/PopUps/";
 	static readonly ISocialPlatform social = Social.Active;
 
 	protected readonly string Persistent = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));

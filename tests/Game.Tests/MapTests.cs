@@ -157,7 +157,7 @@ public class MapTests : GameTest
 		// What may open over the tutorial's cover lies over it: the quest's pop-ups and the server's retry.
 		foreach (string button in new[] { "PopUpStartQuest/Card/ButtonStart", "PopUpTeamNotReady/ButtonClose" })
 			Assert.Null(Scenes.CoverOver(Find("QuestsScreen/" + button)));
-		Assert.Null(Scenes.CoverOver(Find("ParentGameObjectSendingData/SendingDataToServer/PopUps/SendingData/Retry/ButtonRetry")));
+		Assert.Null(Scenes.CoverOver(Find(SendingData + "SendingData/Retry/ButtonRetry")));
 	}
 
 	[Fact]

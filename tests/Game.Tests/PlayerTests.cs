@@ -6,8 +6,6 @@ using Xunit;
 
 public class PlayerTests : GameTest
 {
-	const string SendingData = "ParentGameObjectSendingData/SendingDataToServer/PopUps/";
-
 	/// <summary>What the player types in the name field, as NGUI hands it on: the input's value, its label, the change.</summary>
 	static void Type(string name)
 	{

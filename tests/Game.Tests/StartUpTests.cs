@@ -8,7 +8,7 @@ using Xunit;
 
 public class StartUpTests : GameTest
 {
-	const string Retry = "ParentGameObjectSendingData/SendingDataToServer/PopUps/SendingData/Retry";
+	const string Retry = SendingData + "SendingData/Retry";
 
 	[Fact]
 	public void FirstStartDownloadsTheAssetsAfterThePromptAndTheNextDownloadsNothing()
