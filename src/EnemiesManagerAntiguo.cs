@@ -202,14 +202,14 @@ public class EnemiesManagerAntiguo : MonoBehaviour
                 {
                     if(__enemiesComponents[i].gameObject.name == "2AEnemy1")
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureRataBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureRataBajo;
                         // Order of enemyList follows the sorted array, so slot 1 is added first;
                         // with two enemies the list is always Enemy1 then Enemy2.
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if(__enemiesComponents[i].gameObject.name == "2AEnemy2")
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureRataBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureRataBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                 }
@@ -217,12 +217,12 @@ public class EnemiesManagerAntiguo : MonoBehaviour
                 {
                     if(__enemiesComponents[i].gameObject.name == "2BEnemy1")
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureRataBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureRataBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if(__enemiesComponents[i].gameObject.name == "2BEnemy2")
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureRataBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureRataBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                 }
@@ -236,17 +236,17 @@ public class EnemiesManagerAntiguo : MonoBehaviour
                 {
                     if (__enemiesComponents[i].gameObject.name == "3AEnemy1")
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureRataBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureRataBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "3AEnemy2") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = texturePezGloboBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "3AEnemy3") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureRataBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureRataBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                 }
@@ -255,17 +255,17 @@ public class EnemiesManagerAntiguo : MonoBehaviour
                 {
                     if (__enemiesComponents[i].gameObject.name == "3BEnemy1") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureRataBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureRataBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "3BEnemy2") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = texturePezGloboBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "3BEnemy3") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureRataBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureRataBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                 }
@@ -279,17 +279,17 @@ public class EnemiesManagerAntiguo : MonoBehaviour
                 {
                     if (__enemiesComponents[i].gameObject.name == "3AEnemy1")
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureMantisBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "3AEnemy2") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureMantisBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "3AEnemy3") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureMantisBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                 }
@@ -298,17 +298,17 @@ public class EnemiesManagerAntiguo : MonoBehaviour
                 {
                     if (__enemiesComponents[i].gameObject.name == "3BEnemy1") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureMantisBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "3BEnemy2") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureMantisBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "3BEnemy3") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureMantisBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                 }
@@ -322,22 +322,22 @@ public class EnemiesManagerAntiguo : MonoBehaviour
                 {
                     if (__enemiesComponents[i].gameObject.name == "4AEnemy1")
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = texturePezGloboBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "4AEnemy2") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = texturePezGloboBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "4AEnemy3") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = texturePezGloboBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "4AEnemy4") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = texturePezGloboBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                 }
@@ -346,22 +346,22 @@ public class EnemiesManagerAntiguo : MonoBehaviour
                 {
                     if (__enemiesComponents[i].gameObject.name == "4BEnemy1") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = texturePezGloboBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "4BEnemy2") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = texturePezGloboBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "4BEnemy3") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = texturePezGloboBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "4BEnemy4") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = texturePezGloboBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                 }
@@ -426,32 +426,32 @@ public class EnemiesManagerAntiguo : MonoBehaviour
                 {
                     if (__enemiesComponents[i].gameObject.name == "6AEnemy1")
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = texturePezGloboBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6AEnemy2") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = texturePezGloboBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6AEnemy3") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureRataBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureRataBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6AEnemy4") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = texturePezGloboBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6AEnemy5") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureRataBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureRataBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6AEnemy6") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = texturePezGloboBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
 
@@ -461,32 +461,32 @@ public class EnemiesManagerAntiguo : MonoBehaviour
                 {
                     if (__enemiesComponents[i].gameObject.name == "6BEnemy1") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = texturePezGloboBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6BEnemy2") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = texturePezGloboBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6BEnemy3") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureRataBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureRataBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6BEnemy4") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = texturePezGloboBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6BEnemy5") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureRataBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureRataBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6BEnemy6") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = texturePezGloboBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
 
@@ -501,32 +501,32 @@ public class EnemiesManagerAntiguo : MonoBehaviour
                 {
                     if (__enemiesComponents[i].gameObject.name == "6AEnemy1")
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureMantisBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6AEnemy2") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureMantisBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6AEnemy3") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureEscorpionBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6AEnemy4") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureMantisBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6AEnemy5") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureMantisBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6AEnemy6") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureEscorpionBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                 }
@@ -535,32 +535,32 @@ public class EnemiesManagerAntiguo : MonoBehaviour
                 {
                     if (__enemiesComponents[i].gameObject.name == "6BEnemy1") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureMantisBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6BEnemy2") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureMantisBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6BEnemy3") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureEscorpionBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6BEnemy4") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureMantisBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6BEnemy5") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureMantisBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6BEnemy6") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureEscorpionBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                 }
@@ -572,32 +572,32 @@ public class EnemiesManagerAntiguo : MonoBehaviour
                 {
                     if (__enemiesComponents[i].gameObject.name == "6AEnemy1")
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureMantisBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6AEnemy2") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureEscorpionBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6AEnemy3") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureEscorpionBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6AEnemy4") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureMantisBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6AEnemy5") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureMantisBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6AEnemy6") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureEscorpionBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                 }
@@ -606,32 +606,32 @@ public class EnemiesManagerAntiguo : MonoBehaviour
                 {
                     if (__enemiesComponents[i].gameObject.name == "6BEnemy1") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureMantisBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6BEnemy2") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureEscorpionBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6BEnemy3") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureEscorpionBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6BEnemy4") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureMantisBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6BEnemy5") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureMantisBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6BEnemy6") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureEscorpionBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                 }
@@ -642,32 +642,32 @@ public class EnemiesManagerAntiguo : MonoBehaviour
                 {
                     if (__enemiesComponents[i].gameObject.name == "6AEnemy1")
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureEscorpionBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6AEnemy2") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureEscorpionBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6AEnemy3") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureEscorpionBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6AEnemy4") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureEscorpionBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6AEnemy5") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureEscorpionBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6AEnemy6") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureEscorpionBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                 }
@@ -676,32 +676,32 @@ public class EnemiesManagerAntiguo : MonoBehaviour
                 {
                     if (__enemiesComponents[i].gameObject.name == "6BEnemy1") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureEscorpionBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6BEnemy2") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureEscorpionBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6BEnemy3") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureEscorpionBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6BEnemy4") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureEscorpionBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6BEnemy5") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureEscorpionBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                     if (__enemiesComponents[i].gameObject.name == "6BEnemy6") 
                     {
-                        ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureEscorpionBajo;
+                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
                         enemyList.Add(__enemiesComponents[i].gameObject);
                     }
                 }
@@ -714,13 +714,13 @@ public class EnemiesManagerAntiguo : MonoBehaviour
             {
                 if (Current_quest.Instance.Quest.Id == 0 && Current_quest.Instance.Current_combat == 4 && __enemiesComponents[i].gameObject.name == "Boss1")
                 {
-                    ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = texturePezGloboMedio;
+                    __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboMedio;
                     enemyList.Add(__enemiesComponents[i].gameObject);
                 }
 
                 if (Current_quest.Instance.Quest.Id == 1 && Current_quest.Instance.Current_combat == 4 && __enemiesComponents[i].gameObject.name == "Boss1")
                 {
-                    ((UITexture)__enemiesComponents[i].GetComponent<UITexture>()).mainTexture = textureEscorpionAlto;
+                    __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionAlto;
                     enemyList.Add(__enemiesComponents[i].gameObject);
                 }
             }

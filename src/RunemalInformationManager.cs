@@ -197,7 +197,7 @@ public class RunemalInformationManager : MonoBehaviour
 				gameObjectTimeToResurrectPanel.SetActive(false);
 			}
 			
-			yield return new WaitForSeconds((float)Singleton<User>.Instance.secondsToUpdateHp);
+			yield return new WaitForSeconds(Singleton<User>.Instance.secondsToUpdateHp);
 		}
 	}
 

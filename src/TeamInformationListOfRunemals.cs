@@ -75,7 +75,7 @@ public class TeamInformationListOfRunemals : MonoBehaviour
 				scriptPopUpStartQuestManager.configureGameObjectInside();
 			}
 			
-			yield return new WaitForSeconds((float)Singleton<User>.Instance.secondsToUpdateHp);
+			yield return new WaitForSeconds(Singleton<User>.Instance.secondsToUpdateHp);
 		}
 	}
 

@@ -106,7 +106,7 @@ public class UserInformation : MonoBehaviour {
 					Singleton<AudioManager>.Instance.playSFX(nameSFXSpend);
 				}
 				// A particle is spawned on any change, up or down, under the label that changed.
-				GameObject particleInformation = (GameObject) NGUITools.AddChild(parentParticle, particle);
+				GameObject particleInformation = NGUITools.AddChild(parentParticle, particle);
 				// Shifts the particle 28 right and 7 down from the label's local origin.
 				particleInformation.transform.localPosition += new Vector3 (28f, -7f, 0f);
 				played = true;
