@@ -243,8 +243,7 @@ public class Enemy : ICloneable{
 	/// Memberwise copy: the States list and Abilities array are shared with the original.
 	/// </summary>
 	public object Clone() {
-		Enemy enemy = (Enemy) this.MemberwiseClone();
-		return enemy;
+		return this.MemberwiseClone();
 	}
 }
 
@@ -456,8 +455,7 @@ public class Runes : ICloneable {
 	/// Builds a new array, so the clone never shares counts with the original.
 	/// </summary>
 	public object Clone () {
-		Runes runes_clone = new Runes(this.Green, this.Blue, this.Red, this.White, this.Black);
-		return runes_clone;
+		return new Runes(this.Green, this.Blue, this.Red, this.White, this.Black);
 	}
 	
 	// GETTERS AND SETTERS

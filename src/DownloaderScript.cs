@@ -610,8 +610,7 @@ public class DownloaderScript : MonoBehaviour
 				files.Add(entry.Value.getFile () + " " + entry.Value.getMd5 ());
 			}
 		}
-		String[] file = files.ToArray();
-		File.WriteAllLines(Application.persistentDataPath + datafolder + "md5check", file);
+		File.WriteAllLines(Application.persistentDataPath + datafolder + "md5check", files.ToArray());
 		siguientePaso (PasosLoading.TODO_OK);
 	}
 

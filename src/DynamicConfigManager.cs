@@ -43,9 +43,8 @@ public class DynamicConfigManager : Singleton<DynamicConfigManager>
         datos = new Dictionary<string, string>();
 
         StringReader lGameResourceReader = null;
-        string value = Singleton<ResourceManager>.Instance.getTextFile(configFile);
 
-        lGameResourceReader = new StringReader(value);
+        lGameResourceReader = new StringReader(Singleton<ResourceManager>.Instance.getTextFile(configFile));
 
         if (lGameResourceReader == null)
         {

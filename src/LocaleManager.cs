@@ -145,8 +145,7 @@ public class LocaleManager : Singleton<LocaleManager>
        		file += filenameLang(currentLanguage);
 
         	TextAsset lang = (TextAsset)Resources.Load(file, typeof(TextAsset));
-        	string resourceData = lang.text;
-		readStrings(resourceData);
+		readStrings(lang.text);
 	}
 
 	public void reload() {
@@ -155,8 +154,7 @@ public class LocaleManager : Singleton<LocaleManager>
         file += filenameLang(currentLanguage);
         file += ".bytes";
 
-		string resourceData = Singleton<ResourceManager>.Instance.getTextFile(file);
-		readStrings(resourceData);
+		readStrings(Singleton<ResourceManager>.Instance.getTextFile(file));
 	}
 
 	/// <summary>

@@ -535,8 +535,6 @@ public class ResourceManager : Singleton<ResourceManager>
 		
 		local = local.ToLower();
 		
-		AudioClip a = Resources.Load(local,typeof(AudioClip)) as AudioClip;
-						
-		return a;
+		return Resources.Load(local,typeof(AudioClip)) as AudioClip;
 	}
 }

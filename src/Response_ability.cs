@@ -33,8 +33,7 @@ public class Response_ability {
     public Ability createAbilityLogin()
     {
         // Login variant: builds the ability without the effect prefab names, unlike createAbility.
-        Ability ability = new Ability(Name, new Runes(Cost.Green, Cost.Blue, Cost.Red, Cost.White, Cost.Black), Value, Element, Type_ability, Targets);
-        return ability;
+        return new Ability(Name, new Runes(Cost.Green, Cost.Blue, Cost.Red, Cost.White, Cost.Black), Value, Element, Type_ability, Targets);
     }
 
     /*Añade una habilidad a un runemal*/
@@ -42,7 +41,6 @@ public class Response_ability {
     {
 		// Cost is split into five rune colours in the order green, blue, red, white, black; Cost
 		// must not be null.
-		Ability ability = new Ability(Name, new Runes(Cost.Green, Cost.Blue, Cost.Red, Cost.White, Cost.Black), Value, this.Element, Type_ability, Targets, Name_prefab_basic_ability, Name_prefab_top_ability);
-		return ability;
+		return new Ability(Name, new Runes(Cost.Green, Cost.Blue, Cost.Red, Cost.White, Cost.Black), Value, this.Element, Type_ability, Targets, Name_prefab_basic_ability, Name_prefab_top_ability);
 	}
 }

@@ -28,7 +28,6 @@ public class Response_enemy {
 		for (int i = 0; i < Abilities.Length; i++) {
 			abilities [i] = Abilities [i].createAbility ();
 		}
-		Enemy enemy = new Enemy (Runemal_id,Name,Element,Max_hp,Hp, Defense,States, abilities);
-		return enemy;
+		return new Enemy (Runemal_id,Name,Element,Max_hp,Hp, Defense,States, abilities);
 	}
 }

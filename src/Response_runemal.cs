@@ -152,7 +152,7 @@ public class Response_runemal {
             abilities[i] = this.Abilities[i].createAbility();
         }
 
-        Runemal r = new Runemal (
+        return new Runemal (
             this.User_runemal_id,
             this.Runemal_id,
 			this.Name,
@@ -173,8 +173,6 @@ public class Response_runemal {
 			this.Uuid_from_friend
 			
             );
-
-        return r;
     }
 
     /// <summary>

@@ -50,8 +50,7 @@ public static class SecurePlayerPrefs
     public static bool HasKey(string key)
     {
         string keyMD5 = GenerateMD5(key);
-        bool retorno = PlayerPrefs.HasKey(keyMD5);
-        return retorno;
+        return PlayerPrefs.HasKey(keyMD5);
     }
 
     /// <summary>

@@ -276,8 +276,7 @@ public class Server_api : Singleton<Server_api> {
 
   private IEnumerator cargaAsync(string scena)
   {
-    AsyncOperation asyncOperation = Application.LoadLevelAsync(scena);
-    yield return asyncOperation;
+    yield return Application.LoadLevelAsync(scena);
   }
 
   private int timeDownload;
@@ -290,8 +289,7 @@ public class Server_api : Singleton<Server_api> {
     {
       if (!logedIn && (PlayerPrefs.HasKey("beginDownload") && !PlayerPrefs.HasKey("endDownload")))
       {
-        DateTime timeNow = DateTime.UtcNow;
-        TimeSpan timePlayed = timeNow - timeDownloadReference;
+        TimeSpan timePlayed = DateTime.UtcNow - timeDownloadReference;
         int timeDownloadKade = timeDownload + (int)timePlayed.TotalSeconds;
         PlayerPrefs.SetInt("timeDownload", timeDownloadKade);
       }
@@ -343,8 +341,7 @@ public class Server_api : Singleton<Server_api> {
     if (!PlayerPrefs.HasKey("endDownload"))
     {
       PlayerPrefs.SetInt("endDownload", 1);
-      DateTime timeNow = DateTime.UtcNow;
-      TimeSpan timePlayed = timeNow - timeDownloadReference;
+      TimeSpan timePlayed = DateTime.UtcNow - timeDownloadReference;
       int timeDownloadKade = timeDownload + (int)timePlayed.TotalSeconds;
       Singleton<AnalyticManager>.Instance.DesignEvent("endDownload", timeDownloadKade);
     }
@@ -827,8 +824,7 @@ public class Server_api : Singleton<Server_api> {
           //Quitamos el producto comprado en la tienda para que no salga luego.
           if (marketProduct(productId)){
             Debug.Log("Descuento el número de productId");
-            VirtualItem vi = StoreInfo.GetItemByItemId(productId);           
-            vi.Take(1);           
+            StoreInfo.GetItemByItemId(productId).Take(1);
           }
         }else if (lastResponse == Response_status.response_status_type.APPLICATION_ERROR)
         {
@@ -1000,8 +996,7 @@ public class Server_api : Singleton<Server_api> {
 		{
 			PurchasableVirtualItem pvi2 = StoreInfo.GetPurchasableItemWithProductId(productId);
 			if (pvi2.PurchaseType is PurchaseWithMarket){
-				PurchaseWithMarket p2 = (PurchaseWithMarket)pvi2.PurchaseType;
-				price = p2.MarketItem.MarketPriceAndCurrency;
+				price = ((PurchaseWithMarket)pvi2.PurchaseType).MarketItem.MarketPriceAndCurrency;
 				Debug.Log("Precio de "+ productId + " = " + "prize");
 				return price;
 			}else
@@ -1396,8 +1391,7 @@ public class Server_api : Singleton<Server_api> {
           request.Device.customstore = customstore;
         }
 
-        string clientversion = Singleton<ConfigManager>.Instance.getConfig("clientversion");
-        request.Device.clientversion = clientversion;    
+        request.Device.clientversion = Singleton<ConfigManager>.Instance.getConfig("clientversion");
 
         yield return StartCoroutine(waitToSendServer());
 

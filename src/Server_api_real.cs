@@ -46,8 +46,7 @@ public class Server_api_real : Singleton<Server_api_real>, IServerImplementation
             postRequest.UseStreaming = false; 
             postRequest.DisableCache = true;
             postRequest.SetHeader("Content-Type", "application/json; charset=UTF-8");
-            System.Text.UTF8Encoding utfEncode = new System.Text.UTF8Encoding();
-            postRequest.RawData = utfEncode.GetBytes(json);
+            postRequest.RawData = new System.Text.UTF8Encoding().GetBytes(json);
             postRequest.Send();
 
 			// Waits for the request to finish; a null Response afterwards means no reply arrived
@@ -67,8 +66,7 @@ public class Server_api_real : Singleton<Server_api_real>, IServerImplementation
                 {
                     // Assumes a 400 body is valid Response_error JSON; a malformed body throws
                     // here and ends the coroutine.
-                    Response_error response_json = JsonConvert.DeserializeObject<Response_error>(postRequest.Response.DataAsText);
-                    Singleton<Server_api>.Instance.lastResponseError = response_json;
+                    Singleton<Server_api>.Instance.lastResponseError = JsonConvert.DeserializeObject<Response_error>(postRequest.Response.DataAsText);
                     Singleton<Server_api>.Instance.lastResponse = Response_status.response_status_type.APPLICATION_ERROR;
                 }
                 else

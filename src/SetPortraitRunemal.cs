@@ -47,7 +47,6 @@ public class SetPortraitRunemal : MonoBehaviour {
 			}
 
 			texture = transformPortrait.FindChild ("Portrait").GetComponent<UITexture> ();
-			GameObject gameObjectCanEvolve2 = transformPortrait.FindChild ("CanEvolve").gameObject;
 			Singleton<ResourceManager>.Instance.setRunemalImage(texture, runemal.Runemal_id, ResourceManager.RunemalImageType.PORTRAIT);
 			boxCollider = transformPortrait.FindChild ("Portrait").GetComponent<BoxCollider> ();
 			gameObjectLifebar = transformPortrait.FindChild ("LifeBar").gameObject;
@@ -67,7 +66,7 @@ public class SetPortraitRunemal : MonoBehaviour {
 			OnClickPortraitRunemal scriptOnClickPortraitRunemal = transformPortrait.FindChild ("Portrait").GetComponent<OnClickPortraitRunemal> ();
 			scriptOnClickPortraitRunemal.widgetLifeBar = widgetLifeBar;
 			scriptOnClickPortraitRunemal.texturePanel = texture;
-			scriptOnClickPortraitRunemal.gameObjectCanEvolve = gameObjectCanEvolve2;
+			scriptOnClickPortraitRunemal.gameObjectCanEvolve = gameObjectCanEvolve;
 			scriptOnClickPortraitRunemal.labelsLevel = labelsLevel;
 			scriptOnClickPortraitRunemal.gameObjectTimeToResurrect = gameObjectTimeToResurrect;
 		}

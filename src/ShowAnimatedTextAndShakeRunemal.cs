@@ -94,8 +94,6 @@ public class ShowAnimatedTextAndShakeRunemal {
         float time = Time.time;
         while (printText || shake) {
             if (printText) {
-                Vector3 localPosition = clone.transform.localPosition;
-                localPosition.y += positionIncrement;
                 clone.transform.localPosition += new Vector3(0, positionIncrement, 0);
                 // At 0.6 alpha per second, a label starting at full alpha fades out in about 1.7
                 // seconds before being destroyed.

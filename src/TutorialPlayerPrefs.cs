@@ -54,8 +54,7 @@ public static class TutorialPlayerPrefs {
 	/// </summary>
 	public static int getShowPopUpAfterFinishStory(){
 		if(PlayerPrefs.HasKey(showPopUpAfterFinishStory)){
-			int zoneIndex = PlayerPrefs.GetInt(showPopUpAfterFinishStory);
-			return zoneIndex;
+			return PlayerPrefs.GetInt(showPopUpAfterFinishStory);
 		}
 		return -1;
 	}

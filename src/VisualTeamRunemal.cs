@@ -105,8 +105,7 @@ public class VisualTeamRunemal : MonoBehaviour
                 this.spritesStates[i][j] = this.gameObjectsStates[i].transform.GetChild(j).GetComponent<UISprite>();
             this.lifeBar[i] = (this.team[i].transform.FindChild("LifeBar")).gameObject.GetComponent<UIProgressBar>();
             this.diedTeamRunemal[i] = (this.team[i].transform.FindChild("DiedTeamRunemal")).gameObject;
-            Transform t = this.team[i].transform.FindChild("Runemal");
-            this.runemalPImage[i] = t.GetComponent<UITexture>();
+            this.runemalPImage[i] = this.team[i].transform.FindChild("Runemal").GetComponent<UITexture>();
             this.activeRunemal[i] = (this.team[i].transform.FindChild("ActiveRunemal")).gameObject;
             this.spritesActiveRunemal[i] = this.activeRunemal[i].GetComponent<UISprite>();
             this.animationsActiveRunemal[i] = this.activeRunemal[i].GetComponent<Animation>();
