@@ -248,7 +248,7 @@ public class AudioManager : Singleton<AudioManager>
         {
             currentBackgroundMusic = CurrentBackgroundMusicEnum.NORMAL_BOSS;
             // Quest type 99 uses the final-boss track, but the state is still NORMAL_BOSS.
-            if (Singleton<Current_quest>.Instance.Quest.Type_quest == 99)
+            if (Singleton<Current_quest>.Instance.Quest.Type_quest == Quest.SPECIAL_QUEST)
             {
                    playMusic ("rm_final_boss");
             }

@@ -35,14 +35,14 @@ public class PopUpStartQuestManager : MonoBehaviour {
 			sprite.gameObject.SetActive (false);
 		}
 
-		// Sprites 0 and 1 are fixed to reward types 7 and 6. Other rewards fill sprites 2 to 4,
+		// Sprites 0 and 1 are fixed to the coins and crystals rewards. Other rewards fill sprites 2 to 4,
 		// and any beyond three are not shown.
 		int index = 2;
 
 		foreach (Possible_reward possibleReward in quest.pr) {
-			if (possibleReward.Type_object == 7) {
+			if (possibleReward.Type_object == (int)Runemals_object.enum_type_object.COINS_EXCHANGE) {
 				spritesRewards [0].gameObject.SetActive (true);
-			} else if (possibleReward.Type_object == 6) {
+			} else if (possibleReward.Type_object == (int)Runemals_object.enum_type_object.CRYSTALS) {
 				spritesRewards [1].gameObject.SetActive (true);
 			} else if (index < 5) {
 				// Array.Find returns null when no object matches, and reading Sprite_name would

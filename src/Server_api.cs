@@ -104,7 +104,7 @@ public class Server_api : Singleton<Server_api> {
     {
       if (gameObjectSendingDataToServer == null || !gameObjectSendingDataToServer.activeSelf)
       {
-        if ((int)Singleton<User>.Instance.Tutorial_step < 3 && Application.loadedLevelName != "Combat")
+        if (Singleton<User>.Instance.Tutorial_step < User.Tutorial_step_enum.FIRST_OFFER && Application.loadedLevelName != "Combat")
         {
           minimize();
         }else if (Application.loadedLevelName == "Map" && stackPreviousLevelsNames.Count == 0)

@@ -153,7 +153,7 @@ public class VisualTeamRunemal : MonoBehaviour
         originalLocalPositionRunemalInformationImage = runemalInformationImage.transform.localPosition;
 
         //Tutorial
-        if (Singleton<User>.Instance.Tutorial_step == 0)
+        if (Singleton<User>.Instance.Tutorial_step == User.Tutorial_step_enum.ACCESS_KINGDOM)
         {
             this.setAlphaDaeva(0);
             if (Singleton<User>.Instance.Team[1].States.Count == 0)
