@@ -25,7 +25,7 @@ public class EnemiesManagerAntiguo : MonoBehaviour
 	/// Taken from the quest's combat data; only the values 1 through 6 show a layout, and any other
 	/// count leaves every layout hidden.
 	/// </summary>
-	private int HMEnemies; //max number of enemies
+	private int numberOfEnemies; //max number of enemies
 	/// <summary>
 	/// Shared by every count branch; each branch draws a fresh value before using it.
 	/// </summary>
@@ -56,7 +56,7 @@ public class EnemiesManagerAntiguo : MonoBehaviour
 
 		// Read before any layout is touched; a quest without combat data throws here and leaves
 		// every layout visible.
-		HMEnemies = Current_quest.Instance.Quest.Combat.Enemies.Count;
+		numberOfEnemies = Current_quest.Instance.Quest.Combat.Enemies.Count;
 
 		// GameObject.Find only sees active objects, so every layout must be active in the scene
 		// when Start runs; a layout already hidden comes back null and the SetActive call below
@@ -111,11 +111,11 @@ public class EnemiesManagerAntiguo : MonoBehaviour
         }
         else
         {
-            if(HMEnemies == 1)
+            if(numberOfEnemies == 1)
             {
                 enemy1.SetActive(true);
             }
-            else if(HMEnemies == 2)
+            else if(numberOfEnemies == 2)
             {
                 // Random.Range with ints excludes the upper bound, giving 0 to 9; values 0 to 5
                 // pick layout A and 6 to 9 pick B, a 60/40 split.
@@ -131,7 +131,7 @@ public class EnemiesManagerAntiguo : MonoBehaviour
                     enemy2B.SetActive(true);
                 }   
             }
-            else if (HMEnemies == 3)
+            else if (numberOfEnemies == 3)
             {
                 random = Random.Range(0,10);
                 if (random <= 5)
@@ -144,7 +144,7 @@ public class EnemiesManagerAntiguo : MonoBehaviour
                 }               
             }
 
-            else if (HMEnemies == 4)
+            else if (numberOfEnemies == 4)
             {
                 random = Random.Range(0,10);
                 if (random <= 5)
@@ -157,7 +157,7 @@ public class EnemiesManagerAntiguo : MonoBehaviour
                 }               
             }
 
-            else if (HMEnemies == 5)
+            else if (numberOfEnemies == 5)
             {
                 random = Random.Range(0,10);
                 if (random <= 5)
@@ -170,7 +170,7 @@ public class EnemiesManagerAntiguo : MonoBehaviour
                 }                
             }
 
-            else if (HMEnemies == 6)
+            else if (numberOfEnemies == 6)
             {
                 random = Random.Range(0,10);
                 if (random <= 5)
@@ -184,12 +184,12 @@ public class EnemiesManagerAntiguo : MonoBehaviour
             }
         }
 		//extracts the enemies from the hierarchy in order
-		Component[] __enemiesComponents = sortEnemyLabel(enemiesObject.GetComponentsInChildren <UITexture> ());
+		Component[] enemiesComponents = sortEnemyLabel(enemiesObject.GetComponentsInChildren <UITexture> ());
 
 
 		//assigns textures for different combats
 
-		for (int i = 0; i < __enemiesComponents.Length; i++) 
+		for (int i = 0; i < enemiesComponents.Length; i++) 
         {	
 			//RATA
 
@@ -200,30 +200,30 @@ public class EnemiesManagerAntiguo : MonoBehaviour
                 // layouts never reach the array.
                 if(enemy2A)
                 {
-                    if(__enemiesComponents[i].gameObject.name == "2AEnemy1")
+                    if(enemiesComponents[i].gameObject.name == "2AEnemy1")
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureRataBajo;
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureRataBajo;
                         // Order of enemyList follows the sorted array, so slot 1 is added first;
                         // with two enemies the list is always Enemy1 then Enemy2.
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if(__enemiesComponents[i].gameObject.name == "2AEnemy2")
+                    if(enemiesComponents[i].gameObject.name == "2AEnemy2")
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureRataBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureRataBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
                 }
                 if(enemy2B)
                 {
-                    if(__enemiesComponents[i].gameObject.name == "2BEnemy1")
+                    if(enemiesComponents[i].gameObject.name == "2BEnemy1")
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureRataBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureRataBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if(__enemiesComponents[i].gameObject.name == "2BEnemy2")
+                    if(enemiesComponents[i].gameObject.name == "2BEnemy2")
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureRataBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureRataBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
                 }
             }
@@ -234,39 +234,39 @@ public class EnemiesManagerAntiguo : MonoBehaviour
             {
                 if (enemy3A)
                 {
-                    if (__enemiesComponents[i].gameObject.name == "3AEnemy1")
+                    if (enemiesComponents[i].gameObject.name == "3AEnemy1")
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureRataBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureRataBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "3AEnemy2") 
+                    if (enemiesComponents[i].gameObject.name == "3AEnemy2") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "3AEnemy3") 
+                    if (enemiesComponents[i].gameObject.name == "3AEnemy3") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureRataBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureRataBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
                 }
 
                 if (enemy3B)
                 {
-                    if (__enemiesComponents[i].gameObject.name == "3BEnemy1") 
+                    if (enemiesComponents[i].gameObject.name == "3BEnemy1") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureRataBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureRataBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "3BEnemy2") 
+                    if (enemiesComponents[i].gameObject.name == "3BEnemy2") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "3BEnemy3") 
+                    if (enemiesComponents[i].gameObject.name == "3BEnemy3") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureRataBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureRataBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
                 }
             }
@@ -277,39 +277,39 @@ public class EnemiesManagerAntiguo : MonoBehaviour
             {
                 if (enemy3A)
                 {
-                    if (__enemiesComponents[i].gameObject.name == "3AEnemy1")
+                    if (enemiesComponents[i].gameObject.name == "3AEnemy1")
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "3AEnemy2") 
+                    if (enemiesComponents[i].gameObject.name == "3AEnemy2") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "3AEnemy3") 
+                    if (enemiesComponents[i].gameObject.name == "3AEnemy3") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
                 }
 
                 if (enemy3B)
                 {
-                    if (__enemiesComponents[i].gameObject.name == "3BEnemy1") 
+                    if (enemiesComponents[i].gameObject.name == "3BEnemy1") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "3BEnemy2") 
+                    if (enemiesComponents[i].gameObject.name == "3BEnemy2") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "3BEnemy3") 
+                    if (enemiesComponents[i].gameObject.name == "3BEnemy3") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
                 }
             }
@@ -320,49 +320,49 @@ public class EnemiesManagerAntiguo : MonoBehaviour
             {
                 if (enemy4A)
                 {
-                    if (__enemiesComponents[i].gameObject.name == "4AEnemy1")
+                    if (enemiesComponents[i].gameObject.name == "4AEnemy1")
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "4AEnemy2") 
+                    if (enemiesComponents[i].gameObject.name == "4AEnemy2") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "4AEnemy3") 
+                    if (enemiesComponents[i].gameObject.name == "4AEnemy3") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "4AEnemy4") 
+                    if (enemiesComponents[i].gameObject.name == "4AEnemy4") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
                 }
 
                 if (enemy4B)
                 {
-                    if (__enemiesComponents[i].gameObject.name == "4BEnemy1") 
+                    if (enemiesComponents[i].gameObject.name == "4BEnemy1") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "4BEnemy2") 
+                    if (enemiesComponents[i].gameObject.name == "4BEnemy2") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "4BEnemy3") 
+                    if (enemiesComponents[i].gameObject.name == "4BEnemy3") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "4BEnemy4") 
+                    if (enemiesComponents[i].gameObject.name == "4BEnemy4") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
                 }
 
@@ -373,48 +373,48 @@ public class EnemiesManagerAntiguo : MonoBehaviour
             // the scene; they are only added to enemyList.
             if(enemy5A)
             {
-                if(__enemiesComponents[i].gameObject.name == "5AEnemy1")
+                if(enemiesComponents[i].gameObject.name == "5AEnemy1")
                 {
-                    enemyList.Add(__enemiesComponents[i].gameObject);
+                    enemyList.Add(enemiesComponents[i].gameObject);
                 }
-                if(__enemiesComponents[i].gameObject.name == "5AEnemy2")
+                if(enemiesComponents[i].gameObject.name == "5AEnemy2")
                 {
-                    enemyList.Add(__enemiesComponents[i].gameObject);
+                    enemyList.Add(enemiesComponents[i].gameObject);
                 }
-                if(__enemiesComponents[i].gameObject.name == "5AEnemy3")
+                if(enemiesComponents[i].gameObject.name == "5AEnemy3")
                 {
-                    enemyList.Add(__enemiesComponents[i].gameObject);
+                    enemyList.Add(enemiesComponents[i].gameObject);
                 }
-                if(__enemiesComponents[i].gameObject.name == "5AEnemy4")
+                if(enemiesComponents[i].gameObject.name == "5AEnemy4")
                 {
-                    enemyList.Add(__enemiesComponents[i].gameObject);
+                    enemyList.Add(enemiesComponents[i].gameObject);
                 }
-                if(__enemiesComponents[i].gameObject.name == "5AEnemy5")
+                if(enemiesComponents[i].gameObject.name == "5AEnemy5")
                 {
-                    enemyList.Add(__enemiesComponents[i].gameObject);
+                    enemyList.Add(enemiesComponents[i].gameObject);
                 }
             }
             if(enemy5B)
             {
-                if(__enemiesComponents[i].gameObject.name == "5BEnemy1")
+                if(enemiesComponents[i].gameObject.name == "5BEnemy1")
                 {
-                    enemyList.Add(__enemiesComponents[i].gameObject);
+                    enemyList.Add(enemiesComponents[i].gameObject);
                 }
-                if(__enemiesComponents[i].gameObject.name == "5BEnemy2")
+                if(enemiesComponents[i].gameObject.name == "5BEnemy2")
                 {
-                    enemyList.Add(__enemiesComponents[i].gameObject);
+                    enemyList.Add(enemiesComponents[i].gameObject);
                 }
-                if(__enemiesComponents[i].gameObject.name == "5BEnemy3")
+                if(enemiesComponents[i].gameObject.name == "5BEnemy3")
                 {
-                    enemyList.Add(__enemiesComponents[i].gameObject);
+                    enemyList.Add(enemiesComponents[i].gameObject);
                 }
-                if(__enemiesComponents[i].gameObject.name == "5BEnemy4")
+                if(enemiesComponents[i].gameObject.name == "5BEnemy4")
                 {
-                    enemyList.Add(__enemiesComponents[i].gameObject);
+                    enemyList.Add(enemiesComponents[i].gameObject);
                 }
-				if(__enemiesComponents[i].gameObject.name == "5BEnemy5")
+				if(enemiesComponents[i].gameObject.name == "5BEnemy5")
                 {
-                    enemyList.Add(__enemiesComponents[i].gameObject);
+                    enemyList.Add(enemiesComponents[i].gameObject);
                 }
             }
 
@@ -424,70 +424,70 @@ public class EnemiesManagerAntiguo : MonoBehaviour
             {
                 if (enemy6A)
                 {
-                    if (__enemiesComponents[i].gameObject.name == "6AEnemy1")
+                    if (enemiesComponents[i].gameObject.name == "6AEnemy1")
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6AEnemy2") 
+                    if (enemiesComponents[i].gameObject.name == "6AEnemy2") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6AEnemy3") 
+                    if (enemiesComponents[i].gameObject.name == "6AEnemy3") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureRataBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureRataBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6AEnemy4") 
+                    if (enemiesComponents[i].gameObject.name == "6AEnemy4") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6AEnemy5") 
+                    if (enemiesComponents[i].gameObject.name == "6AEnemy5") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureRataBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureRataBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6AEnemy6") 
+                    if (enemiesComponents[i].gameObject.name == "6AEnemy6") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
 
                 }
 
                 if (enemy6B)
                 {
-                    if (__enemiesComponents[i].gameObject.name == "6BEnemy1") 
+                    if (enemiesComponents[i].gameObject.name == "6BEnemy1") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6BEnemy2") 
+                    if (enemiesComponents[i].gameObject.name == "6BEnemy2") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6BEnemy3") 
+                    if (enemiesComponents[i].gameObject.name == "6BEnemy3") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureRataBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureRataBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6BEnemy4") 
+                    if (enemiesComponents[i].gameObject.name == "6BEnemy4") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6BEnemy5") 
+                    if (enemiesComponents[i].gameObject.name == "6BEnemy5") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureRataBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureRataBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6BEnemy6") 
+                    if (enemiesComponents[i].gameObject.name == "6BEnemy6") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
 
                 }
@@ -499,69 +499,69 @@ public class EnemiesManagerAntiguo : MonoBehaviour
             {
                 if (enemy6A)
                 {
-                    if (__enemiesComponents[i].gameObject.name == "6AEnemy1")
+                    if (enemiesComponents[i].gameObject.name == "6AEnemy1")
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6AEnemy2") 
+                    if (enemiesComponents[i].gameObject.name == "6AEnemy2") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6AEnemy3") 
+                    if (enemiesComponents[i].gameObject.name == "6AEnemy3") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6AEnemy4") 
+                    if (enemiesComponents[i].gameObject.name == "6AEnemy4") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6AEnemy5") 
+                    if (enemiesComponents[i].gameObject.name == "6AEnemy5") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6AEnemy6") 
+                    if (enemiesComponents[i].gameObject.name == "6AEnemy6") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
                 }
 
                 if (enemy6B)
                 {
-                    if (__enemiesComponents[i].gameObject.name == "6BEnemy1") 
+                    if (enemiesComponents[i].gameObject.name == "6BEnemy1") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6BEnemy2") 
+                    if (enemiesComponents[i].gameObject.name == "6BEnemy2") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6BEnemy3") 
+                    if (enemiesComponents[i].gameObject.name == "6BEnemy3") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6BEnemy4") 
+                    if (enemiesComponents[i].gameObject.name == "6BEnemy4") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6BEnemy5") 
+                    if (enemiesComponents[i].gameObject.name == "6BEnemy5") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6BEnemy6") 
+                    if (enemiesComponents[i].gameObject.name == "6BEnemy6") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
                 }
             }
@@ -570,69 +570,69 @@ public class EnemiesManagerAntiguo : MonoBehaviour
             {
                 if (enemy6A)
                 {
-                    if (__enemiesComponents[i].gameObject.name == "6AEnemy1")
+                    if (enemiesComponents[i].gameObject.name == "6AEnemy1")
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6AEnemy2") 
+                    if (enemiesComponents[i].gameObject.name == "6AEnemy2") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6AEnemy3") 
+                    if (enemiesComponents[i].gameObject.name == "6AEnemy3") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6AEnemy4") 
+                    if (enemiesComponents[i].gameObject.name == "6AEnemy4") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6AEnemy5") 
+                    if (enemiesComponents[i].gameObject.name == "6AEnemy5") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6AEnemy6") 
+                    if (enemiesComponents[i].gameObject.name == "6AEnemy6") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
                 }
 
                 if (enemy6B)
                 {
-                    if (__enemiesComponents[i].gameObject.name == "6BEnemy1") 
+                    if (enemiesComponents[i].gameObject.name == "6BEnemy1") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6BEnemy2") 
+                    if (enemiesComponents[i].gameObject.name == "6BEnemy2") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6BEnemy3") 
+                    if (enemiesComponents[i].gameObject.name == "6BEnemy3") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6BEnemy4") 
+                    if (enemiesComponents[i].gameObject.name == "6BEnemy4") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6BEnemy5") 
+                    if (enemiesComponents[i].gameObject.name == "6BEnemy5") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureMantisBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6BEnemy6") 
+                    if (enemiesComponents[i].gameObject.name == "6BEnemy6") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
                 }
             }
@@ -640,69 +640,69 @@ public class EnemiesManagerAntiguo : MonoBehaviour
             {
                 if (enemy6A)
                 {
-                    if (__enemiesComponents[i].gameObject.name == "6AEnemy1")
+                    if (enemiesComponents[i].gameObject.name == "6AEnemy1")
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6AEnemy2") 
+                    if (enemiesComponents[i].gameObject.name == "6AEnemy2") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6AEnemy3") 
+                    if (enemiesComponents[i].gameObject.name == "6AEnemy3") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6AEnemy4") 
+                    if (enemiesComponents[i].gameObject.name == "6AEnemy4") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6AEnemy5") 
+                    if (enemiesComponents[i].gameObject.name == "6AEnemy5") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6AEnemy6") 
+                    if (enemiesComponents[i].gameObject.name == "6AEnemy6") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
                 }
 
                 if (enemy6B)
                 {
-                    if (__enemiesComponents[i].gameObject.name == "6BEnemy1") 
+                    if (enemiesComponents[i].gameObject.name == "6BEnemy1") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6BEnemy2") 
+                    if (enemiesComponents[i].gameObject.name == "6BEnemy2") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6BEnemy3") 
+                    if (enemiesComponents[i].gameObject.name == "6BEnemy3") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6BEnemy4") 
+                    if (enemiesComponents[i].gameObject.name == "6BEnemy4") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6BEnemy5") 
+                    if (enemiesComponents[i].gameObject.name == "6BEnemy5") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
-                    if (__enemiesComponents[i].gameObject.name == "6BEnemy6") 
+                    if (enemiesComponents[i].gameObject.name == "6BEnemy6") 
                     {
-                        __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
-                        enemyList.Add(__enemiesComponents[i].gameObject);
+                        enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionBajo;
+                        enemyList.Add(enemiesComponents[i].gameObject);
                     }
                 }
             }
@@ -712,16 +712,16 @@ public class EnemiesManagerAntiguo : MonoBehaviour
             // enemyList.
             if (boss) 
             {
-                if (Current_quest.Instance.Quest.Id == 0 && Current_quest.Instance.Current_combat == 4 && __enemiesComponents[i].gameObject.name == "Boss1")
+                if (Current_quest.Instance.Quest.Id == 0 && Current_quest.Instance.Current_combat == 4 && enemiesComponents[i].gameObject.name == "Boss1")
                 {
-                    __enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboMedio;
-                    enemyList.Add(__enemiesComponents[i].gameObject);
+                    enemiesComponents[i].GetComponent<UITexture>().mainTexture = texturePezGloboMedio;
+                    enemyList.Add(enemiesComponents[i].gameObject);
                 }
 
-                if (Current_quest.Instance.Quest.Id == 1 && Current_quest.Instance.Current_combat == 4 && __enemiesComponents[i].gameObject.name == "Boss1")
+                if (Current_quest.Instance.Quest.Id == 1 && Current_quest.Instance.Current_combat == 4 && enemiesComponents[i].gameObject.name == "Boss1")
                 {
-                    __enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionAlto;
-                    enemyList.Add(__enemiesComponents[i].gameObject);
+                    enemiesComponents[i].GetComponent<UITexture>().mainTexture = textureEscorpionAlto;
+                    enemyList.Add(enemiesComponents[i].gameObject);
                 }
             }
 
