@@ -132,9 +132,9 @@ public class ExpScreenManager : MonoBehaviour {
 				// experience gives a value of 0.25.
 				setAliveRunemalInTeam(Singleton<End_quest>.Instance.Runemals_won_experience_combats[0].Runemals_won_experience[i].Alive, i);
 				// ProgressBar exp
-				float indexExp = Singleton<End_quest>.Instance.Runemals_won_experience_combats[0].Runemals_won_experience[i].Won_experience[0].Experience;
+				float exp = Singleton<End_quest>.Instance.Runemals_won_experience_combats[0].Runemals_won_experience[i].Won_experience[0].Experience;
 				float maxExp = Singleton<End_quest>.Instance.Runemals_won_experience_combats[0].Runemals_won_experience[i].Won_experience[0].Max_experience;
-				progressBarExp[i].value = indexExp / maxExp;
+				progressBarExp[i].value = exp / maxExp;
 			}
 			StartCoroutine(showLootQuest());				
 		}

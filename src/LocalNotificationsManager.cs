@@ -106,9 +106,9 @@ public class LocalNotificationsManager : Singleton <LocalNotificationsManager> {
 				int energy = Singleton<User>.Instance.Energy;
 				// Energy gained per second, e.g. 10 max over 3600 s; the missing energy divided by
 				// this gives the seconds.
-				double milliseconds = (double)Singleton<User>.Instance.Max_energy / (double)Singleton<User>.Instance.Energy_Charging_Time;
+				double energyPerSecond = (double)Singleton<User>.Instance.Max_energy / (double)Singleton<User>.Instance.Energy_Charging_Time;
 				int energyRemaining = Singleton<User>.Instance.Max_energy - energy;
-				seconds = Convert.ToInt32(Math.Ceiling(energyRemaining / milliseconds));
+				seconds = Convert.ToInt32(Math.Ceiling(energyRemaining / energyPerSecond));
 			}
 		}
 		

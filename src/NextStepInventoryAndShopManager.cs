@@ -240,11 +240,11 @@ public class NextStepInventoryAndShopManager : MonoBehaviour
             textureBackgroundToCaptureRunemal = gameObjectToCaptureRunemal.transform.FindChild ("Runemal").FindChild ("Background").GetComponent<UITexture> ();
 			textureRunemalToCaptureRunemal = gameObjectToCaptureRunemal.transform.FindChild ("Runemal").FindChild ("Image").GetComponent<UITexture> ();
             labelToCaptureRunemal = gameObjectToCaptureRunemal.transform.FindChild ("Label").GetComponent<UILabel> ();
-			Transform gameObjectRunes = gameObjectToCaptureRunemal.transform.FindChild ("Runes");
-			if (gameObjectRunes != null) 
+			Transform transformRunes = gameObjectToCaptureRunemal.transform.FindChild ("Runes");
+			if (transformRunes != null) 
 			{
-				labelsRegularRune = gameObjectRunes.FindChild("1").FindChild("ButtonCapture").GetComponentsInChildren<UILabel>(true);
-				labelsSpecialRune = gameObjectRunes.FindChild("2").FindChild("ButtonCapture").GetComponentsInChildren<UILabel>(true);
+				labelsRegularRune = transformRunes.FindChild("1").FindChild("ButtonCapture").GetComponentsInChildren<UILabel>(true);
+				labelsSpecialRune = transformRunes.FindChild("2").FindChild("ButtonCapture").GetComponentsInChildren<UILabel>(true);
 			}
         }
 
@@ -285,7 +285,7 @@ public class NextStepInventoryAndShopManager : MonoBehaviour
                 //If the type is Runemals_object.enum_type_object.HEALTH_POTION, the firstGameObject must be hided and the gameObjectParentPanelGridPortraitRunemals enabled with PanelGridPortraitRunemalsManager.ShowRunemal.CAN_USE_HEAL_POTION and the index -1
                 case Runemals_object.enum_type_object.HEALTH_POTION:
                     firstGameObject.SetActive (false);
-                    // "-1" is passed as the index to enableGameObject with the heal filter; the
+                    // "-1" is passed as the runemal id to enableGameObject with the heal filter; the
                     // target is chosen later in onClickButtonUseOnRunemal.
                     scriptPanelGridPortraitRunemalsManager.enableGameObject (PanelGridPortraitRunemalsManager.ShowRunemal.CAN_USE_HEAL_POTION, "-1");
                     break;
@@ -1526,8 +1526,8 @@ public class NextStepInventoryAndShopManager : MonoBehaviour
         string text;
 
         text = Singleton<LocaleManager>.Instance.getString ("no_runes");
-        string currencyName = Singleton<LocaleManager>.Instance.getString (getIdTextShopItem (Runemals_object.enum_type_object.RUNE, subtypeRune)).ToLower();
-        text = text.Replace ("[item]", currencyName);
+        string itemName = Singleton<LocaleManager>.Instance.getString (getIdTextShopItem (Runemals_object.enum_type_object.RUNE, subtypeRune)).ToLower();
+        text = text.Replace ("[item]", itemName);
         return text;
     }
 

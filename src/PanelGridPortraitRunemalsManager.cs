@@ -148,16 +148,16 @@ public class PanelGridPortraitRunemalsManager : MonoBehaviour {
 	/// <summary>
 	/// The parent is activated before configureGrid so that coroutines can start on this object.
 	/// </summary>
-	public void enableGameObject (ShowRunemal showRunemal, string index) {
+	public void enableGameObject (ShowRunemal showRunemal, string activeRunemalUserRunemalId) {
 		if (gameObjectParentPanelGridPortraitRunemals != null)
 			gameObjectParentPanelGridPortraitRunemals.SetActive (true);
 
 		gameObject.SetActive (true);
-		configureGrid (showRunemal, index);
+		configureGrid (showRunemal, activeRunemalUserRunemalId);
 	}
 
-	private IEnumerator waitStartEnds (ShowRunemal showRunemal, string index) {
+	private IEnumerator waitStartEnds (ShowRunemal showRunemal, string activeRunemalUserRunemalId) {
 		yield return null;
-		configureGrid (showRunemal, index);
+		configureGrid (showRunemal, activeRunemalUserRunemalId);
 	}
 }

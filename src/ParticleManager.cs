@@ -188,10 +188,10 @@ public class ParticleManager : MonoBehaviour {
             yield return StartCoroutine(Singleton<PauseCoroutine>.Instance.yieldForPause());
             uiTextureBackgroundTopParticle.alpha = Mathf.MoveTowards(uiTextureBackgroundTopParticle.alpha, 0.8f, 6f * Time.deltaTime);
         }
-        GameObject prefabTopAbility = instantiateAndPlaySfx(dictionaryPrefabsParticles[ability.Name_prefab_top_ability], Vector3.zero, Singleton<DynamicConfigManager>.Instance.getConfig("part_sound_" + ability.Name_prefab_top_ability));
+        GameObject cloneTopAbility = instantiateAndPlaySfx(dictionaryPrefabsParticles[ability.Name_prefab_top_ability], Vector3.zero, Singleton<DynamicConfigManager>.Instance.getConfig("part_sound_" + ability.Name_prefab_top_ability));
         // The top effect is awaited for its particle duration before the background fades back
         // out.
-        yield return new WaitForSeconds(prefabTopAbility.particleSystem.duration);
+        yield return new WaitForSeconds(cloneTopAbility.particleSystem.duration);
         while (uiTextureBackgroundTopParticle.alpha > 0) {
             yield return StartCoroutine(Singleton<PauseCoroutine>.Instance.yieldForPause());
             uiTextureBackgroundTopParticle.alpha = Mathf.MoveTowards(uiTextureBackgroundTopParticle.alpha, 0f, 6f * Time.deltaTime);

@@ -172,12 +172,12 @@ public class RunemalInformationCard : MonoBehaviour
 			tlabel.text = runemal.Abilities[1].Value.ToString();
 		}
 		
-		int[] index = runemal.Abilities[1].Cost.getIndexRunesDistinctZero();
-		spriteBottleDamage.spriteName = runemal.Abilities[1].getSpriteNameBottleFromIndex(index[0]);
+		int[] indexRunesDamage = runemal.Abilities[1].Cost.getIndexRunesDistinctZero();
+		spriteBottleDamage.spriteName = runemal.Abilities[1].getSpriteNameBottleFromIndex(indexRunesDamage[0]);
 		
 		foreach(UILabel tlabel in labelsBottleDamage)
 		{
-			tlabel.text = runemal.Abilities[1].Cost.Array_runes[index[0]].ToString();
+			tlabel.text = runemal.Abilities[1].Cost.Array_runes[indexRunesDamage[0]].ToString();
 		}
 		
 		foreach(UILabel tlabel in labelsAbilityDefense)

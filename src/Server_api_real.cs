@@ -258,8 +258,8 @@ public class Server_api_real : Singleton<Server_api_real>, IServerImplementation
             Response_use_energy_potion response_json = JsonConvert.DeserializeObject<Response_use_energy_potion>(lastResponseData);
             response_json.ActualizaDatos();
             // Any subtype other than 1 is logged as the big elixir.
-            string tipoRuna = request.Subtype == 1 ? "smallElixir" : "bigElixir";
-            Singleton<AnalyticManager>.Instance.DesignEvent("useEnergyPortion:" + tipoRuna);
+            string tipoPocion = request.Subtype == 1 ? "smallElixir" : "bigElixir";
+            Singleton<AnalyticManager>.Instance.DesignEvent("useEnergyPortion:" + tipoPocion);
         }
     }
 

@@ -224,7 +224,7 @@ public class TeamInformationListOfRunemals : MonoBehaviour
 		configureTeam ();
 	}
 
-	public void setEnablePanelGridPortraitRunemals(bool value, PanelGridPortraitRunemalsManager.ShowRunemal showRunemal, string index)
+	public void setEnablePanelGridPortraitRunemals(bool value, PanelGridPortraitRunemalsManager.ShowRunemal showRunemal, string activeRunemalUserRunemalId)
 	{
 		// Closing the grid cancels the pending slot choice.
 		if(!value)
@@ -236,13 +236,13 @@ public class TeamInformationListOfRunemals : MonoBehaviour
 		{
 			gameObjectCoverSceneListOfRunemalsScreen.SetActive(value);
 			
-			StartCoroutine(waitAndEnablePanelGridPortraitRunemals(showRunemal, index));
+			StartCoroutine(waitAndEnablePanelGridPortraitRunemals(showRunemal, activeRunemalUserRunemalId));
 		}
 		else
 		{
 			if(value)
 			{
-				scriptPanelGridPortraitRunemalsManager.enableGameObject(showRunemal, index);
+				scriptPanelGridPortraitRunemalsManager.enableGameObject(showRunemal, activeRunemalUserRunemalId);
 			}
 			else
 			{
@@ -251,11 +251,11 @@ public class TeamInformationListOfRunemals : MonoBehaviour
 		}
 	}
 
-	IEnumerator waitAndEnablePanelGridPortraitRunemals(PanelGridPortraitRunemalsManager.ShowRunemal showRunemal, string index)
+	IEnumerator waitAndEnablePanelGridPortraitRunemals(PanelGridPortraitRunemalsManager.ShowRunemal showRunemal, string activeRunemalUserRunemalId)
 	{
 		yield return new WaitForSeconds(0.2f);
 
-		scriptPanelGridPortraitRunemalsManager.enableGameObject(showRunemal, index);
+		scriptPanelGridPortraitRunemalsManager.enableGameObject(showRunemal, activeRunemalUserRunemalId);
 	}
 
 	/// <summary>

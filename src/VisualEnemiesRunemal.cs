@@ -116,13 +116,13 @@ public class VisualEnemiesRunemal : MonoBehaviour
             enemyImages[0].width = 280;
             enemyImages[0].height = 280;
 
-            float newValue = Runemal.offsetsY[Singleton<Current_quest>.Instance.Quest.Combat.Enemies[0].Runemal_id];
-            if (newValue != 0)
+            float offsetY = Runemal.offsetsY[Singleton<Current_quest>.Instance.Quest.Combat.Enemies[0].Runemal_id];
+            if (offsetY != 0)
             {
                 // Dividing the boss height by its per-creature offset gives the lift. For example,
                 // an offset of 4 raises the image 280 / 4 = 70 units. A zero offset skips this
                 // step, which prevents a division by zero.
-                newValueY = enemyImages[0].height / newValue;
+                newValueY = enemyImages[0].height / offsetY;
                 enemies[0].transform.FindChild("ParentEnemy").localPosition +=
                 new Vector3(0, newValueY, 0);
             }
