@@ -41,11 +41,11 @@ public class AudioManager : Singleton<AudioManager>
         listener.name = "Listener Audio";
         DontDestroyOnLoad(objListener);
 
-        GameObject goo = new GameObject();
-        backgroundMusic = goo.AddComponent<AudioSource>();
+        GameObject objBackgroundMusic = new GameObject();
+        backgroundMusic = objBackgroundMusic.AddComponent<AudioSource>();
         backgroundMusic.name = "BackGround Music";
         backgroundMusic.loop = true;
-        DontDestroyOnLoad(goo);
+        DontDestroyOnLoad(objBackgroundMusic);
     }
 
     public void Start(){

@@ -97,18 +97,18 @@ public class ChooseSpecialQuest : MonoBehaviour {
 
 			// Every array holds the same set of children; each loop fills only the child whose
 			// object name matches.
-			UILabel[] des = go.GetComponentsInChildren<UILabel>();
+			UILabel[] description = go.GetComponentsInChildren<UILabel>();
 			UILabel[] energyCost = go.GetComponentsInChildren<UILabel>();
 			UILabel[] title = go.GetComponentsInChildren<UILabel>();
-			UILabel[] reward1 = go.GetComponentsInChildren<UILabel>();
+			UILabel[] rewardAmount = go.GetComponentsInChildren<UILabel>();
 			UILabel[] timeLeft = go.GetComponentsInChildren<UILabel>();
 			UISprite[] questType = go.GetComponentsInChildren<UISprite>();
 			UISprite[] background = go.GetComponentsInChildren<UISprite>();
 			
-			for(int j = 0; j < des.Length; j++){
-                if(des[j].gameObject.name == "Description")
+			for(int j = 0; j < description.Length; j++){
+                if(description[j].gameObject.name == "Description")
 				{
-					des[j].text = descriptions[i];
+					description[j].text = descriptions[i];
 				}
 			}
 			
@@ -118,10 +118,10 @@ public class ChooseSpecialQuest : MonoBehaviour {
 				}
 			}
 			
-			for(int j = 0; j < reward1.Length; j++){
-				if(reward1[j].gameObject.name == "RewardAmount")
+			for(int j = 0; j < rewardAmount.Length; j++){
+				if(rewardAmount[j].gameObject.name == "RewardAmount")
 				{
-					reward1[j].text = reward[i].ToString();
+					rewardAmount[j].text = reward[i].ToString();
 				}
 			}	
             

@@ -36,26 +36,26 @@ public class InventoryScreenManager : MonoBehaviour {
 	
 	public void	setInventoryScreen () {
 		for (int i = 0; i < Singleton<Runemals_objects>.Instance.Array_objects.Length; i++) {
-			Runemals_object rumAl = Singleton<Runemals_objects>.Instance.Array_objects[i];
-			Transform rumAlTransform = gameObjectGrid.transform.GetChild(i);
-			rumAlTransform.name = i.ToString();
+			Runemals_object runemalsObject = Singleton<Runemals_objects>.Instance.Array_objects[i];
+			Transform runemalsObjectTransform = gameObjectGrid.transform.GetChild(i);
+			runemalsObjectTransform.name = i.ToString();
 			// Sprite
-			rumAlTransform.FindChild("TypeSprite").GetComponent<UISprite>().spriteName = rumAl.Sprite_name;
+			runemalsObjectTransform.FindChild("TypeSprite").GetComponent<UISprite>().spriteName = runemalsObject.Sprite_name;
 			// Name (quantity)
-			rumAlTransform.FindChild("NameLabel").GetComponent<UILabel>().text = Singleton<LocaleManager>.Instance.getString(rumAl.Id_text) + " (" + rumAl.Quantity + ")";
+			runemalsObjectTransform.FindChild("NameLabel").GetComponent<UILabel>().text = Singleton<LocaleManager>.Instance.getString(runemalsObject.Id_text) + " (" + runemalsObject.Quantity + ")";
 			// Button
-			GameObject  buttonUse = rumAlTransform.FindChild("ButtonUse").FindChild("Background").gameObject;
+			GameObject  buttonUse = runemalsObjectTransform.FindChild("ButtonUse").FindChild("Background").gameObject;
 			OnClickButtonUse scriptButtonUse = buttonUse.GetComponent<OnClickButtonUse>();
 			scriptButtonUse.scriptNextStepInventoryAndShopManager = scriptNextStepInventoryAndShopManager;
-			scriptButtonUse.type = rumAl.Type_object;
-			scriptButtonUse.subtype = rumAl.Subtype;
+			scriptButtonUse.type = runemalsObject.Type_object;
+			scriptButtonUse.subtype = runemalsObject.Subtype;
 			// Objects usable here get a blue use button; others get a yellow buy button.
-			if (rumAl.canUseAtInventory()) {
+			if (runemalsObject.canUseAtInventory()) {
 				// Use
 				scriptButtonUse.canUse = true;
 				buttonUse.GetComponent<UISprite>().spriteName = "resizable_button_blue";
 				buttonUse.transform.FindChild("Foreground").GetComponent<UISprite>().spriteName = "use_potion";
-				if (rumAl.Type_object == Runemals_object.enum_type_object.HEALTH_POTION) {
+				if (runemalsObject.Type_object == Runemals_object.enum_type_object.HEALTH_POTION) {
 					SetEnabledButton scriptSetEnabledButton = buttonUse.GetComponent<SetEnabledButton>();
 					// Health potions are enabled only for a runemal that is alive and below its
 					// default hp.
@@ -64,7 +64,7 @@ public class InventoryScreenManager : MonoBehaviour {
 					} else {
 						scriptSetEnabledButton.disable();
 					}	
-				} else if (rumAl.Type_object == Runemals_object.enum_type_object.REBIRTH_POTION) {
+				} else if (runemalsObject.Type_object == Runemals_object.enum_type_object.REBIRTH_POTION) {
 					SetEnabledButton scriptSetEnabledButton = buttonUse.GetComponent<SetEnabledButton>();
 					// Rebirth potions are enabled only when some runemal has zero hp.
 					if (Singleton<Runemals>.Instance.Dictionary_runemals.Values.Where(x => x.Hp == 0).Count() > 0) {
@@ -72,7 +72,7 @@ public class InventoryScreenManager : MonoBehaviour {
 					} else {
 						scriptSetEnabledButton.disable();
 					}	
-				} else if (rumAl.Type_object == Runemals_object.enum_type_object.ENERGY_POTION) {
+				} else if (runemalsObject.Type_object == Runemals_object.enum_type_object.ENERGY_POTION) {
 					SetEnabledButton scriptSetEnabledButton = buttonUse.GetComponent<SetEnabledButton>();
 					// Energy potions are enabled only below max energy.
 					if (Singleton<User>.Instance.Energy < Singleton<User>.Instance.Max_energy) {

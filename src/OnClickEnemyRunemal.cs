@@ -35,10 +35,10 @@ public class OnClickEnemyRunemal : MonoBehaviour {
 				// a free slot.
 				int indexRepeated = Array.FindIndex(stateChooseAbilities.indexSelectedTargets[stateChooseAbilities.indexActiveRunemal],x => x == index);
 				if(indexRepeated == -1){	
-					int index_ = Array.FindIndex(stateChooseAbilities.indexSelectedTargets[stateChooseAbilities.indexActiveRunemal],x => x == -1);
-					if(index_ != -1){
+					int indexFreeSlot = Array.FindIndex(stateChooseAbilities.indexSelectedTargets[stateChooseAbilities.indexActiveRunemal],x => x == -1);
+					if(indexFreeSlot != -1){
 						visualEnemiesRunemal.setEnemyRunemalAsSelected(index,true);
-						stateChooseAbilities.indexSelectedTargets[stateChooseAbilities.indexActiveRunemal][index_] = index;
+						stateChooseAbilities.indexSelectedTargets[stateChooseAbilities.indexActiveRunemal][indexFreeSlot] = index;
 						// Once no free slot is left, the selection counts as complete.
 						if(Array.FindIndex(stateChooseAbilities.indexSelectedTargets[stateChooseAbilities.indexActiveRunemal],x => x == -1) == -1)
 							stateChooseAbilities.completedTargetSelection();

@@ -235,18 +235,18 @@ public class ResourceManager : Singleton<ResourceManager>
 		int superficie = ancho*alto;
 
 		
-		int diferencia1 = superficie-1024*768;
-		int diferencia2 = superficie-2048*1536;
+		int diferenciaSD = superficie-1024*768;
+		int diferenciaHD = superficie-2048*1536;
 		
-		if(diferencia1 < 0){
-			diferencia1 = -diferencia1;
+		if(diferenciaSD < 0){
+			diferenciaSD = -diferenciaSD;
 		}
 		
-		if(diferencia2 < 0){
-			diferencia2 = -diferencia2;
+		if(diferenciaHD < 0){
+			diferenciaHD = -diferenciaHD;
 		}
 		
-		if(diferencia1 < diferencia2){
+		if(diferenciaSD < diferenciaHD){
 			Debug.Log("Version SD");
 			version = PlatformVersion.SD;			
 		}

@@ -994,9 +994,9 @@ public class Server_api : Singleton<Server_api> {
 		//Si no hay en virtualgoods, lo buscamos en purchasableitem
 		try
 		{
-			PurchasableVirtualItem pvi2 = StoreInfo.GetPurchasableItemWithProductId(productId);
-			if (pvi2.PurchaseType is PurchaseWithMarket){
-				price = ((PurchaseWithMarket)pvi2.PurchaseType).MarketItem.MarketPriceAndCurrency;
+			PurchasableVirtualItem pvi = StoreInfo.GetPurchasableItemWithProductId(productId);
+			if (pvi.PurchaseType is PurchaseWithMarket){
+				price = ((PurchaseWithMarket)pvi.PurchaseType).MarketItem.MarketPriceAndCurrency;
 				Debug.Log("Precio de "+ productId + " = " + "prize");
 				return price;
 			}else

@@ -51,15 +51,15 @@ public class UserInformation : MonoBehaviour {
 	}
 
 	private IEnumerator coroutineSetUserInformation(bool modifiedEnergy) {
-		// Stopping by name only affects coroutines started by name, as at line 51, so the periodic
+		// Stopping by name only affects coroutines started by name, as below, so the periodic
 		// loop is paused while the animated refresh runs and exactly one loop is restarted after
 		// it.
 		StopCoroutine("waitAndSetUserInformation");
-		yield return StartCoroutine(coroutine(modifiedEnergy));
+		yield return StartCoroutine(showUserInformation(modifiedEnergy));
 		StartCoroutine("waitAndSetUserInformation");
 	}
 
-	private IEnumerator coroutine(bool modifiedEnergy) {
+	private IEnumerator showUserInformation(bool modifiedEnergy) {
 		bool played = false;
 		// The label still holds the previously shown value, so it is the "previous" amount;
 		// int.Parse throws if the label text is not an integer.
