@@ -68,7 +68,7 @@ public class VisualCombat : MonoBehaviour {
             }
             //create the total combats meter
             distanceBetweenCombatMeterBattles = (transformCombatMeterBoss.localPosition.y - transformCombatMeterBattle.localPosition.y) / (Singleton<Current_quest>.Instance.Quest.Num_combats-1);
-            // Only the middle combats get clones, at 100 and 200 in that example. Each clone is
+            // Only the middle combats get clones: with four combats over 300 units, at 100 and 200. Each clone is
             // named by its index, and fillCombatMeterBarAndInitializeEnemies finds them by that
             // name.
             for(int i = 1; i < Singleton<Current_quest>.Instance.Quest.Num_combats - 1; i++){
@@ -181,7 +181,7 @@ public class VisualCombat : MonoBehaviour {
         } else {
             valueNextCombat = parentClonedCombatMeterBattle.FindChild(Singleton<Current_quest>.Instance.Current_combat.ToString()).localPosition.y;
         }
-        // Fill is a ratio of marker height to the full span. In the example, going from combat 1
+        // Fill is a ratio of marker height to the full span. With four combats over 300 units, going from combat 1
         // to 2 moves the fill from 100/300 to 200/300.
         spriteCombatMeterBar.fillAmount = valuePreviousCombat / valueToFillCompletely;
         // The loop stops within 0.1 of the target, and the fill is then set exactly.
