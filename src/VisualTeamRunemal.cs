@@ -524,10 +524,13 @@ public class VisualTeamRunemal : MonoBehaviour
             for (int i = 0; i < this.stateChooseAbilities.indexSelectedTargets[this.stateChooseAbilities.indexActiveRunemal].Length; i++) {
                 int t = this.stateChooseAbilities.indexSelectedTargets[this.stateChooseAbilities.indexActiveRunemal][i];
                 // -1 marks a target slot not chosen yet, as in hideSelectedTargets.
-                if (t != -1 && ability.abilityAgainstEnemies()) {
+                if (t == -1) {
+                    continue;
+                }
+                if (ability.abilityAgainstEnemies()) {
                     this.visualEnemiesRunemal.setEnemyRunemalAsSelected(t, true);
                 }
-                else if (t != -1) {
+                else {
                     this.selectedTargetTeam[t].SetActive(true);
                 }
             }
